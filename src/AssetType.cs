@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+#if UNITY_EDITOR
+using UnityEditor;
+#else
+#endif
+
+public enum AssetType
+{
+	GameObject,
+	Texture,
+	Audio,
+}
