@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.SimpleAndroidNotifications;
 using UnityEngine.Purchasing;
 using com.adjust.sdk;
 using Facebook.Unity;

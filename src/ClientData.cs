@@ -1,10 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using static TipManager;
-using static UIInfoManager;
-using static UIInfoManager.UIInfoData;
-using static TribeManager;
-using static SSManager;
 
 /// <summary>
 /// Client Data 

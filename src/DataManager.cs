@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using static BoardEvent.Event_Board_SelectTarget;
 
 /// <summary>
 /// Holds all data received from the server. Other code reaches it through Instance, which is set in
@@ -11,7 +10,7 @@ public class DataManager : MonoBehaviour
 
     public static DataManager Instance = null;
 
-    public Server_List m_Server_List = null;
+    public Server_List m_Server_List = new Server_List { servers = new System.Collections.Generic.List<Server_Info>() };
 
     public RecvSystemData m_RecvSystemData { get; private set; } = null;
     public RecvLoginData m_RecvLoginData { get; private set; } = null;

@@ -1,4 +1,3 @@
-using Spine.Unity;
 using Spine;
 using Animation = Spine.Animation;
 using AnimationState = Spine.AnimationState;

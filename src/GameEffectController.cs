@@ -169,7 +169,7 @@ public class GameEffectController : InGameResourceFactoryItem
             {
                 this.gameObject.transform.rotation = m_EffectTransform.rotation;
             }
-            else if(eStartRotationType == EFFECT_START_ROTATION_TYPE.IDENTITY)
+            else if(eStartRotationType == EFFECT_START_ROTATION_TYPE.WORLD_ZERO)
             {
                 this.gameObject.transform.rotation = Quaternion.identity;
             }
@@ -228,7 +228,7 @@ public class GameEffectController : InGameResourceFactoryItem
             tweenPos.PlayForward();
         }
 
-        if( eStartRotationType == EFFECT_START_ROTATION_TYPE.IDENTITY )
+        if( eStartRotationType == EFFECT_START_ROTATION_TYPE.WORLD_ZERO )
         {
             this.gameObject.transform.rotation = Quaternion.identity;
         }

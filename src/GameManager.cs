@@ -585,7 +585,7 @@ public abstract class GameManager
                     {
                         for (int i = 0; i < conditionCodeList.Count; ++i)
                         {
-                            if (!SkillCondition.CheckCondition(conditionCodeList[i], ettMyHero, ettMyHero, ettMyHero))
+                            if (!SkillCondition.CheckCondition(conditionCodeList[i], ettMyHero, ettMyHero, ettMyHero, null))
                             {
                                 bResult = false;
                                 break;
@@ -640,21 +640,21 @@ public abstract class GameManager
                         {
                             case SkillInfo.ActiveTargetRelation.enemyUnit:
                             case SkillInfo.ActiveTargetRelation.friendUnit:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_UNIT, GameWorldObjectManager.TargetSortType.FURTHERMOST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_UNIT, GameWorldObjectManager.TargetSortType.FURTHERMOST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);
                                 }
                                 break;
                             case SkillInfo.ActiveTargetRelation.enemyHero:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.HERO, GameWorldObjectManager.TargetSortType.FURTHERMOST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.HERO, GameWorldObjectManager.TargetSortType.FURTHERMOST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);
                                 }
                                 break;
                             default:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_ENTITY, GameWorldObjectManager.TargetSortType.FURTHERMOST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_ENTITY, GameWorldObjectManager.TargetSortType.FURTHERMOST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);
@@ -677,21 +677,21 @@ public abstract class GameManager
                         {
                             case SkillInfo.ActiveTargetRelation.enemyUnit:
                             case SkillInfo.ActiveTargetRelation.friendUnit:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_UNIT, GameWorldObjectManager.TargetSortType.NEAREST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_UNIT, GameWorldObjectManager.TargetSortType.NEAREST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);
                                 }
                                 break;
                             case SkillInfo.ActiveTargetRelation.enemyHero:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.HERO, GameWorldObjectManager.TargetSortType.NEAREST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.HERO, GameWorldObjectManager.TargetSortType.NEAREST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);
                                 }
                                 break;
                             default:
-                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_ENTITY, GameWorldObjectManager.TargetSortType.NEAREST))
+                                if (GameWorld.Get().GetAutoSuitableTarget(out ettTargetHero, ettMyHero, 0, nMaxRange, bForceEnemy, ENTITY_TYPE.COMMON_ENTITY, GameWorldObjectManager.TargetSortType.NEAREST, null))
                                 {
                                     GameWorld.Get().UseActiveSkill(ettMyHero.nObjID, nIdx, ettTargetHero.nObjID, ettMyHero.GetPlayerType());
                                     ResetSkillSecondInput(ettMyHero);

@@ -183,7 +183,7 @@ public class GameWorld
 	/// </summary>
 	public void Update( int nDelataTime )
 	{
-		LockStepManager.LockStepState eState = m_LockStepManager.IsNextTurn(nDelataTime);
+		LockStepManager.LockStepState eState = m_LockStepManager.IsNextTurn(nDelataTime, true);
 
 		// One real frame can cover several turns. The loop keeps stepping until the lockstep
 		// manager has to wait for input. Later queries pass false, so the delta is only offered on
@@ -191,7 +191,7 @@ public class GameWorld
 		while(eState != LockStepManager.LockStepState.WaitTurn)
 		{
 			// delta time update
-			if(eState == LockStepManager.LockStepState.PlayTurn || eState == LockStepManager.LockStepState.LockStepTurn)
+			if(eState == LockStepManager.LockStepState.GameFrameTurn || eState == LockStepManager.LockStepState.LockStepTurn)
 			{
 				int nFrameDeltaTime =  m_LockStepManager.GetCurrentFrameTerm();
 				// The world simulation always advances before the turn's commands run. Commands
@@ -1186,7 +1186,7 @@ public class GameWorld
 			LockStepManager.LockStepState eState = m_LockStepManager.IsNextTurn();
 			
 			// delta time update
-			if (eState == LockStepManager.LockStepState.PlayTurn || eState == LockStepManager.LockStepState.LockStepTurn)
+			if (eState == LockStepManager.LockStepState.GameFrameTurn || eState == LockStepManager.LockStepState.LockStepTurn)
 			{
 				int nFrameDeltaTime = m_LockStepManager.GetCurrentFrameTerm();
 				GameWorldFrameUpdate(nFrameDeltaTime);

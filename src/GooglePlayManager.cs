@@ -4,7 +4,6 @@ using UnityEngine;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
-using GooglePlayGames.BasicApi.SavedGame;
 
 /// <summary>
 /// Google Play Games sign-in and achievements. The achievement calls do nothing until a sign-in has

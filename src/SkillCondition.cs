@@ -569,7 +569,7 @@ public class SkillCondition
                 {
                     if (eParam0 == PARAM0.normal)
                     {
-                        if (ActiveSkill.m_eAttackType == SkillActive.AttackType.nomal)
+                        if (ActiveSkill.m_eAttackType == SkillActive.AttackType.normal)
                         {
                             bResult = true;
                         }

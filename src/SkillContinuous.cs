@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using RSG;
 
 /// <summary>
 /// A lasting effect applied to m_objSelf. Instances built without bStartTrigger serve as templates

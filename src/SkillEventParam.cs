@@ -1,5 +1,4 @@
 using UnityEngine;
-using RSG;
 
 /// <summary>
 /// Base for deferred skill event payloads. Subclasses run their effect in OnEventExecute.

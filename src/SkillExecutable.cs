@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RSG;
 
 /// <summary>
 /// Base for the passive, active and continuous skill kinds; each subclass reports its kind and runs

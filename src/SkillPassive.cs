@@ -24,7 +24,7 @@ public class SkillPassive : SkillExecutable
         collisionSize, modelSize, lifeSteal, incomingAttackDamage, incomingAttackAbDamage, death
     };
     public enum CalculateType { percent, absolute, damagedHPPercent, enemyInRange, HPPercent, NULL}; // 백분률, 절대값, 피격자 체력 백분률
-    public enum PassiveType { mez, enhance, stat, enhanceActive, enhanceSkill, enhanceCont, immune, followTarget, barrier, pathFind, model, passiveAction };
+    public enum PassiveType { mez, enhance, stat, enhanceActive, enhanceSkill, enhanceCont, immune, followTarget, barrier, pathFind, model, passiveAction, state };
 
     public SkillPassive(skillPassiveInfo skillData, SkillInfo skillInfo)
     {

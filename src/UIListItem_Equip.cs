@@ -1,4 +1,3 @@
-using GameDataInfo;
 using UnityEngine;
 using UnityEngine.Events;
 #nullable disable

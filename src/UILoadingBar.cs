@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using UnityEngine;
-using DG.Tweening;
 
 public class UILoadingBar : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using UnityEngine;
-using DG.Tweening;
 using LitJson;
 
 public class UILogin : MonoBehaviour

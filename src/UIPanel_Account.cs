@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using ECLIPSETLBSimulation;
 
 public class UIPanel_Account : UI_Panel
 {

@@ -737,7 +737,7 @@ public class UIPanel_MainUI : UI_Panel
             RecvSupplyInfo recvSupplyInfo = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(i);
             if(recvSupplyInfo.m_ItemID != 0)
             {
-                double getTime = recvSupplyInfo.GetTime();
+                string getTime = recvSupplyInfo.GetTime();
                 if (recvSupplyInfo.m_Duration <= 0)
                 {
                     supplycount++;
@@ -749,7 +749,7 @@ public class UIPanel_MainUI : UI_Panel
             RecvSupplyInfo recvSupplyInfo = DataManager.Instance.m_RecvSupplyData.GetSupplyHeroInfo(i);
             if (recvSupplyInfo.m_ItemID != 0)
             {
-                double getTime = recvSupplyInfo.GetTime();
+                string getTime = recvSupplyInfo.GetTime();
                 if (recvSupplyInfo.m_Duration <= 0)
                 {
                     supplycount++;

@@ -78,11 +78,11 @@ public class UIPanel_Notice : UI_Panel
 
             // English is the fallback. Only Korea and Japan get their own image suffix.
             string str = string.Format("{0}_en.png", info.i);
-            if (OptionManager.Language == LanguageDefine.Type.Korea)
+            if ((SystemLanguage)OptionManager.Language == SystemLanguage.Korean)
             {
                 str = string.Format("{0}_kr.png", info.i);
             }
-            else if (OptionManager.Language == LanguageDefine.Type.Japan)
+            else if ((SystemLanguage)OptionManager.Language == SystemLanguage.Japanese)
             {
                 str = string.Format("{0}_jp.png", info.i);
             }

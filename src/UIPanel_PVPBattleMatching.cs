@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using SimpleJSON;
 
 /// <summary>
 /// Panel shown while waiting for a PVP opponent: a loading view with elapsed time, an optional

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Sort;
+using static Sort;
 
 /// <summary>
 /// Shows the top 200 PVP ranks and a separate item for the player's own standing.

@@ -4,10 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 // Packet
-using PROTOCOL.GAME.CS;
-using PROTOCOL.GAME;
-using PROTOCOL;
-using PROTOCOL.SC.PROTOCOL.GAME;
 using UnityEngine.SocialPlatforms;
 
 public class UIPanel_Setting : UI_Panel

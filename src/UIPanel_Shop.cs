@@ -45,7 +45,7 @@ public class UIPanel_Shop : UI_Panel
 		UI.AddPanel(this);
 		// The extra Korea-only button and its background show only when the game language is
 		// Korean; if either object is unassigned, neither is changed.
-		if (OptionManager.Language == SystemLanguage.Korean)
+		if ((SystemLanguage)OptionManager.Language == SystemLanguage.Korean)
 		{
 			if (m_KoreaShopButton != null && m_KoreaShopBg != null)
 			{

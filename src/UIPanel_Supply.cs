@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.IO;
-using VUGameSystem;
 
 /// <summary>
 /// Supply screen with two tabs: normal supply slots and hero draws. Holds the hero slot that the

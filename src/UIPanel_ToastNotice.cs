@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using VUGameSystem;
 
 /// <summary>
 /// Toast message that closes itself. Each call restarts the animation and the close timer.

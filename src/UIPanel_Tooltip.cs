@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VUGameSystem;
 
 /// <summary>
 /// Tooltip that shows either a hero or a unit. Only one of the two groups is active at a time, and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using VUGameSystem;
 
 /// <summary>
 /// Crest tooltip. The arrow buttons step to the previous or next crest and keep the deck screen's

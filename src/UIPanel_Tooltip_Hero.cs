@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using VUGameSystem;
 
 /// <summary>
 /// Hero stat tooltip. It shows base stats with equipment bonuses added on, and which equipment

@@ -59,7 +59,7 @@ public class UIProductionQueueManager : MonoBehaviour
                     SpriteObjects[i].spriteName = info.modelCodeName;
                     // Arrow flip is mirrored between blue and the other side, so lane index 0
                     // points the opposite way for each player.
-                    if (GameWorld.Get().eUserPlayerType == GameManager.PlayerType.PLAYER_TYPE_BLUE)
+                    if (GameWorld.Get().eUserPlayerType == ZALRANEXPlayerType.Player1)
                     {
                         if (item.SummonPosition.index == 0)
                         {

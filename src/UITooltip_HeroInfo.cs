@@ -105,7 +105,7 @@ public class UITooltip_HeroInfo : MonoBehaviour
 	/// check uses the hero data store, not heroInfo itself, so a passed-in copy of an unowned hero
 	/// shows the making progress.
 	/// </summary>
-	public void SetData(RecvHeroInfo heroInfo, bool use, bool viewArrowButton)
+	public void SetData(RecvHeroInfo heroInfo, bool use, bool viewArrowButton = true)
 	{ 
 		if (heroInfo == null)
 			return;

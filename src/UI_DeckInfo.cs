@@ -1,13 +1,10 @@
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 using System.Collections.Generic;
 using LitJson;
 using System;
 using System.Linq;
 using UnityEngine.UI;
-using MEC;
-using Spine.Unity;
-using DG.Tweening;
 using UnityEngine.Events;
 
 public class UI_DeckInfo : MonoBehaviour

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Protocols;
-using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using UnityEngine;
 /// <summary>

@@ -1,0 +1,19 @@
+/// <summary>
+/// What the metainfo reply gives: the resource (table) version and the CDN address of the patches.
+/// </summary>
+public class RecvMetaInfo
+{
+	public int m_Resource_Version;
+	public string m_cdn;
+
+	public RecvMetaInfo()
+	{
+		m_cdn = string.Empty;
+	}
+
+	public void SetData(Recv_MetaInfo data)
+	{
+		m_Resource_Version = data.resver;
+		m_cdn = data.cdn;
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// One unit upgrade in progress on the unit screen: the unit's name and the time left (empty slot
+/// when there is none).
+/// </summary>
+public class UIUnitManage_UnitUpgrade : MonoBehaviour
+{
+	public GameObject m_Group_Info;
+	public GameObject m_Group_Empty;
+	public UILabel m_Label_Name;
+	public UILabel m_Label_Time;
+
+	public void SetData(RecvUpgradeUnitInfo info)
+	{
+		m_Group_Info.SetActive(info != null);
+		m_Group_Empty.SetActive(info == null);
+		if (info == null)
+			return;
+		RecvUnitInfo unitInfo = new RecvUnitInfo(info.m_nCode, false);
+		m_Label_Name.text = unitInfo.GetData_Name();
+		m_Label_Time.text = info.GetTime();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>Table "achievementMissionInfo" (Table/achievementMissionInfo.json), rows by code; see InfoTable.</summary>
+public class achievementMissionInfoTable : InfoTable<achievementMissionInfo>
+{
+	public achievementMissionInfoTable() : base("achievementMissionInfo")
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>Table "monsterInfo" (Table/monsterInfo.json), rows by code; see InfoTable.</summary>
+public class monsterInfoTable : InfoTable<monsterInfo>
+{
+	public monsterInfoTable() : base("monsterInfo")
+	{
+	}
+}

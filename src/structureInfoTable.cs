@@ -1,0 +1,7 @@
+/// <summary>Table "structureInfo" (Table/structureInfo.json), rows by code; see InfoTable.</summary>
+public class structureInfoTable : InfoTable<structureInfo>
+{
+	public structureInfoTable() : base("structureInfo")
+	{
+	}
+}

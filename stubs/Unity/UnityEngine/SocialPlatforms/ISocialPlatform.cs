@@ -1,0 +1,12 @@
+// Stand-in for Unity's ISocialPlatform: the platform behind UnityEngine.Social.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void ShowAchievementsUI();
+	}
+}

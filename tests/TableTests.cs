@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class TableTests
+{
+	[Fact]
+	public void HeroRowIsReadThroughTheGameAccessors()
+	{
+		EngineHost.Init();
+		SceneManager.LoadScene("SceneInit");
+		EngineHost.Tick(0f);
+		TableManager.Get().immediateLoadingTable();
+		RecvHeroInfo hero = new RecvHeroInfo(1002100, true);
+		Assert.True(Frames.Until(() => hero.GetData_FullName() != "1002100"));
+		Assert.Equal("Aldric", hero.GetData_FullName());
+		Assert.Equal("melee", hero.GetData_Type());
+		Assert.Equal(1, hero.GetData_Enchant());
+		Assert.Equal(3, CommonDefine.Hero.MaxEnchantLevel());
+	}
+}
