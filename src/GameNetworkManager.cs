@@ -80,16 +80,37 @@ public class GameNetworkManager : MonoBehaviour
 		return m_Instance;
 	}
 
+	/// <summary>
+	/// One manager lives across scenes; a copy in the battle scene's layout (its last object, so the
+	/// scene's other objects are awake and listening) gives way to it after starting the battle.
+	/// </summary>
 	void Awake()
 	{
-		// One manager lives across scenes; a copy in a scene layout gives way to it.
-		if (m_Instance != null && m_Instance != this)
+		GameNetworkManager instance = m_Instance;
+		if (instance == null || instance == this)
 		{
-			Destroy(gameObject);
-			return;
+			m_Instance = this;
+			DontDestroyOnLoad(gameObject);
+			instance = this;
 		}
-		m_Instance = this;
-		DontDestroyOnLoad(gameObject);
+		instance.StartBattleWorld();
+		if (instance != this)
+			Destroy(gameObject);
+	}
+
+	/// <summary>
+	/// The battle scene's world: the matched game over the relay, or else the local game the scene
+	/// plays by itself.
+	/// </summary>
+	void StartBattleWorld()
+	{
+		GameWorldInterface worldInterface = GameWorldInterface.Get();
+		if (worldInterface == null || worldInterface.World != null || worldInterface.m_eMultiType != GameWorldInterface.GameMultiType.PVP)
+			return;
+		if (eGameNetworkState == GameNetworkState.Game_Ready || eGameNetworkState == GameNetworkState.Game_Playing)
+			StartNetworkWorld(worldInterface);
+		else
+			worldInterface.StartPVPWorld();
 	}
 
 	void OnDestroy()
@@ -479,16 +500,7 @@ public class GameNetworkManager : MonoBehaviour
 				OnPacket(deferred[i]);
 		}
 
-		// The battle scene's world: the matched game over the relay, or else the local game the
-		// scene plays by itself.
-		GameWorldInterface worldInterface = GameWorldInterface.Get();
-		if (worldInterface != null && worldInterface.World == null && worldInterface.m_eMultiType == GameWorldInterface.GameMultiType.PVP)
-		{
-			if (eGameNetworkState == GameNetworkState.Game_Ready || eGameNetworkState == GameNetworkState.Game_Playing)
-				StartNetworkWorld(worldInterface);
-			else
-				worldInterface.StartPVPWorld();
-		}
+		StartBattleWorld();
 
 		if (eGameNetworkState == GameNetworkState.Game_Ready && !m_bReadySent && IsBattleWorldReady())
 		{

@@ -12,7 +12,8 @@ using UnityEngine.Events;
 public static class UI
 {
 	private static Dictionary<Type, UI_Panel> m_Panels = new Dictionary<Type, UI_Panel>();
-	private static List<MessageBoxInfo> m_MessageQueue = new List<MessageBoxInfo>();
+	// Messages waiting for the box, each with its background-click setting.
+	private static List<KeyValuePair<MessageBoxInfo, bool>> m_MessageQueue = new List<KeyValuePair<MessageBoxInfo, bool>>();
 	private static Stack<UI_Panel> m_QueuePanel = new Stack<UI_Panel>();
 	private static GameObject m_Root = null;
 	private static bool m_Indicator = false;
@@ -214,25 +215,16 @@ public static class UI
 	public static void OpenMessageBox(string title, string message, bool singleButton, bool backGroundClick, bool option, UnityAction<bool> callback = null)
 	{
 		MessageBoxInfo info = new MessageBoxInfo(title, message, singleButton, callback);
-		m_BackGroundClick[info] = backGroundClick;
 		if (IsVisiblePanel<UIPanel_Message>())
 		{
-			m_MessageQueue.Add(info);
+			m_MessageQueue.Add(new KeyValuePair<MessageBoxInfo, bool>(info, backGroundClick));
 			return;
 		}
-		ShowMessageBox(info);
+		ShowMessageBox(info, backGroundClick);
 	}
 
-	private static Dictionary<MessageBoxInfo, bool> m_BackGroundClick = new Dictionary<MessageBoxInfo, bool>();
-
-	private static void ShowMessageBox(MessageBoxInfo info)
+	private static void ShowMessageBox(MessageBoxInfo info, bool backGroundClick)
 	{
-		bool backGroundClick = true;
-		if (m_BackGroundClick.TryGetValue(info, out backGroundClick))
-			m_BackGroundClick.Remove(info);
-		else
-			backGroundClick = true;
-
 		SetVisiblePanel<UIPanel_Message>(true, (panel) =>
 		{
 			if (panel != null)
@@ -255,9 +247,9 @@ public static class UI
 
 		if (m_MessageQueue.Count > 0)
 		{
-			MessageBoxInfo info = m_MessageQueue[0];
+			KeyValuePair<MessageBoxInfo, bool> next = m_MessageQueue[0];
 			m_MessageQueue.RemoveAt(0);
-			ShowMessageBox(info);
+			ShowMessageBox(next.Key, next.Value);
 		}
 	}
 

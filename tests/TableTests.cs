@@ -1,5 +1,3 @@
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TableTests
@@ -7,9 +5,7 @@ public class TableTests
 	[Fact]
 	public void HeroRowIsReadThroughTheGameAccessors()
 	{
-		EngineHost.Init();
-		SceneManager.LoadScene("SceneInit");
-		EngineHost.Tick(0f);
+		Frames.Boot();
 		TableManager.Get().immediateLoadingTable();
 		RecvHeroInfo hero = new RecvHeroInfo(1002100, true);
 		Assert.True(Frames.Until(() => hero.GetData_FullName() != "1002100"));
