@@ -1,7 +1,7 @@
 /// <summary>
 /// The mana (unit cost) of one player. CR_TYPE regains one mana every nRegenTime ms up to
-/// nManaMax; ORIGINAL_TYPE keeps what it is given. The mana-regen deck buff changes the regen time
-/// by its amount (ratio of 100000). In PVE the current mana is set per step and given back when a
+/// nManaMax; ORIGINAL_TYPE keeps what it is given. The mana-regen deck buff shortens the regen time
+/// by its amount in percent. In PVE the current mana is set per step and given back when a
 /// unit dies.
 /// </summary>
 public class GameManaSystem
@@ -74,8 +74,9 @@ public class GameManaSystem
 		if (m_PlayerManager != null)
 		{
 			GameManager.DECK_BUFF_DATA buff = m_PlayerManager.GetDeckBuffData(GameManager.DECK_BUFF_TYPE.MANA_REGEN_TIME);
+			// The amount is a percent: a buff (positive) shortens the time, a debuff lengthens it.
 			if (buff.nAmount != 0)
-				nTime = GameWorldUtil.GetMultipleRatio(nTime, GameWorldUtil.RATIO_BASE - buff.nAmount);
+				nTime = (int)((long)nTime * (100 - buff.nAmount) / 100);
 		}
 		return nTime < 100 ? 100 : nTime;
 	}

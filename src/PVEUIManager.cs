@@ -21,8 +21,16 @@ public class PVEUIManager : MonoBehaviour
 		Max,
 	}
 
+	/// <summary>
+	/// The scene's manager; while ScenePVE is still loading (a reply failing then) a bare one is
+	/// made so the message box can show.
+	/// </summary>
 	public static PVEUIManager Get()
 	{
+		if (m_Instance == null)
+		{
+			new GameObject("PVEUIManager").AddComponent<PVEUIManager>();
+		}
 		return m_Instance;
 	}
 

@@ -54,12 +54,13 @@ public class UnitCardData
 			if (manager != null)
 			{
 				GameManager.DECK_BUFF_DATA buff = manager.GetDeckBuffData(GameManager.DECK_BUFF_TYPE.UNIT_COST);
-				nBase += buff.nAmount;
+				// Deck buffs lower the cost by their amount; debuffs (negative) raise it.
+				nBase -= buff.nAmount;
 				string strAtkType = GameWorldUtil.GetRowString(EntityParameter.GetTableRow(m_lCode), "atkType");
 				if (strAtkType == "magical" || strAtkType == "magic")
 				{
 					GameManager.DECK_BUFF_DATA buffMagic = manager.GetDeckBuffData(GameManager.DECK_BUFF_TYPE.UNIT_COST_MAGIC_TYPE);
-					nBase += buffMagic.nAmount;
+					nBase -= buffMagic.nAmount;
 				}
 			}
 			return nBase < 0 ? 0 : nBase;
