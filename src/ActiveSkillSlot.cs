@@ -109,6 +109,9 @@ public class ActiveSkillSlot
 	{
 		if (eState == SKILL_SLOT_STATE.COOL_TIME || eState == SKILL_SLOT_STATE.USE_TIME)
 			return false;
+		// A passive (the talent slot) is never used by hand.
+		if (m_SkillInfo.eActiveType == SkillInfo.ActiveType.passive || !m_SkillInfo.bValid)
+			return false;
 
 		if (m_SkillInfo.eActiveType == SkillInfo.ActiveType.toggle || m_SkillInfo.eActiveType == SkillInfo.ActiveType.toggleChanneling)
 		{

@@ -1,6 +1,6 @@
 /// <summary>
-/// The mana (unit cost) of one player. CR_TYPE regains one mana every nRegenTime ms up to
-/// nManaMax; ORIGINAL_TYPE keeps what it is given. The mana-regen deck buff shortens the regen time
+/// The mana (unit cost) of one player: one mana comes back every nRegenTime ms up to nManaMax
+/// (in PVE only for CR_TYPE). The mana-regen deck buff shortens the regen time
 /// by its amount in percent. In PVE the current mana is set per step and given back when a
 /// unit dies.
 /// </summary>
@@ -50,7 +50,7 @@ public class GameManaSystem
 				return 0f;
 			float fPart = 0f;
 			int nTime = GetRegenTime();
-			if (eType == MANA_SYSTEM_TYPE.CR_TYPE && nManaCur < m_nManaMax && nTime > 0)
+			if (nManaCur < m_nManaMax && nTime > 0)
 				fPart = (float)m_nRegenProcessTime / nTime;
 			float fRatio = (nManaCur + fPart) / m_nManaMax;
 			return fRatio > 1f ? 1f : fRatio;
@@ -83,7 +83,8 @@ public class GameManaSystem
 
 	public void Update(int nDeltaMilliSec)
 	{
-		if (eType != MANA_SYSTEM_TYPE.CR_TYPE)
+		// PVE mana is the stage's cost and never regains by itself.
+		if (eType != MANA_SYSTEM_TYPE.CR_TYPE && (GameWorld.Get() == null || GameWorld.Get().m_eGameMode != ZALRANEXGameMode.GamePVP))
 			return;
 		if (GameWorld.Get() != null && GameWorld.Get().GetCurrentGameState() != GameManager.GameState.PLAY
 			&& GameWorld.Get().GetCurrentGameState() != GameManager.GameState.PVP_UNIT_DEPLOY)

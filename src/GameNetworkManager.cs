@@ -18,7 +18,8 @@ using UnityEngine;
 ///   S 102 Complete: int length + UTF-8 JSON Recv_RoomComplete of the opponent (side = this client's
 ///         side, 0 Player1 / 1 Player2; seed shared) -> Game_Ready, matching panel SetMatching
 ///   S 107 Othercancel -> matching panel SearchingCancel
-///   C 121 Data_Check (PacketRelayDataCheck)     S 126 Data_Check_OK, or 10000 Error (int length + text)
+///   after Complete: C 121 Data_Check (PacketRelayDataCheck)  S 126 Data_Check_OK, or 10000 Error
+///         (int length + UTF-8 text); C 105 Enter (header)  S 106 EnterOK
 ///   C 108 Ready (PacketGameReady) once the PVP world exists       S 109 Start (PacketGameStart) -> Game_Playing
 ///   C/S 110 Relay_Ready: ushort playerType, int turn, long value, int frameCnt, int cmdLength, cmd bytes
 ///         (the server forwards it to both players; a client skips its own)
@@ -391,7 +392,7 @@ public class GameNetworkManager : MonoBehaviour
 		SendPacket(PacketID.Pack_Relay_Ready, MakeRelayRecord(ePlayerType, nLockStepTurn, lValue, nFrameCnt, cmd));
 	}
 
-	public static byte[] MakeRelayRecord(ZALRANEXPlayerType ePlayerType, int nLockStepTurn, long lValue, int nFrameCnt, byte[] cmd)
+	static byte[] MakeRelayRecord(ZALRANEXPlayerType ePlayerType, int nLockStepTurn, long lValue, int nFrameCnt, byte[] cmd)
 	{
 		MemoryStream ms = new MemoryStream();
 		BinaryWriter bw = new BinaryWriter(ms);
@@ -539,7 +540,7 @@ public class GameNetworkManager : MonoBehaviour
 	/// <summary>
 	/// Handles one received packet on the main thread.
 	/// </summary>
-	public void OnPacket(byte[] packet)
+	void OnPacket(byte[] packet)
 	{
 		PacketID id = (PacketID)BitConverter.ToUInt16(packet, 0);
 		switch (id)

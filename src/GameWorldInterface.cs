@@ -66,8 +66,7 @@ public class GameWorldInterface : MonoBehaviour
 
 	/// <summary>
 	/// A PVP game against the AI the player chose (GlobalUserData.aiCode), with the player's PVP
-	/// deck; without a chosen AI both sides get the default decks and the second side is played by
-	/// the AI of the first AI deck.
+	/// deck; without a chosen AI the AI plays both sides.
 	/// </summary>
 	public void StartPVPWorld()
 	{
@@ -81,9 +80,24 @@ public class GameWorldInterface : MonoBehaviour
 		}
 		else
 		{
-			data = new GameWorldData(ZALRANEXPlayerType.Player1, lAICode);
+			// No match and no chosen AI: both sides are played by the AI, with the decks of the
+			// first AI of the table (or the default decks).
+			long lAutoAICode = GetFirstAICode();
+			data = new GameWorldData(ZALRANEXPlayerType.Player1, lAutoAICode);
+			data.m_listDeckData[(int)ZALRANEXPlayerType.Player1] = lAutoAICode > 0
+				? new DeckSaveData(ZALRANEXPlayerType.Player1, lAutoAICode)
+				: new DeckSaveData(ZALRANEXPlayerType.Player1, true);
 		}
 		StartGameWorld(world, data, ZALRANEXNetworkGamePlayType.Single, ZALRANEXGameMode.GamePVP, GameWorldUtil.FRAME_DURATION);
+	}
+
+	static long GetFirstAICode()
+	{
+		if (TableManager.Get() == null || TableManager.Get().m_AiInfoTable == null)
+			return -1;
+		foreach (long lCode in TableManager.Get().m_AiInfoTable.dataMap.Keys)
+			return lCode;
+		return -1;
 	}
 
 	/// <summary>Starts a world built by the caller (network match, PVE stage, test).</summary>

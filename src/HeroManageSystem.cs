@@ -38,10 +38,12 @@ public class HeroManageSystem
 	public int nRemainRecallCoolTime;
 
 	readonly HERO_STATE m_eAvailableState;
+	readonly GameWorld m_World;
 
 	public HeroManageSystem(ZALRANEXPlayerType ePlayerType, List<UnitCardData> listHero)
 	{
 		this.ePlayerType = ePlayerType;
+		m_World = GameWorld.Get();
 
 		bool bAI = listHero != null && listHero.Count > 0 && listHero[0].m_lAICode != 0;
 		bool bPVP = GameWorld.Get() != null && GameWorld.Get().m_eGameMode == ZALRANEXGameMode.GamePVP;
@@ -146,6 +148,10 @@ public class HeroManageSystem
 
 	public void WorldEventListener(WORLD_EVENT_TYPE eEventType, object param1, object param2)
 	{
+		// Events of a later world are not this system's.
+		if (GameWorld.Get() != m_World)
+			return;
+
 		switch (eEventType)
 		{
 			case WORLD_EVENT_TYPE.HERO_CREATE_COMMAND:

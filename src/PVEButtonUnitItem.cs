@@ -42,11 +42,6 @@ public class PVEButtonUnitItem : MonoBehaviour
 		m_Label_Count.text = string.Format(PVEUIString._unitcount, cardData.nQuantity);
 	}
 
-	public UnitCardData GetCardData()
-	{
-		return m_CardData;
-	}
-
 	public void OnClickUnit()
 	{
 		if (m_CardData == null || PVEMapManager.Get() == null)

@@ -20,9 +20,4 @@ public class PVEHeroTopItem : MonoBehaviour
 		if (m_HeroButton != null)
 			m_HeroButton.SetData(heroInfo, index);
 	}
-
-	public PVEButtonHeroItem GetHeroButton()
-	{
-		return m_HeroButton;
-	}
 }

@@ -30,7 +30,6 @@ public class PVEInfoManager
 		public PVEGameType gameType = PVEGameType.extermination;
 		public int startCost;		// mana the step starts with
 		public int enableCost;		// mana cap of the step
-		public long bossCode;		// 0: no boss
 		public List<MonsterSpawn> listMonster = new List<MonsterSpawn>();
 
 		public PVEGameType GetStepGameType()
@@ -120,11 +119,6 @@ public class PVEInfoManager
 		return m_nStageCode;
 	}
 
-	public bool IsSpecialStage()
-	{
-		return m_bSpecialStage;
-	}
-
 	public int GetAllStepCount()
 	{
 		return m_listStep.Count;
@@ -164,15 +158,9 @@ public class PVEInfoManager
 		STEPSTART = false;
 	}
 
-	public void ResetStep()
-	{
-		DoStep = 0;
-		STEPSTART = false;
-	}
-
 	/// <summary>
 	/// The step's mode, costs and monsters from the step table (row = step code):
-	/// { "code", "gameType" (PVEGameType), "startCost", "enableCost", "bossCode",
+	/// { "code", "gameType" (PVEGameType), "startCost", "enableCost",
 	///   "monsters": [ { "code", "count" } ] }. Without a row the step has the stage's monsters
 	/// (stageInfo.monsterUI, each in its monsterInfo.quantity) and the default costs.
 	/// </summary>
@@ -194,7 +182,6 @@ public class PVEInfoManager
 			info.gameType = (PVEGameType)ReadInt(row, "gameType", 0);
 			info.startCost = ReadInt(row, "startCost", info.startCost);
 			info.enableCost = ReadInt(row, "enableCost", info.enableCost);
-			info.bossCode = ReadLong(row, "bossCode", 0);
 			if (row.ContainsKey("monsters") && row["monsters"].IsArray)
 			{
 				LitJson.JsonData list = row["monsters"];

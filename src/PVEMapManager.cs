@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Positions of the current PVE step's map (PVEInfoManager.StepMapInfo) as Unity positions:
-/// where the player's units deploy, where monsters and the hero appear.
+/// where the player's units deploy and where the monsters appear.
 /// </summary>
 public class PVEMapManager
 {
@@ -35,10 +35,5 @@ public class PVEMapManager
 	public Vector3 GetMonsterPos()
 	{
 		return GetPos(1, new Vector3(15f, 0f, 0f));
-	}
-
-	public Vector3 GetHeroPos()
-	{
-		return GetPos(2, new Vector3(-18f, 0f, 0f));
 	}
 }

@@ -31,14 +31,15 @@ public static class UnityUtil
 		return obj != null ? obj.GetComponent<T>() : null;
 	}
 
+	// A child of any depth by name, or by a path ("a/b") below any descendant.
 	private static Transform FindChild(Transform parent, string name)
 	{
+		Transform hit = parent.Find(name);
+		if (hit != null)
+			return hit;
 		for (int i = 0; i < parent.childCount; ++i)
 		{
-			Transform child = parent.GetChild(i);
-			if (child.name == name)
-				return child;
-			Transform found = FindChild(child, name);
+			Transform found = FindChild(parent.GetChild(i), name);
 			if (found != null)
 				return found;
 		}

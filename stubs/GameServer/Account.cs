@@ -1,0 +1,72 @@
+// Stand-in for the game server's account record: one player's state, kept in memory in the client's own shapes.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Everything the server knows of one account. Fields use the reply structs of the game, so a route
+	/// copies them into its reply as they are.
+	/// </summary>
+	public class Account
+	{
+		public string Pid;
+		public int PlatformType;
+		public string Sid;
+		/// <summary>0 at the start of the tutorial; 100 once it is done (game/newenter answers it).</summary>
+		public int TutorialStep;
+		public int Push = 1;
+		public int NightPush = 1;
+		public long NextEquipId = 1;
+
+		public UserInfo User;
+		public GrowInfo Grow;
+		public List<DeckInfo> Decks = new List<DeckInfo>();
+		public List<EquipInfo> Equips = new List<EquipInfo>();
+		public List<HeroInfo> Heroes = new List<HeroInfo>();
+		public List<int> Units = new List<int>();
+		public List<UnitUpgrade> UnitUpgrades = new List<UnitUpgrade>();
+		public List<int> OpenChapters = new List<int>();
+		public List<int> OpenActs = new List<int>();
+		public List<int> OpenStages = new List<int>();
+		public List<int> ClearedStages = new List<int>();
+		public List<ItemInfo> Items = new List<ItemInfo>();
+		public List<Mail_Get> Mails = new List<Mail_Get>();
+		public List<SupplySlot> SupplySlots = new List<SupplySlot>();
+
+		public bool HasHero(long code)
+		{
+			return Heroes.Exists(h => h.c == code);
+		}
+
+		public int ItemCount(int code)
+		{
+			ItemInfo item = Items.Find(i => i.c == code);
+			return item.t;
+		}
+
+		/// <summary>Adds to an item stack (negative takes away); returns the new stack as the client stores it.</summary>
+		public ItemInfo AddItem(int code, int count)
+		{
+			int index = Items.FindIndex(i => i.c == code);
+			ItemInfo item = index >= 0 ? Items[index] : new ItemInfo { c = code, t = 0 };
+			item.t += count;
+			if (index >= 0)
+			{
+				if (item.t > 0) Items[index] = item;
+				else Items.RemoveAt(index);
+			}
+			else if (item.t > 0)
+			{
+				Items.Add(item);
+			}
+			return item;
+		}
+
+		public EquipInfo AddEquip(int code)
+		{
+			EquipInfo equip = new EquipInfo { q = NextEquipId++, c = code, l = 1, x = 0, b = 0 };
+			Equips.Add(equip);
+			return equip;
+		}
+	}
+}
