@@ -893,6 +893,9 @@ public class Entity : GameWorldObject
 		{
 			case STATE.NONE:
 				{
+					// Its own passives hold from this frame on, so it starts with the buffed full HP.
+					if (nCurHP == m_Parameter.GetData(EntityParameter.NAME.MaxHealthPoint))
+						nCurHP = GetParameterDataWithBuff(EntityParameter.NAME.MaxHealthPoint);
 					STATE eNext = m_eInitState != STATE.NONE ? m_eInitState : STATE.IDLE;
 					m_eInitState = STATE.NONE;
 					ChangeState(eNext);

@@ -578,6 +578,7 @@ public class LocalizationManager : MonoBehaviour
         {
             DontDestroyOnLoad(LanguageManager.Instance.gameObject);
         }
+        Initialized = true;
     }
 
     // ** 언어 읽기

@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A player's queue of unit cards to deploy (PVP). The front card is deployed at its summon position
-/// as soon as its player has the mana, the card is off cool down and the position is free.
+/// A player's queue of unit cards to deploy (PVP): the AI adds to it, and so does the user by playing
+/// a unit card. The front card is deployed at its summon position as soon as its player has the
+/// mana, the card is off cool down and the position is free.
 /// </summary>
 public class ProductionQueueSystem
 {
@@ -27,10 +28,29 @@ public class ProductionQueueSystem
 	readonly InGamePlayerManager m_PlayerManager;
 	public List<Item> listProductionQueue = new List<Item>();
 
+	readonly GameWorld m_World;
+
 	public ProductionQueueSystem(InGamePlayerManager playerManager)
 	{
 		m_PlayerManager = playerManager;
 		ePlayerType = playerManager.ePlayerType;
+		m_World = GameWorld.Get();
+		GameWorldEventManager.Get().AddListener(WORLD_EVENT_TYPE.UI_INPUT_UNIT_CREATE, WorldEventListener);
+	}
+
+	/// <summary>
+	/// A unit card played by the user (PVP) joins the queue at the summon position the user chose.
+	/// </summary>
+	public void WorldEventListener(WORLD_EVENT_TYPE eEventType, object param1, object param2)
+	{
+		if (eEventType != WORLD_EVENT_TYPE.UI_INPUT_UNIT_CREATE || GameWorld.Get() != m_World || m_World == null)
+			return;
+		if (m_World.m_eGameMode != ZALRANEXGameMode.GamePVP || m_World.eUserPlayerType != ePlayerType || m_World.bFrameSkipProcess)
+			return;
+		UnitCardData card = param2 as UnitCardData;
+		if (card == null || card.ePlayerType != ePlayerType)
+			return;
+		Add(card, m_World.GetGameManager().GetSummonPositon(ePlayerType));
 	}
 
 	public bool Add(UnitCardData cardData, SummonPositionManager.SummonPosition summonPosition)

@@ -7,6 +7,7 @@ public class TableTests
 	{
 		Frames.Boot();
 		TableManager.Get().immediateLoadingTable();
+		LocalizationManager.Instance.LoadLanguage();
 		RecvHeroInfo hero = new RecvHeroInfo(1002100, true);
 		Assert.True(Frames.Until(() => hero.GetData_FullName() != "1002100"));
 		Assert.Equal("Aldric", hero.GetData_FullName());

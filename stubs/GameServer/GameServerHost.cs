@@ -163,7 +163,11 @@ namespace GameServer
 				foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
 				{
 					foreach (RouteAttribute attr in method.GetCustomAttributes<RouteAttribute>())
+					{
+						if (routes.ContainsKey(attr.Path))
+							throw new InvalidOperationException("two routes for " + attr.Path);
 						routes[attr.Path] = new RouteEntry { Method = method, NoSession = attr.NoSession };
+					}
 				}
 			}
 			s_Routes = routes;
