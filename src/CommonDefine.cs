@@ -317,7 +317,7 @@ public static class CommonDefine
 		}
 
 		/// <summary>
-		/// Icon of a reward code: the resources (101 gold, 102 diamond, 103 elixir, 104 honor,
+		/// Icon of a reward code: the resources (101 gold, 102 elixir, 103 diamond, 104 honor,
 		/// 105 universal essence, 106 stamina) have their own, any other item is Icon_Item_code.
 		/// </summary>
 		public static string GetMailItemIconName(long code)
@@ -325,8 +325,8 @@ public static class CommonDefine
 			switch (code)
 			{
 				case 101: return "Icon_Gold";
-				case 102: return "Icon_Dia";
-				case 103: return "Icon_Elixir";
+				case 102: return "Icon_Elixir";
+				case 103: return "Icon_Dia";
 				case 104: return "Icon_Honor";
 				case 105: return "Icon_Essence";
 				case 106: return "Icon_Stamina";

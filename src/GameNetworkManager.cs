@@ -14,7 +14,7 @@ using UnityEngine;
 ///
 /// Packets (PacketID), C = this client, S = server:
 ///   C 100 Register (PacketRegister)             S 101 RegisterOK -> Room_Wait, lobby MatchConnectAfter
-///   C 103 Cancel (header)                       S 104 CancelOK -> disconnect
+///   C 103 Cancel (header)                       S 104 CancelOK -> disconnect, matching panel SearchingCancel
 ///   S 102 Complete: int length + UTF-8 JSON Recv_RoomComplete of the opponent (side = this client's
 ///         side, 0 Player1 / 1 Player2; seed shared) -> Game_Ready, matching panel SetMatching
 ///   S 107 Othercancel -> matching panel SearchingCancel
@@ -559,8 +559,6 @@ public class GameNetworkManager : MonoBehaviour
 				}
 				break;
 			case PacketID.Pack_CancelOK:
-				Disconnect();
-				break;
 			case PacketID.Pack_Othercancel:
 				{
 					Disconnect();

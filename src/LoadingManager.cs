@@ -45,7 +45,11 @@ public class LoadingManager : MonoBehaviour
 
 		m_Group_Login.SetActive(false);
 		m_Group_Loading.SetActive(true);
-		Patcher.m_Instance.CheckServerStart();
+		// The stored language (changed in settings) is loaded before metainfo, whose update
+		// messages it shows.
+		LocalizationManager.Instance.Restart();
+		LocalizationManager.Instance.ResetLanguage();
+		LocalizationManager.Instance.LoadLanguage(Patcher.m_Instance.CheckServerStart);
 	}
 
 	private IEnumerator LoadAfterScene()

@@ -13,8 +13,8 @@ public class UIPanel_Gacha_Result : UI_Panel
 	private const int CODE_GOLD = 101;
 	private const int CODE_ELIXIR = 102;
 	private const int CODE_DIAMOND = 103;
-	private const int CODE_ESSENCE = 104;
-	private const int CODE_HONOR = 105;
+	private const int CODE_ESSENCE = 105;
+	private const int CODE_HONOR = 104;
 
 	public GameObject m_Prefab_Item;
 	public Transform m_Transform_Grid;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Mailbox: row 0 is the rewarded-ad row, then one UIListItem_Mail per mail of RecvMailData. A
 /// row's button claims its mail; OnButton_RecvAll claims them all. The list is rebuilt when the
-/// mailbox arrives (Recv_Mail_Info) and after a claim (ResetSetting).
+/// mailbox arrives (Recv_Mail_Info); after a claim ResetSetting asks for it again.
 /// </summary>
 public class UIPanel_Mail : UI_Panel
 {
@@ -46,9 +46,10 @@ public class UIPanel_Mail : UI_Panel
 		RefreshSetting();
 	}
 
+	/// <summary>After a claim: the mailbox is asked again, and its reply (Recv_Mail_Info) rebuilds the list.</summary>
 	public void ResetSetting()
 	{
-		RefreshSetting();
+		WebPacketManager.Instance.Send_Packet_Mail_Get();
 	}
 
 	public void OnButton_RecvAll()

@@ -32,6 +32,28 @@ namespace GameServer
 		public List<ItemInfo> Items = new List<ItemInfo>();
 		public List<Mail_Get> Mails = new List<Mail_Get>();
 		public List<SupplySlot> SupplySlots = new List<SupplySlot>();
+		/// <summary>Unit code to the time (Unix seconds) its upgrade ends; UnitUpgrades' r is the seconds left when sent.</summary>
+		public Dictionary<long, long> UnitUpgradeEnds = new Dictionary<long, long>();
+		/// <summary>The stage entered and not yet exited (stage/enter, stage/spenter): its sequence id (0: none) and code.</summary>
+		public long StageSeq;
+		public int StageCode;
+		public long NextStageSeq = 1;
+		/// <summary>Supply slot number to the time (Unix seconds) its supply is done; draws and supplies started so far (they pick the next reward row).</summary>
+		public Dictionary<int, long> SupplyEnds = new Dictionary<int, long>();
+		public int Supplies;
+		public int Draws;
+		/// <summary>Limited shop products bought (c code, b count).</summary>
+		public List<LimitShop> ShopLimits = new List<LimitShop>();
+		/// <summary>Mission code to its progress count; missions whose reward was taken.</summary>
+		public Dictionary<int, int> MissionCounts = new Dictionary<int, int>();
+		public List<int> MissionsTaken = new List<int>();
+		/// <summary>Rewarded-ad views (nt next view time, vc views); sign-in ids linked ("ptype:pid").</summary>
+		public AdsView Ads;
+		public List<string> SocialIds = new List<string>();
+		/// <summary>The welcome mail was put in the mailbox (MailRoutes, at the first mailbox/get).</summary>
+		public bool WelcomeMailSent;
+		/// <summary>PVP record (pvp/lobby; the match server's Gameover changes it, PvpRecord).</summary>
+		public PvpInfo Pvp;
 
 		public bool HasHero(long code)
 		{

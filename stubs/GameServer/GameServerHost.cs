@@ -28,6 +28,7 @@ namespace GameServer
 
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly object m_Gate = new object();
+		MatchServer m_Match;
 
 		public int Port { get; private set; }
 		public AccountStore Accounts { get; } = new AccountStore();
@@ -40,6 +41,7 @@ namespace GameServer
 			host.Port = port > 0 ? port : FreePort();
 			host.m_Listener.Prefixes.Add("http://127.0.0.1:" + host.Port + "/");
 			host.m_Listener.Start();
+			host.m_Match = MatchServer.Start(host.Accounts, port > 0 ? port + 100 : 0, line => host.Log?.Invoke(line));
 			Task.Run(host.Loop);
 			return host;
 		}
@@ -55,6 +57,7 @@ namespace GameServer
 
 		public void Stop()
 		{
+			m_Match.Stop();
 			if (m_Listener.IsListening)
 				m_Listener.Stop();
 			m_Listener.Close();

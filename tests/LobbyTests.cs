@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// The lobby's jobs (Step 9) through the game's own panels against the server stand-in.
+public class LobbyTests
+{
+	/// The account of id on the stand-in, made before the login so a test can set its state.
+	static Account Prepare(Session s, string id)
+	{
+		return s.Server.Accounts.Login(1, id);
+	}
+
+	/// The active components of type T, in the order the world holds them (list rows).
+	static List<T> All<T>() where T : Component
+	{
+		List<T> list = new List<T>();
+		foreach (Component c in EngineHost.AllComponents(false))
+			if (c is T && c.gameObject.activeInHierarchy)
+				list.Add((T)c);
+		return list;
+	}
+
+	static bool Toast(int key)
+	{
+		UIPanel_ToastNotice toast = Session.Find<UIPanel_ToastNotice>();
+		return toast != null && toast.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(key);
+	}
+
+	static void Wait(float seconds)
+	{
+		Frames.Until(() => false, seconds);
+	}
+
+	[Fact]
+	public void LobbyEntryLoadsMailMissionsAndSupplyIntoTheTopBar()
+	{
+		using (Session s = new Session())
+		{
+			s.LoginToMainMenu("lobby-1");
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMailData.m_Mail_List.Count == 1));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
+			Assert.NotEmpty(DataManager.Instance.m_RecvSupplyData.m_ListSupplyItemInfo);
+			// No notice, attendance or new season: no pop-up over the main menu.
+			Assert.False(UI.IsVisiblePanel<UIPanel_Notice>() || UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
+			Assert.Contains(All<UILabel>(), l => l.text == "10,000");
+		}
+	}
+
+	[Fact]
+	public void GrowGoldIsCollectedAndNoStoredElixirShowsItsToast()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "grow-1");
+			a.Grow.gold = 300;
+			s.LoginToMainMenu("grow-1");
+			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Gold();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10300));
+			Assert.Equal(10300, a.User.gold);
+
+			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Elixir();
+			Assert.True(Frames.Until(() => Toast(20050)));
+			Assert.Equal(5000, a.User.elx);
+		}
+	}
+
+	[Fact]
+	public void ProfileNameIsSavedAndANameWithASpaceShowsItsToast()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "name-1");
+			s.LoginToMainMenu("name-1");
+			UI.SetVisiblePanel<UIPanel_SetUserName>(true);
+			UIPanel_SetUserName panel = null;
+			Assert.True(Frames.Until(() => (panel = Session.Find<UIPanel_SetUserName>()) != null));
+			panel.m_Input_Name.value = "a b";
+			panel.OnButton_Change();
+			Assert.True(Frames.Until(() => Toast(20402)));
+
+			panel.m_Input_Name.value = "Newname";
+			panel.OnButton_Change();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_strUserName == "Newname"));
+			Assert.Equal("Newname", a.User.name);
+		}
+	}
+
+	[Fact]
+	public void ShopDiamondPurchaseChangesTheAccountAndTooFewDiamondsShowsItsToast()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "shop-1");
+			a.User.dia = 60;
+			s.LoginToMainMenu("shop-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Shop();
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
+			// The resource tab: dShopInfo 620001, 5000 gold for 50 diamonds.
+			Session.Find<UIPanel_Shop>().OnButton_Resource();
+			Session.Find<UIListItem_Shop>().OnButton_Buy();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
+			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nCash == 10));
+			Assert.Equal(15000, a.User.gold);
+
+			Session.Find<UIListItem_Shop>().OnButton_Buy();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
+			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Assert.True(Frames.Until(() => Toast(740)));
+			Assert.Equal(10, a.User.dia);
+		}
+	}
+
+	[Fact]
+	public void RealMoneyPurchaseFailsUnpaidAndGrantsNothing()
+	{
+		// The game keeps its store controller in static fields (one per app run); this world's
+		// InAppPurchaser must start its own, not answer to an earlier test's.
+		foreach (string name in new[] { "storeController", "extensionProvider" })
+			typeof(InAppPurchaser).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "cash-1");
+			s.LoginToMainMenu("cash-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Shop();
+			// The diamond tab: cShopInfo, paid with real money through the billing stand-in.
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
+			Session.Find<UIListItem_Shop>().OnButton_Buy();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
+			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+			Wait(0.5f);
+			Assert.Equal(500, a.User.dia);
+			Assert.Equal(500, DataManager.Instance.m_RecvUserData.m_nCash);
+		}
+	}
+
+	[Fact]
+	public void SupplyRequestStartsASlotAndTooLittleGoldShowsItsToast()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "supply-1");
+			a.User.gold = 600;
+			s.LoginToMainMenu("supply-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Rune();
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Supply>() != null));
+			Session.Find<UIPanel_Supply>().OnButton_Normal();
+			Session.Find<UIListItem_Supply>().OnButton_SupplyRequest();
+			Assert.True(Frames.Until(() => a.SupplySlots.Exists(x => x.r != 0)));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 100));
+
+			Session.Find<UIListItem_Supply>().OnButton_SupplyRequest();
+			Assert.True(Frames.Until(() => Toast(20045)));
+			Assert.Single(a.SupplySlots.FindAll(x => x.r != 0));
+		}
+	}
+
+	[Fact]
+	public void MailClaimReachesTheAccount()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "mail-1");
+			s.LoginToMainMenu("mail-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Post();
+			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 2));
+			All<UIListItem_Mail>()[1].OnButton_Recv();
+			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 1));
+			Assert.Equal(11000, a.User.gold);
+			Assert.Equal(550, DataManager.Instance.m_RecvUserData.m_nCash);
+			Assert.Empty(a.Mails);
+		}
+	}
+
+	[Fact]
+	public void NoAdAvailableShowsItsMessageAndStillReportsTheView()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "ads-1");
+			s.LoginToMainMenu("ads-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Post();
+			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 2));
+			All<UIListItem_Mail>()[0].OnButton_ViewAds();
+			Assert.True(Frames.Until(() => a.Ads.vc == 1));
+			Assert.Equal(10000 + SocialRoutes.AdGold, a.User.gold);
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+		}
+	}
+
+	[Fact]
+	public void MissionRewardIsTakenAndAnUnfinishedMissionIsRefused()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "mission-1");
+			a.MissionCounts[9700001] = 3;
+			s.LoginToMainMenu("mission-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Mission();
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Mission>() != null));
+			UIPanel_Mission panel = Session.Find<UIPanel_Mission>();
+			RecvMissionInfo done = DataManager.Instance.m_RecvMissionData.m_List_Daily.Find(m => m.m_nCode == 9700001);
+			RecvMissionInfo open = DataManager.Instance.m_RecvMissionData.m_List_Daily.Find(m => m.m_nCode == 9700002);
+			Assert.True(done.m_bCompelete);
+			panel.RequestMissionComplete(open);
+			panel.RequestMissionComplete(done);
+			Assert.True(Frames.Until(() => a.MissionsTaken.Contains(9700001)));
+			Assert.DoesNotContain(9700002, a.MissionsTaken);
+			Assert.Equal(10500, a.User.gold);
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10500));
+		}
+	}
+
+	[Fact]
+	public void RankingListsTheAccount()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "rank-1");
+			a.User.hnr = 120;
+			s.LoginToMainMenu("rank-1");
+			UI.SetVisiblePanel<UIPanel_PVPRanking>(true);
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_PVPRanking>() != null));
+			Assert.Contains(All<UILabel>(), l => l.text == "rank-1");
+		}
+	}
+
+	[Fact]
+	public void PushSettingReachesTheServer()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "setting-1");
+			s.LoginToMainMenu("setting-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Option();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
+			Session.Find<UIPanel_Setting>().OnButton_Tab_Notice();
+			Session.Find<UIPanel_Setting>().OnButton_Push_OFF();
+			Assert.True(Frames.Until(() => a.Push == 0));
+			Assert.Equal(0, OptionManager.Push);
+		}
+	}
+
+	[Fact]
+	public void GoogleLinkNotSignedInShowsTheMessageAndASignedInUserLinks()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "social-1");
+			s.LoginToMainMenu("social-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Option();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
+			UIPanel_Setting setting = Session.Find<UIPanel_Setting>();
+			setting.AuthCallBack_Google("erro");
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+			Assert.Empty(a.SocialIds);
+
+			setting.AuthCallBack_Google("g-42");
+			Assert.True(Frames.Until(() => a.SocialIds.Contains("20:g-42")));
+		}
+	}
+
+	[Fact]
+	public void CheatPanelAddsGoldAndAnEmptyEntryIsRefused()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "cheat-1");
+			s.LoginToMainMenu("cheat-1");
+			UI.SetVisiblePanel<UIPanel_AddItem>(true);
+			UIPanel_AddItem panel = null;
+			Assert.True(Frames.Until(() => (panel = Session.Find<UIPanel_AddItem>()) != null));
+			panel.m_Input_Gold.value = string.Empty;
+			panel.OnButton_AddGold();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+
+			panel.m_Input_Gold.value = "777";
+			panel.OnButton_AddGold();
+			Assert.True(Frames.Until(() => a.User.gold == 10777));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10777));
+		}
+	}
+}
