@@ -781,7 +781,8 @@ public class Entity : GameWorldObject
 					if (ettTarget != null && !IsInAttackRange(ettTarget))
 					{
 						goal = ettTarget.Position;
-						nStopDistance = GetAttackRange() + ettTarget.nCollisionSize;
+						// Distance rounds down: stop only strictly inside the range IsInAttackRange checks.
+						nStopDistance = GetAttackRange() + ettTarget.nCollisionSize - 1;
 					}
 				}
 				break;

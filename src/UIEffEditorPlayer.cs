@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -82,9 +84,29 @@ public class UIEffEditorPlayer
 			action.is_done = 1;
 			play.action_num++;
 			playing = true;
+			if (string.IsNullOrEmpty(action.funtion_name) == false)
+				CallFunction(action);
 		}
 		if (playing == false)
 			m_Play = false;
 		return playing;
+	}
+
+	/// <summary>
+	/// A named action calls that method of the tutorial's UI; its parameters come from f_value1.. as
+	/// floats (TutorialUi.MakeUnitP2).
+	/// </summary>
+	private static void CallFunction(EffPlay action)
+	{
+		TutorialUi ui = TutorialUi.Get();
+		MethodInfo method = ui != null ? ui.GetType().GetMethod(action.funtion_name) : null;
+		if (method == null)
+			return;
+		float[] values = { action.f_value1, action.f_value2, action.f_value3, action.f_value4, action.f_value5, action.f_value6, action.f_value7, action.f_value8, action.f_value9 };
+		ParameterInfo[] pars = method.GetParameters();
+		object[] args = new object[pars.Length];
+		for (int i = 0; i < pars.Length && i < values.Length; i++)
+			args[i] = pars[i].ParameterType.IsPrimitive ? Convert.ChangeType(values[i], pars[i].ParameterType) : null;
+		method.Invoke(ui, args);
 	}
 }

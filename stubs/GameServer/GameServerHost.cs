@@ -15,6 +15,7 @@ namespace GameServer
 	/// or Dispose(). GET paths are the CDN (Cdn); any other request is an API call: the path's segments,
 	/// slashes merged and a leading "login" (the game base path) dropped, start with "category/api", answered
 	/// by the [Route] method of that name with its reply as JSON. Requests are handled one at a time.
+	/// Start also starts the PVP match server (MatchServer) on port + 100 (a free port for 0).
 	/// </summary>
 	public sealed class GameServerHost : IDisposable
 	{
