@@ -71,6 +71,12 @@ public class PVEGame : MonoBehaviour
 		GameWorldInterface worldInterface = GameWorldInterface.Get();
 		if (worldInterface == null || worldInterface.World != null)
 			return;
+		// Without the game's data (ScenePVE loaded on its own) there is no deck to play.
+		if (DataManager.Instance == null || DataManager.Instance.m_PVE_DeckData == null)
+		{
+			Debug.LogWarning("PVEGame: no PVE deck, the stage does not start");
+			return;
+		}
 
 		GameWorld world = new GameWorld(ZALRANEXGameMode.GamePVE);
 		GameWorldData data = new GameWorldData(DataManager.Instance.m_PVE_DeckData, 1, new UseDeckData(), 1, 2, Random.Range(0, 10000), ZALRANEXPlayerType.Player1);
@@ -232,6 +238,7 @@ public class PVEGame : MonoBehaviour
 				++m_nSpawnPending;
 			}
 		}
+		Debug.Log(string.Format("PVE stage {0} step {1}/{2}: {3} monsters", PveInfo.GetStageCode(), PveInfo.DoStep + 1, PveInfo.GetAllStepCount(), m_nSpawnPending));
 	}
 
 	/// <summary>
@@ -265,6 +272,7 @@ public class PVEGame : MonoBehaviour
 
 		pveResultValue = win ? PVEEND.VICTORY : PVEEND.DEFEAT;
 		STEPACTION = StepAction.PVERESULT;
+		Debug.Log("PVE battle over: " + pveResultValue);
 		GameWorldEventManager.Get().PostNotification(WORLD_EVENT_TYPE.GAME_STATE_SWITCH, GameManager.GameState.GAMEOVER);
 
 		if (GameWorld.Get()._singleTestMode || WebPacketManager.Instance == null)

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The heroes the account owns. Setting a hero also tells RecvEquipData who wears which piece.
+/// The heroes of the account, and the heroes not owned yet (m_Is_Have false). Setting a hero also tells
+/// RecvEquipData who wears which piece.
 /// </summary>
 public class RecvHeroData
 {
@@ -25,6 +26,13 @@ public class RecvHeroData
 			return;
 		for (int i = 0; i < heroes.Count; ++i)
 			SetData(heroes[i]);
+		// The heroes not owned are listed too (m_Is_Have false), one a line at its first enchant:
+		// the lists show them after the owned ones, and UITooltip_HeroInfo makes them from tokens.
+		foreach (heroInfo row in TableManager.Get().m_HeroInfoTable.dataMap.Values)
+		{
+			if (row.enhanced <= 1 && GetRecvHeroInfo_PrtCode(row.prtHeroCode) == null)
+				m_ListRecvHeroInfo.Add(new RecvHeroInfo(row.code, false));
+		}
 	}
 
 	/// <summary>
@@ -38,7 +46,10 @@ public class RecvHeroData
 
 		RecvHeroInfo info = GetRecvHeroInfo(hero.c);
 		if (info != null)
+		{
 			info.SetData(hero);
+			info.m_Is_Have = true;
+		}
 		else
 		{
 			info = new RecvHeroInfo(hero);
@@ -87,7 +98,7 @@ public class RecvHeroData
 	{
 		for (int i = 0; i < m_ListRecvHeroInfo.Count; ++i)
 		{
-			if (m_ListRecvHeroInfo[i].GetData_PrtCode() == prtCode)
+			if (m_ListRecvHeroInfo[i].m_Is_Have && m_ListRecvHeroInfo[i].GetData_PrtCode() == prtCode)
 				return m_ListRecvHeroInfo[i];
 		}
 		return null;

@@ -149,6 +149,18 @@ public class UIPanel_Gacha_Result : UI_Panel
 		List<HeroInfo> heroes = new List<HeroInfo>();
 		heroes.Add(hero);
 		SetData(heroes, false);
+		m_BackToHeroManage = true;
+	}
+
+	// A make hides the hero screen under this panel (Recv_Packet_Hero_Make); closing brings it back.
+	private bool m_BackToHeroManage = false;
+
+	public override void OnButtonClose()
+	{
+		SetVisible(false);
+		if (m_BackToHeroManage)
+			UI.SetVisiblePanel<UIPanel_HeroManage>(true);
+		m_BackToHeroManage = false;
 	}
 
 	/// <summary>

@@ -49,6 +49,54 @@ public class LobbyTests
 		}
 	}
 
+	/// The stand-in's game/lobby gives no attendance and getall no notice yet (LobbyRoutes and
+	/// LoginRoutes are Step 7's): this lobby reply is written by Reply as the stand-in writes its
+	/// replies, and goes through the game's own handler.
+	static string LobbyReply(int attendOrder, int newSeasonGrade)
+	{
+		List<AttendanceInfo> attends = new List<AttendanceInfo>();
+		if (attendOrder > 0)
+			attends.Add(new AttendanceInfo { c = 9500001, o = attendOrder, r = 9510000 + attendOrder });
+		return Reply.ToJson(new Recv_MainLobby { rs = ResultCode.Success, sys = Reply.Sys(0), newssgrade = newSeasonGrade, adv = new AdsView { nt = (int)Reply.Now() }, attends = attends });
+	}
+
+	[Fact]
+	public void NoticeComesBeforeAttendanceAndAnImagelessNoticeIsSkipped()
+	{
+		using (Session s = new Session())
+		{
+			s.LoginToMainMenu("notice-1");
+			DataManager.Instance.m_RecvUserData.SetNotice(new List<NoticeInfo>
+			{
+				new NoticeInfo { c = 1, o = 1, i = string.Empty, l = 0 },
+				new NoticeInfo { c = 2, o = 2, i = "http://cdn.example/Notice/event", l = 0 },
+			});
+			WebPacketManager.Instance.Recv_Packet_MainLobby(LobbyReply(2, 0));
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
+			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>());
+
+			Session.Find<UIPanel_Notice>().OnButton_Click();
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Attendance>()));
+			Assert.True(DataManager.Instance.m_RecvUserData.m_ViewNotice);
+		}
+	}
+
+	[Fact]
+	public void AttendanceNextLeadsToTheNewSeason()
+	{
+		using (Session s = new Session())
+		{
+			s.LoginToMainMenu("attend-1");
+			WebPacketManager.Instance.Recv_Packet_MainLobby(LobbyReply(3, 2));
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Attendance>() != null));
+			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
+
+			Session.Find<UIPanel_Attendance>().OnButton_Next();
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
+			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>());
+		}
+	}
+
 	[Fact]
 	public void GrowGoldIsCollectedAndNoStoredElixirShowsItsToast()
 	{
@@ -135,6 +183,23 @@ public class LobbyTests
 			Wait(0.5f);
 			Assert.Equal(500, a.User.dia);
 			Assert.Equal(500, DataManager.Instance.m_RecvUserData.m_nCash);
+		}
+	}
+
+	[Fact]
+	public void SavedReceiptIsSentAgainWhenTheShopOpens()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "receipt-1");
+			s.LoginToMainMenu("receipt-1");
+			// A paid purchase whose report did not reach the server left its receipt behind.
+			InAppPurchaser.Get().MakeReceipt(new InAppPurchaser.ReceiptSave { code = 610001, id = "versus1000", Receipt = "{\"orderId\":\"GPA.1\"}" });
+			Session.Find<UIPanel_MainUI>().OnButton_Shop();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			Assert.True(Frames.Until(() => a.User.dia == 600));
+			Assert.True(Frames.Until(() => !InAppPurchaser.Get().CheckSaveReceipt()));
 		}
 	}
 
@@ -254,13 +319,26 @@ public class LobbyTests
 			s.LoginToMainMenu("social-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Option();
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
-			UIPanel_Setting setting = Session.Find<UIPanel_Setting>();
-			setting.AuthCallBack_Google("erro");
-			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+			Session.Find<UIPanel_Setting>().OnButton_Tab_Account();
+			Session.Find<UIPanel_Setting>().OnButton_Google_ON();
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			// Not signed in: the code's own message (20091), nothing linked.
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null && Session.Find<UIPanel_Message>().m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20091)));
+			Session.Find<UIPanel_Message>().OnButton_OK();
 			Assert.Empty(a.SocialIds);
 
-			setting.AuthCallBack_Google("g-42");
-			Assert.True(Frames.Until(() => a.SocialIds.Contains("20:g-42")));
+			GooglePlayGames.PlayGamesPlatform.TestSignIn("g-42", "Tester");
+			try
+			{
+				Session.Find<UIPanel_Setting>().OnButton_Google_ON();
+				Session.Find<UIPanel_Message>().OnButton_OK();
+				Assert.True(Frames.Until(() => a.SocialIds.Contains("20:g-42")));
+				Assert.True(Frames.Until(() => OptionManager.Account_Google == "g-42"));
+			}
+			finally
+			{
+				GooglePlayGames.PlayGamesPlatform.TestSignIn(null, null);
+			}
 		}
 	}
 

@@ -47,16 +47,39 @@ namespace GameServer
 			return new Recv_Hero_SetEquip { rs = ResultCode.Success, sys = req.Sys(), hero = a.Heroes[index], equip = new List<EquipInfo>() };
 		}
 
-		/// <summary>hero/settalent (Hero_SetTalent): the hero's talent becomes the talent code sent.</summary>
+		/// <summary>
+		/// hero/settalent (Hero_SetTalent): the hero's talent becomes the code sent: a talentInfo row for
+		/// its cost (the gold of the next point, as UIPanel_HeroTemper_Upgrade shows it), or a passive
+		/// skill of the hero for commonInfo 31 gold and 32 elixir (UIPanel_ChangeTemper).
+		/// </summary>
 		[Route("hero/settalent")]
 		static object SetTalent(RouteRequest req)
 		{
 			Hero_SetTalent body = req.Read<Hero_SetTalent>();
 			Account a = req.Account;
 			int index = FindHero(a, body.code);
-			if (index < 0 || !TableData.Has("talentInfo", body.tCode))
-				return req.Error(ServerError.UnknownCode, "unknown hero or talent");
+			if (index < 0)
+				return req.Error(ServerError.UnknownCode, "unknown hero");
 			HeroInfo hero = a.Heroes[index];
+			List<Fee> fee = new List<Fee>();
+			JsonData talent = TableData.Find("talentInfo", body.tCode);
+			JsonData skills = TableData.Find("heroInfo", hero.c)["passiveSkill"];
+			if (talent != null)
+			{
+				int level = hero.t == body.tCode ? 1 : 0;
+				if (level < talent["cost"].Count)
+					fee.Add(Fee.Create(Gold, (int)talent["cost"][level]));
+			}
+			else if (HasCode(skills, body.tCode))
+			{
+				fee.Add(Fee.Create(Gold, (int)CommonParam(31)));
+				fee.Add(Fee.Create(Elixir, (int)CommonParam(32)));
+			}
+			else
+				return req.Error(ServerError.UnknownCode, "unknown talent");
+			object refused = Pay(req, fee);
+			if (refused != null)
+				return refused;
 			hero.t = (int)body.tCode;
 			a.Heroes[index] = hero;
 			return new Recv_Hero_SetTalent { rs = ResultCode.Success, sys = req.Sys(), hero = hero };
@@ -144,6 +167,16 @@ namespace GameServer
 			if (index < 0)
 				index = a.Heroes.FindIndex(h => TableData.Long(TableData.Find("heroInfo", h.c), "prtHeroCode") == code);
 			return index;
+		}
+
+		static bool HasCode(JsonData list, long code)
+		{
+			for (int i = 0; list != null && list.IsArray && i < list.Count; i++)
+			{
+				if ((list[i].IsInt ? (int)list[i] : list[i].IsLong ? (long)list[i] : 0) == code)
+					return true;
+			}
+			return false;
 		}
 
 		static long GetSlot(HeroInfo hero, int slot)
