@@ -214,13 +214,14 @@ public class UIPanel_Mission : UI_Panel
     }
 
     /// <summary>
-    /// Daily cells are numbered from 1 (i + 1), while season and achievement cells use i as is.
+    /// Daily cells are numbered from 1 (i + 1) after the ad row 0, while season and achievement cells use i as is.
     /// Closed entries are skipped, so the numbers can have gaps.
     /// </summary>
     void SetList_Daily()
     {
         ResetPos();
         m_Grid_Mission.ClearItem();
+        m_Grid_Mission.AddItem(new UIListItem_MissionCellData(0, null, true));
 
         for (int i = 0; i < DataManager.Instance.m_RecvMissionData.m_List_Daily.Count; i++)
         {
