@@ -71,12 +71,12 @@ public static class CommonDefine
 	}
 
 	/// <summary>
-	/// Item codes used as awards (supply tickets).
+	/// Item codes used as awards (supply tickets: 201 gold ticket, 203 instant ticket, as UIListItem_Supply sends them).
 	/// </summary>
 	public class IGAwardType
 	{
-		public static readonly IGAwardType GoldTicket           = new IGAwardType(7000001);
-		public static readonly IGAwardType ImmediatelyComplete  = new IGAwardType(7000002);
+		public static readonly IGAwardType GoldTicket           = new IGAwardType(201);
+		public static readonly IGAwardType ImmediatelyComplete  = new IGAwardType(203);
 
 		readonly int m_nCode;
 

@@ -36,7 +36,7 @@ public static class PVEPath
 
 	// PVEInGameUI: bottom
 	public static string _heroskilltween				= "Bottom/Skill";
-	public static string _heroskillitem				= "Bottom/Skill/HeroSkill_";	// + 1..3
+	public static string _heroskillitem				= "Bottom/Skill/Button_Hero_Skill_";	// + 1..3 (PVEHeroSkill.OnClickSkill reads the index off this name)
 	public static string _skilldesc					= "Bottom/SkillDesc";
 	public static string _unitgrid						= "Bottom/UnitGrid";
 	public static string _unitnone						= "Bottom/UnitNone/Slot_";	// + 0..5

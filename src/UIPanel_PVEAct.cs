@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The stages of one chapter (stage codes whose first two digits, the act, divided by ten give the
 /// chapter), one UIListItem_PVEStage each; a row opens UIPanel_PVEStage. The stage-enter reply
-/// reaches this panel (Callback_BattleStart) and goes on to the stage panel that sent it.
+/// reaches this panel (Callback_BattleStart) and goes on to the stage panel that sent it. Once the
+/// rows are set the cloud transition that led here parts (UIPanel_Cloud.Cloud_MoverOut).
 /// </summary>
 public class UIPanel_PVEAct : UI_Panel
 {
@@ -46,6 +47,13 @@ public class UIPanel_PVEAct : UI_Panel
 			m_Grid.AddItem(new UIListItem_PVEStageCellData(i, info));
 		}
 		m_Grid.UpdateAllCellData();
+
+		// The clouds that covered the way here (UIPanel_Cloud.Cloud_MoveIn) part again.
+		UI.GetPanel<UIPanel_Cloud>((cloud) =>
+		{
+			if (cloud != null && cloud.IsVisible())
+				cloud.Cloud_MoverOut();
+		});
 	}
 
 	/// <summary>

@@ -129,16 +129,17 @@ namespace GameServer
 			return new Recv_Hero_Upgrade { rs = ResultCode.Success, sys = req.Sys(), hero = hero, items = new List<ItemInfo> { item }, decks = a.Decks, user = Props(a) };
 		}
 
-		/// <summary>hero/exchange (Hero_Exchange): the tokens sent become essence, TokenToEssence tokens for one.</summary>
+		/// <summary>hero/exchange (Hero_Exchange): the tokens sent become essence, TokenToEssence tokens for one; fewer are refused.</summary>
 		[Route("hero/exchange")]
 		static object Exchange(RouteRequest req)
 		{
 			Hero_Exchange body = req.Read<Hero_Exchange>();
 			Account a = req.Account;
-			if (body.tokenCount <= 0 || a.ItemCount((int)body.tokenCode) < body.tokenCount)
-				return req.Error(ServerError.NotEnoughItem, "not enough tokens");
+			int essence = body.tokenCount / System.Math.Max(1, (int)CommonParam(111));
+			if (essence <= 0 || a.ItemCount((int)body.tokenCode) < body.tokenCount)
+				return req.Error(ServerError.NotEnoughItem, "not enough tokens for one essence");
 			ItemInfo item = a.AddItem((int)body.tokenCode, -body.tokenCount);
-			a.User.ess += body.tokenCount / System.Math.Max(1, (int)CommonParam(111));
+			a.User.ess += essence;
 			return new Recv_Hero_Exchange { rs = ResultCode.Success, sys = req.Sys(), items = new List<ItemInfo> { item }, user = Props(a) };
 		}
 

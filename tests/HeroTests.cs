@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// Heroes, equipment, units and decks (Step 8) through the game's own panels against the server stand-in.
+public class HeroTests
+{
+	/// The account of id on the stand-in, made before the login so a test can set its state.
+	static Account Prepare(Session s, string id)
+	{
+		return s.Server.Accounts.Login(1, id);
+	}
+
+	/// The active components of type T, in the order the world holds them (list rows).
+	static List<T> All<T>() where T : Component
+	{
+		List<T> list = new List<T>();
+		foreach (Component c in EngineHost.AllComponents(false))
+			if (c is T && c.gameObject.activeInHierarchy)
+				list.Add((T)c);
+		return list;
+	}
+
+	/// The index-th active row of type T, once the list has built it.
+	static T Row<T>(int index) where T : Component
+	{
+		Assert.True(Frames.Until(() => All<T>().Count > index), typeof(T).Name + "[" + index + "] did not show");
+		return All<T>()[index];
+	}
+
+	static string Text(long key)
+	{
+		return LocalizationManager.Instance.GetTextValue(key);
+	}
+
+	static bool Toast(int key)
+	{
+		UIPanel_ToastNotice toast = Session.Find<UIPanel_ToastNotice>();
+		return toast != null && toast.m_Label_Message.text == Text(key);
+	}
+
+	static bool Box(string text)
+	{
+		UIPanel_Message box = Session.Find<UIPanel_Message>();
+		return box != null && box.m_Label_Message.text == text;
+	}
+
+	static T Open<T>() where T : UI_Panel
+	{
+		Assert.True(Frames.Until(() => UI.IsVisiblePanel<T>()), typeof(T).Name + " did not open");
+		// The panel fills itself in its first frames.
+		Frames.Until(() => false, 0.3f);
+		return UI.GetPanel<T>();
+	}
+
+	static UIPanel_HeroManage OpenHeroes(Session s, string id)
+	{
+		s.LoginToMainMenu(id);
+		Session.Find<UIPanel_MainUI>().OnButton_Hero();
+		return Open<UIPanel_HeroManage>();
+	}
+
+	[Fact]
+	public void RosterListsHeroesNotOwnedAndARowShowsItsDetail()
+	{
+		using (Session s = new Session())
+		{
+			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-1");
+			Assert.Contains(DataManager.Instance.m_RecvHeroData.m_ListRecvHeroInfo, h => !h.m_Is_Have);
+			Row<UIListItem_Hero>(1).OnButton_HeroInfo();
+			heroes.OnButton_HeroDetail();
+			Assert.Equal(heroes.GetHeroInfo().GetData_FullName(), Open<UIPanel_Tooltip_Hero>().m_Label_Name.text);
+		}
+	}
+
+	[Fact]
+	public void EquipReachesTheServerAndWearingItAgainIsRefused()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "hero-2");
+			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-2");
+			long hero = heroes.GetHeroInfo().m_nCode;
+			heroes.OnButton_Weapon();
+			Row<UIListItem_Equip>(0).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Equip();
+			Assert.True(Frames.Until(() => a.Heroes.Find(h => h.c == hero).e1 != 0));
+			Assert.True(Frames.Until(() => heroes.GetHeroInfo().GetItemEquipCode(1) != 0));
+
+			Row<UISlotItem_HeroEquip>(0).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Equip();
+			Assert.True(Frames.Until(() => Box(Text(20054))));
+		}
+	}
+
+	[Fact]
+	public void TokensMakeAHeroAndTooFewShowTheMessage()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "hero-3");
+			a.AddItem(6007100, 10);
+			a.AddItem(6010100, 5);
+			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-3");
+			heroes.SetHeroInfo(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(1010100), false);
+			Session.Find<UITooltip_HeroInfo>().OnButton_HeroMake();
+			Assert.True(Frames.Until(() => Box(Text(315))));
+			Assert.False(a.HasHero(1010100));
+
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			heroes.SetHeroInfo(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(1007100), false);
+			Session.Find<UITooltip_HeroInfo>().OnButton_HeroMake();
+			Open<UIPanel_Gacha_Result>();
+			Assert.True(a.HasHero(1007100));
+			Assert.Equal(0, a.ItemCount(6007100));
+			Assert.True(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(1007100).m_Is_Have);
+		}
+	}
+
+	[Fact]
+	public void EnchantWithoutGoldShowsItsToastAndTokensBecomeEssence()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "hero-4");
+			a.User.gold = 500;
+			OpenHeroes(s, "hero-4").OnButton_Enchant();
+			UIPanel_HeroEnchant enchant = Open<UIPanel_HeroEnchant>();
+			enchant.OnButton_Enchant();
+			Assert.True(Toast(20045));
+			Assert.True(a.Heroes.TrueForAll(h => TableData.Long(TableData.Find("heroInfo", h.c), "enhanced") == 1));
+
+			enchant.OnButton_TokenExchange();
+			UIPanel_HeroOmnipotence_Change exchange = Open<UIPanel_HeroOmnipotence_Change>();
+			// The enchanted hero's own tokens are in use; another hero's ten go into a slot.
+			Row<UIListItem_HeroToken>(0);
+			foreach (UIListItem_HeroToken row in All<UIListItem_HeroToken>())
+				row.OnButton_Select();
+			exchange.OnButton_Exchange();
+			Assert.True(Frames.Until(() => a.User.ess > 0 && DataManager.Instance.m_RecvUserData.m_Essence == a.User.ess));
+		}
+	}
+
+	[Fact]
+	public void TalentWithoutElixirShowsItsToastAndATalentPointIsSet()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "hero-5");
+			a.User.elx = 100;
+			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-5");
+			long hero = heroes.GetHeroInfo().m_nCode;
+			heroes.OnButton_Skill();
+			Open<UIPanel_Tooltip_SKill>().OnButton_ChangeBuff();
+			UIPanel_ChangeTemper change = Open<UIPanel_ChangeTemper>();
+			change.OnButton_Temper_1();
+			change.OnButton_ChangeTemper();
+			Assert.True(Toast(20069));
+			Assert.Equal(0, a.Heroes.Find(h => h.c == hero).t);
+
+			heroes.OnButton_Temper();
+			Open<UIPanel_HeroTemper>();
+			Row<UISlotItem_HeroTemper>(0).OnButton_Click();
+			Open<UIPanel_HeroTemper_Upgrade>().OnButton_Upgrade();
+			Assert.True(Frames.Until(() => a.Heroes.Find(h => h.c == hero).t == 9400001));
+			Assert.Equal(10000 - 100, a.User.gold);
+		}
+	}
+
+	[Fact]
+	public void EquipLevelUpNeedsAMaterialAndRaisesTheLevel()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "equip-1");
+			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-1");
+			heroes.OnButton_Weapon();
+			Row<UIListItem_Equip>(0).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Upgrade();
+			UIPanel_HeroEquipLevelUP levelUp = Open<UIPanel_HeroEquipLevelUP>();
+			levelUp.OnButton_Upgrade();
+			Assert.True(Frames.Until(() => Box(Text(20032))));
+
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			Row<UIListItem_Equip>(1).OnButton_Click();
+			Row<UIListItem_Equip>(2).OnButton_Click();
+			levelUp.OnButton_Upgrade();
+			Open<UIPanel_HeroEquipLevelUP_Result>();
+			Assert.Single(a.Equips);
+			Assert.Equal(2, a.Equips[0].l);
+		}
+	}
+
+	[Fact]
+	public void EquipSellPaysGoldAndDisassembleWithNothingPickedIsRefused()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "equip-2");
+			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-2");
+			heroes.OnButton_Weapon();
+			Row<UIListItem_Equip>(0).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Devision();
+			UIPanel_HeroEquipDivision division = Open<UIPanel_HeroEquipDivision>();
+			division.OnButton_Sell();
+			Assert.True(Frames.Until(() => Box(Text(372))));
+			Assert.Equal(2, a.Equips.Count);
+			Assert.Equal(10100, a.User.gold);
+
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			division.OnButton_Disassemble();
+			Assert.True(Frames.Until(() => Box(Text(20032))));
+			Assert.Equal(2, a.Equips.Count);
+		}
+	}
+
+	[Fact]
+	public void UnitUpgradeStartsIsRefusedEarlyWithoutDiamondsAndEndsOnTime()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "unit-1");
+			a.User.dia = 10;
+			s.LoginToMainMenu("unit-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Unit();
+			UIPanel_UnitManage units = Open<UIPanel_UnitManage>();
+			units.OnButton_Upgrade();
+			Open<UIPanel_UnitUpgrade>().OnButton_Upgrade();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount() == 1));
+			UnitUpgrade upgrade = a.UnitUpgrades[0];
+			Assert.Equal(9000, a.User.gold);
+
+			units.OnButton_JustComplete();
+			Open<UIPanel_UnitUpgrade>().OnButton_JustComplete();
+			Assert.True(Toast(740));
+
+			UI.SetVisiblePanel<UIPanel_UnitUpgrade>(false);
+			a.UnitUpgradeEnds[upgrade.c] = Reply.Now() - 1;
+			units.OnButton_UpgradeComplete();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUnitData.GetRecvUnitInfo(upgrade.n) != null));
+			Assert.Contains((int)upgrade.n, a.Units);
+			Assert.Empty(a.UnitUpgrades);
+		}
+	}
+
+	[Fact]
+	public void DeckIsNamedSavedAndAnEmptyHeroSlotIsRefused()
+	{
+		using (Session s = new Session())
+		{
+			Account a = Prepare(s, "deck-1");
+			s.LoginToMainMenu("deck-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Deck();
+			UIPanel_DeckMode deck = Open<UIPanel_DeckMode>();
+			Session.Find<UI_DeckInfo>().m_Input_DeckName.value = "Alpha";
+			Session.Find<UI_DeckInfo>().SetDeckEdit_Name();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
+			Assert.Equal("Alpha", a.Decks[0].name);
+			Session.Find<UIPanel_Message>().OnButton_OK();
+			deck.OnButton_Unit();
+			Row<UIListItem_Unit>(2).OnButton_InsertUnit();
+			deck.OnButton_Save();
+			Assert.True(Frames.Until(() => !UI.IsVisiblePanel<UIPanel_DeckMode>()));
+			Assert.Equal(6, a.Decks[0].us.Count);
+
+			Session.Find<UIPanel_MainUI>().OnButton_Deck();
+			deck = Open<UIPanel_DeckMode>();
+			Row<UISlotItem_DeckHero>(0).OnButton_SlotPutHero();
+			deck.OnButton_Save();
+			Assert.True(Frames.Until(() => Box(string.Format(Text(20040), 1))));
+			Assert.Equal(3, a.Decks[0].hs.FindAll(h => h != 0).Count);
+		}
+	}
+}
