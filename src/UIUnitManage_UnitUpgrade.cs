@@ -11,8 +11,11 @@ public class UIUnitManage_UnitUpgrade : MonoBehaviour
 	public UILabel m_Label_Name;
 	public UILabel m_Label_Time;
 
+	private RecvUpgradeUnitInfo m_Info;
+
 	public void SetData(RecvUpgradeUnitInfo info)
 	{
+		m_Info = info;
 		m_Group_Info.SetActive(info != null);
 		m_Group_Empty.SetActive(info == null);
 		if (info == null)
@@ -20,5 +23,13 @@ public class UIUnitManage_UnitUpgrade : MonoBehaviour
 		RecvUnitInfo unitInfo = new RecvUnitInfo(info.m_nCode, false);
 		m_Label_Name.text = unitInfo.GetData_Name();
 		m_Label_Time.text = info.GetTime();
+	}
+
+	// The time left counts down; GetTime also moves the info's remaining time that the unit
+	// screen's progress and finish state read.
+	private void Update()
+	{
+		if (m_Info != null)
+			m_Label_Time.text = m_Info.GetTime();
 	}
 }

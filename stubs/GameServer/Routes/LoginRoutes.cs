@@ -74,6 +74,13 @@ namespace GameServer
 		static object GetAll(RouteRequest req)
 		{
 			Account a = req.Account;
+			// An upgrade under way is sent with the seconds left now.
+			for (int i = 0; i < a.UnitUpgrades.Count; i++)
+			{
+				UnitUpgrade u = a.UnitUpgrades[i];
+				u.r = Math.Max(0, a.UnitUpgradeEnds[u.c] - Reply.Now());
+				a.UnitUpgrades[i] = u;
+			}
 			return new Recv_GetAll
 			{
 				rs = ResultCode.Success,
