@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>Row of table "cShopInfo": Cash shop good (paid with real money through the store).</summary>
+/// <summary>Row of table "cShopInfo": Cash shop good (paid with real money through the store). The other shop tables have the same fields.</summary>
 public class cShopInfo
 {
 	public long code;

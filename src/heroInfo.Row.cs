@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 
 /// <summary>Row of table "heroInfo". Hero: class (type), race, stats, skills, equipment it may wear, enchant level and tokens. Each enchant level of a hero is its own row (code); prtHeroCode is the code of its first level, tokenCode the hero token item; tokenAmount, enhanceGold and enhanceElixir pay for the next enchant level, makeTokenAmount for making the hero.</summary>
-public class heroInfo
+public class heroInfo : structureInfo
 {
-	public long code;
 	public long baseHeroCode;
 	public long prtHeroCode;
-	public long modelCode;
 	public string type;
 	public string race;
 	public int enhanced;
@@ -15,26 +13,6 @@ public class heroInfo
 	public int makeTokenAmount;
 	public int enhanceGold;
 	public int enhanceElixir;
-	public int hp;
-	public int atk;
-	public int def;
-	public string atkType;
-	public string defType;
-	public int atkDelay;
-	public int atkSpd;
-	public int moveSpd;
-	public int minAtkRange;
-	public int maxAtkRange;
-	public int critChance;
-	public int critMod;
-	public int dodgeChance;
-	public int multiAtkChance;
-	public int multiAtkDelay;
-	public int collisionSize;
-	public int deployTime;
-	public int cost;
-	public int quantity;
-	public long attackSkill;
 	public List<long> activeSkill;
 	public List<long> passiveSkill;
 	public List<long> deckSkill;

@@ -1,23 +1,6 @@
-using System.Collections.Generic;
-
 /// <summary>Row of table "sShopInfo": Event / start shop good (categoryInfo = categoryConditioninfo code).</summary>
-public class sShopInfo
+public class sShopInfo : cShopInfo
 {
-	public long code;
-	public string dd;
-	public string iosProductID;
-	public string gpProductID;
-	public string paymentType;
-	public long price;
-	public List<longint> reward;
-	public string durStart;
-	public string durEnd;
-	public int limit;
-	public string limitReset;
-	public List<long> condition;
-	public bool showCondition;
-	public string iconType;
-	public string icon;
 	public long categoryInfo;
 	public int dailyDue;
 }

@@ -1,4 +1,4 @@
-/// <summary>Row of table "structureInfo". Tower of a battle map: model and stats.</summary>
+/// <summary>Row of table "structureInfo". Tower of a battle map: model and stats. Heroes, units and monsters have the same fields and more.</summary>
 public class structureInfo
 {
 	public long code;
