@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>Row of table "dailyMissionInfo": Daily mission.</summary>
+/// <summary>Row of table "dailyMissionInfo": Daily mission. Season and achievement missions have the same fields.</summary>
 public class dailyMissionInfo
 {
 	public long code;
