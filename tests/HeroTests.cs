@@ -7,38 +7,16 @@ using Xunit;
 /// Heroes, equipment, units and decks (Step 8) through the game's own panels against the server stand-in.
 public class HeroTests
 {
-	/// The account of id on the stand-in, made before the login so a test can set its state.
-	static Account Prepare(Session s, string id)
-	{
-		return s.Server.Accounts.Login(1, id);
-	}
-
-	/// The active components of type T, in the order the world holds them (list rows).
-	static List<T> All<T>() where T : Component
-	{
-		List<T> list = new List<T>();
-		foreach (Component c in EngineHost.AllComponents(false))
-			if (c is T && c.gameObject.activeInHierarchy)
-				list.Add((T)c);
-		return list;
-	}
-
 	/// The index-th active row of type T, once the list has built it.
 	static T Row<T>(int index) where T : Component
 	{
-		Assert.True(Frames.Until(() => All<T>().Count > index), typeof(T).Name + "[" + index + "] did not show");
-		return All<T>()[index];
+		Assert.True(Frames.Until(() => Session.All<T>().Count > index), typeof(T).Name + "[" + index + "] did not show");
+		return Session.All<T>()[index];
 	}
 
 	static string Text(long key)
 	{
 		return LocalizationManager.Instance.GetTextValue(key);
-	}
-
-	static bool Toast(int key)
-	{
-		UIPanel_ToastNotice toast = Session.Find<UIPanel_ToastNotice>();
-		return toast != null && toast.m_Label_Message.text == Text(key);
 	}
 
 	static bool Box(string text)
@@ -80,7 +58,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "hero-2");
+			Account a = s.Prepare("hero-2");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-2");
 			long hero = heroes.GetHeroInfo().m_nCode;
 			heroes.OnButton_Weapon();
@@ -100,7 +78,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "hero-3");
+			Account a = s.Prepare("hero-3");
 			a.AddItem(6007100, 10);
 			a.AddItem(6010100, 5);
 			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-3");
@@ -124,22 +102,23 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "hero-4");
+			Account a = s.Prepare("hero-4");
 			a.User.gold = 500;
 			OpenHeroes(s, "hero-4").OnButton_Enchant();
 			UIPanel_HeroEnchant enchant = Open<UIPanel_HeroEnchant>();
 			enchant.OnButton_Enchant();
-			Assert.True(Toast(20045));
+			Assert.True(Session.Toast(20045));
 			Assert.True(a.Heroes.TrueForAll(h => TableData.Long(TableData.Find("heroInfo", h.c), "enhanced") == 1));
 
 			enchant.OnButton_TokenExchange();
 			UIPanel_HeroOmnipotence_Change exchange = Open<UIPanel_HeroOmnipotence_Change>();
 			// The enchanted hero's own tokens are in use; another hero's ten go into a slot.
 			Row<UIListItem_HeroToken>(0);
-			foreach (UIListItem_HeroToken row in All<UIListItem_HeroToken>())
+			foreach (UIListItem_HeroToken row in Session.All<UIListItem_HeroToken>())
 				row.OnButton_Select();
 			exchange.OnButton_Exchange();
-			Assert.True(Frames.Until(() => a.User.ess > 0 && DataManager.Instance.m_RecvUserData.m_Essence == a.User.ess));
+			// Each slot is its own request, and their replies may come in any order.
+			Assert.True(Frames.Until(() => a.User.ess > 0 && DataManager.Instance.m_RecvUserData.m_Essence > 0));
 		}
 	}
 
@@ -148,7 +127,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "hero-5");
+			Account a = s.Prepare("hero-5");
 			a.User.elx = 100;
 			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-5");
 			long hero = heroes.GetHeroInfo().m_nCode;
@@ -157,7 +136,7 @@ public class HeroTests
 			UIPanel_ChangeTemper change = Open<UIPanel_ChangeTemper>();
 			change.OnButton_Temper_1();
 			change.OnButton_ChangeTemper();
-			Assert.True(Toast(20069));
+			Assert.True(Session.Toast(20069));
 			Assert.Equal(0, a.Heroes.Find(h => h.c == hero).t);
 
 			heroes.OnButton_Temper();
@@ -174,7 +153,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "equip-1");
+			Account a = s.Prepare("equip-1");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-1");
 			heroes.OnButton_Weapon();
 			Row<UIListItem_Equip>(0).OnButton_Click();
@@ -198,7 +177,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "equip-2");
+			Account a = s.Prepare("equip-2");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-2");
 			heroes.OnButton_Weapon();
 			Row<UIListItem_Equip>(0).OnButton_Click();
@@ -221,7 +200,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "unit-1");
+			Account a = s.Prepare("unit-1");
 			a.User.dia = 10;
 			s.LoginToMainMenu("unit-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Unit();
@@ -234,7 +213,7 @@ public class HeroTests
 
 			units.OnButton_JustComplete();
 			Open<UIPanel_UnitUpgrade>().OnButton_JustComplete();
-			Assert.True(Toast(740));
+			Assert.True(Session.Toast(740));
 
 			UI.SetVisiblePanel<UIPanel_UnitUpgrade>(false);
 			a.UnitUpgradeEnds[upgrade.c] = Reply.Now() - 1;
@@ -250,7 +229,7 @@ public class HeroTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "deck-1");
+			Account a = s.Prepare("deck-1");
 			s.LoginToMainMenu("deck-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Deck();
 			UIPanel_DeckMode deck = Open<UIPanel_DeckMode>();

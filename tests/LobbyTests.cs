@@ -7,28 +7,6 @@ using Xunit;
 /// The lobby's jobs (Step 9) through the game's own panels against the server stand-in.
 public class LobbyTests
 {
-	/// The account of id on the stand-in, made before the login so a test can set its state.
-	static Account Prepare(Session s, string id)
-	{
-		return s.Server.Accounts.Login(1, id);
-	}
-
-	/// The active components of type T, in the order the world holds them (list rows).
-	static List<T> All<T>() where T : Component
-	{
-		List<T> list = new List<T>();
-		foreach (Component c in EngineHost.AllComponents(false))
-			if (c is T && c.gameObject.activeInHierarchy)
-				list.Add((T)c);
-		return list;
-	}
-
-	static bool Toast(int key)
-	{
-		UIPanel_ToastNotice toast = Session.Find<UIPanel_ToastNotice>();
-		return toast != null && toast.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(key);
-	}
-
 	static void Wait(float seconds)
 	{
 		Frames.Until(() => false, seconds);
@@ -43,57 +21,49 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMailData.m_Mail_List.Count == 1));
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
 			Assert.NotEmpty(DataManager.Instance.m_RecvSupplyData.m_ListSupplyItemInfo);
-			// No notice, attendance or new season: no pop-up over the main menu.
-			Assert.False(UI.IsVisiblePanel<UIPanel_Notice>() || UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
-			Assert.Contains(All<UILabel>(), l => l.text == "10,000");
+			// The notice comes first; the new season waits for it.
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
+			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
+			Assert.Contains(Session.All<UILabel>(), l => l.text == "10,000");
 		}
 	}
 
-	/// The stand-in's game/lobby gives no attendance and getall no notice yet (LobbyRoutes and
-	/// LoginRoutes are Step 7's): this lobby reply is written by Reply as the stand-in writes its
-	/// replies, and goes through the game's own handler.
-	static string LobbyReply(int attendOrder, int newSeasonGrade)
-	{
-		List<AttendanceInfo> attends = new List<AttendanceInfo>();
-		if (attendOrder > 0)
-			attends.Add(new AttendanceInfo { c = 9500001, o = attendOrder, r = 9510000 + attendOrder });
-		return Reply.ToJson(new Recv_MainLobby { rs = ResultCode.Success, sys = Reply.Sys(0), newssgrade = newSeasonGrade, adv = new AdsView { nt = (int)Reply.Now() }, attends = attends });
-	}
-
 	[Fact]
-	public void NoticeComesBeforeAttendanceAndAnImagelessNoticeIsSkipped()
+	public void NoticeFromGetAllComesBeforeTheNewSeason()
 	{
 		using (Session s = new Session())
 		{
 			s.LoginToMainMenu("notice-1");
-			DataManager.Instance.m_RecvUserData.SetNotice(new List<NoticeInfo>
-			{
-				new NoticeInfo { c = 1, o = 1, i = string.Empty, l = 0 },
-				new NoticeInfo { c = 2, o = 2, i = "http://cdn.example/Notice/event", l = 0 },
-			});
-			WebPacketManager.Instance.Recv_Packet_MainLobby(LobbyReply(2, 0));
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
-			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>());
+			Assert.Equal(LocalizationManager.Instance.GetTextValue(9600001), Session.Find<UIPanel_Notice>().m_Label_Message.text);
+			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
 
 			Session.Find<UIPanel_Notice>().OnButton_Click();
-			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Attendance>()));
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
 			Assert.True(DataManager.Instance.m_RecvUserData.m_ViewNotice);
 		}
 	}
 
 	[Fact]
-	public void AttendanceNextLeadsToTheNewSeason()
+	public void AttendanceRewardIsKeptNextLeadsToTheNewSeasonAndASecondLobbyGivesNoEntry()
 	{
 		using (Session s = new Session())
 		{
+			Account a = s.Prepare("attend-1");
+			a.AttendDay -= 1;
 			s.LoginToMainMenu("attend-1");
-			WebPacketManager.Instance.Recv_Packet_MainLobby(LobbyReply(3, 2));
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
+			Session.Find<UIPanel_Notice>().OnButton_Click();
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Attendance>() != null));
-			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
+			Assert.Equal(11000, a.User.gold);
 
 			Session.Find<UIPanel_Attendance>().OnButton_Next();
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
 			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>());
+
+			WebPacketManager.Instance.Send_Packet_MainLobby();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvAttendanceData.m_AttendanceList.Count == 0));
+			Assert.Equal(11000, a.User.gold);
 		}
 	}
 
@@ -102,7 +72,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "grow-1");
+			Account a = s.Prepare("grow-1");
 			a.Grow.gold = 300;
 			s.LoginToMainMenu("grow-1");
 			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Gold();
@@ -110,7 +80,7 @@ public class LobbyTests
 			Assert.Equal(10300, a.User.gold);
 
 			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Elixir();
-			Assert.True(Frames.Until(() => Toast(20050)));
+			Assert.True(Frames.Until(() => Session.Toast(20050)));
 			Assert.Equal(5000, a.User.elx);
 		}
 	}
@@ -120,14 +90,14 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "name-1");
+			Account a = s.Prepare("name-1");
 			s.LoginToMainMenu("name-1");
 			UI.SetVisiblePanel<UIPanel_SetUserName>(true);
 			UIPanel_SetUserName panel = null;
 			Assert.True(Frames.Until(() => (panel = Session.Find<UIPanel_SetUserName>()) != null));
 			panel.m_Input_Name.value = "a b";
 			panel.OnButton_Change();
-			Assert.True(Frames.Until(() => Toast(20402)));
+			Assert.True(Frames.Until(() => Session.Toast(20402)));
 
 			panel.m_Input_Name.value = "Newname";
 			panel.OnButton_Change();
@@ -141,7 +111,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "shop-1");
+			Account a = s.Prepare("shop-1");
 			a.User.dia = 60;
 			s.LoginToMainMenu("shop-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Shop();
@@ -157,7 +127,7 @@ public class LobbyTests
 			Session.Find<UIListItem_Shop>().OnButton_Buy();
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
 			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
-			Assert.True(Frames.Until(() => Toast(740)));
+			Assert.True(Frames.Until(() => Session.Toast(740)));
 			Assert.Equal(10, a.User.dia);
 		}
 	}
@@ -171,7 +141,7 @@ public class LobbyTests
 			typeof(InAppPurchaser).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "cash-1");
+			Account a = s.Prepare("cash-1");
 			s.LoginToMainMenu("cash-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Shop();
 			// The diamond tab: cShopInfo, paid with real money through the billing stand-in.
@@ -191,7 +161,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "receipt-1");
+			Account a = s.Prepare("receipt-1");
 			s.LoginToMainMenu("receipt-1");
 			// A paid purchase whose report did not reach the server left its receipt behind.
 			InAppPurchaser.Get().MakeReceipt(new InAppPurchaser.ReceiptSave { code = 610001, id = "versus1000", Receipt = "{\"orderId\":\"GPA.1\"}" });
@@ -208,7 +178,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "supply-1");
+			Account a = s.Prepare("supply-1");
 			a.User.gold = 600;
 			s.LoginToMainMenu("supply-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Rune();
@@ -219,7 +189,7 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 100));
 
 			Session.Find<UIListItem_Supply>().OnButton_SupplyRequest();
-			Assert.True(Frames.Until(() => Toast(20045)));
+			Assert.True(Frames.Until(() => Session.Toast(20045)));
 			Assert.Single(a.SupplySlots.FindAll(x => x.r != 0));
 		}
 	}
@@ -229,12 +199,12 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "mail-1");
+			Account a = s.Prepare("mail-1");
 			s.LoginToMainMenu("mail-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Post();
-			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 2));
-			All<UIListItem_Mail>()[1].OnButton_Recv();
-			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 1));
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Mail>().Count == 2));
+			Session.All<UIListItem_Mail>()[1].OnButton_Recv();
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Mail>().Count == 1));
 			Assert.Equal(11000, a.User.gold);
 			Assert.Equal(550, DataManager.Instance.m_RecvUserData.m_nCash);
 			Assert.Empty(a.Mails);
@@ -246,11 +216,11 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "ads-1");
+			Account a = s.Prepare("ads-1");
 			s.LoginToMainMenu("ads-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Post();
-			Assert.True(Frames.Until(() => All<UIListItem_Mail>().Count == 2));
-			All<UIListItem_Mail>()[0].OnButton_ViewAds();
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Mail>().Count == 2));
+			Session.All<UIListItem_Mail>()[0].OnButton_ViewAds();
 			Assert.True(Frames.Until(() => a.Ads.vc == 1));
 			Assert.Equal(10000 + SocialRoutes.AdGold, a.User.gold);
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
@@ -262,7 +232,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "mission-1");
+			Account a = s.Prepare("mission-1");
 			a.MissionCounts[9700001] = 3;
 			s.LoginToMainMenu("mission-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Mission();
@@ -285,12 +255,12 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "rank-1");
+			Account a = s.Prepare("rank-1");
 			a.User.hnr = 120;
 			s.LoginToMainMenu("rank-1");
 			UI.SetVisiblePanel<UIPanel_PVPRanking>(true);
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_PVPRanking>() != null));
-			Assert.Contains(All<UILabel>(), l => l.text == "rank-1");
+			Assert.Contains(Session.All<UILabel>(), l => l.text == "rank-1");
 		}
 	}
 
@@ -299,7 +269,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "setting-1");
+			Account a = s.Prepare("setting-1");
 			s.LoginToMainMenu("setting-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Option();
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
@@ -315,7 +285,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "social-1");
+			Account a = s.Prepare("social-1");
 			s.LoginToMainMenu("social-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Option();
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
@@ -347,7 +317,7 @@ public class LobbyTests
 	{
 		using (Session s = new Session())
 		{
-			Account a = Prepare(s, "cheat-1");
+			Account a = s.Prepare("cheat-1");
 			s.LoginToMainMenu("cheat-1");
 			UI.SetVisiblePanel<UIPanel_AddItem>(true);
 			UIPanel_AddItem panel = null;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,17 +24,38 @@ sealed class Session : IDisposable
 
 	public static T Find<T>() where T : Component
 	{
+		List<T> all = All<T>();
+		return all.Count > 0 ? all[0] : null;
+	}
+
+	/// The active components of type T, in the order the world holds them (list rows).
+	public static List<T> All<T>() where T : Component
+	{
+		List<T> list = new List<T>();
 		foreach (Component c in EngineHost.AllComponents(false))
 			if (c is T && c.gameObject.activeInHierarchy)
-				return (T)c;
-		return null;
+				list.Add((T)c);
+		return list;
+	}
+
+	/// The toast shows the text of that key.
+	public static bool Toast(int key)
+	{
+		UIPanel_ToastNotice toast = Find<UIPanel_ToastNotice>();
+		return toast != null && toast.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(key);
+	}
+
+	/// The account of id on the stand-in, made before the login so a test can set its state.
+	public Account Prepare(string id)
+	{
+		return Server.Accounts.Login(1, id);
 	}
 
 	/// Waits for the login screen, then logs the account in as a user does; a new account has
 	/// its tutorial marked done first, so the main menu comes up.
 	public void LoginToMainMenu(string id)
 	{
-		Server.Accounts.Login(1, id).TutorialStep = 100;
+		Prepare(id).TutorialStep = 100;
 		// The patch flow asks before it downloads: the user answers yes.
 		if (!Frames.Until(() =>
 			{

@@ -54,6 +54,12 @@ namespace GameServer
 		public bool WelcomeMailSent;
 		/// <summary>PVP record (pvp/lobby; the match server's Gameover changes it, PvpRecord).</summary>
 		public PvpInfo Pvp;
+		/// <summary>Attendance (LobbyRoutes): the UTC day (Unix days) of the last entry; the day the account was made
+		/// (no entry that day) until the tutorial ends (game/tutorial step 100 sets -1: its lobby is day 1); days attended.</summary>
+		public long AttendDay = Reply.Now() / 86400;
+		public int AttendDays;
+		/// <summary>The account's season was started (its first game/lobby gave newssgrade).</summary>
+		public bool SeasonStarted;
 
 		public bool HasHero(long code)
 		{

@@ -124,12 +124,17 @@ namespace GameServer
 				}
 			}
 
-			// Supply: the default item slots of makingInfo and one hero slot, all empty.
+			// Supply: the free item slots (slotExtendDia's 0 prices; the rest up to makingInfo's defaultSupplySlot,
+			// the most item slots, are bought with supply/extend) and one hero slot numbered after them, all empty.
 			JsonData making = TableData.Rows("makingInfo").Count > 0 ? TableData.Rows("makingInfo")[0] : null;
-			int slots = making != null ? (int)TableData.Long(making, "defaultSupplySlot") : 2;
+			int slots = 0;
+			if (making != null && ((System.Collections.IDictionary)making).Contains("slotExtendDia"))
+				foreach (JsonData price in making["slotExtendDia"])
+					if ((int)price == 0) slots++;
+			int most = making != null ? (int)TableData.Long(making, "defaultSupplySlot") : slots;
 			for (int i = 1; i <= slots; i++)
 				a.SupplySlots.Add(new SupplySlot { s = i, t = 0, r = 0, d = 0 });
-			a.SupplySlots.Add(new SupplySlot { s = slots + 1, t = (int)SupplySlotType.Hero, r = 0, d = 0 });
+			a.SupplySlots.Add(new SupplySlot { s = most + 1, t = (int)SupplySlotType.Hero, r = 0, d = 0 });
 
 			return a;
 		}

@@ -1,21 +1,52 @@
 // Stand-in for the game server's lobby area: what game/lobby answers when the main menu opens.
 using System.Collections.Generic;
+using LitJson;
 
 namespace GameServer
 {
 	public static class LobbyRoutes
 	{
-		/// <summary>Main lobby (Recv_Packet_MainLobby): no attendance entry, no new season, ads available now.</summary>
+		/// <summary>The PVP grade a new account's first season starts it in (newssgrade).</summary>
+		public const int NewSeasonGrade = 1;
+
+		/// <summary>
+		/// Main lobby (Recv_Packet_MainLobby): the account's ad state; the first lobby of a UTC day (from the end of
+		/// the tutorial on, as TutorialUi.LastTutoMsg opens UIPanel_Attendance; Account.AttendDay) gives one
+		/// attendance entry per attendanceInfo event (the account's day counter advances, that day's
+		/// attendanceRewardInfo reward reaches the account); the first lobby of a new account starts its season.
+		/// </summary>
 		[Route("game/lobby")]
 		static object Lobby(RouteRequest req)
 		{
+			Account a = req.Account;
+			List<AttendanceInfo> attends = new List<AttendanceInfo>();
+			long today = Reply.Now() / 86400;
+			if (a.AttendDay != today)
+			{
+				a.AttendDay = today;
+				a.AttendDays++;
+				foreach (JsonData attend in TableData.Rows("attendanceInfo"))
+				{
+					long code = TableData.Code(attend);
+					List<JsonData> days = TableData.Rows("attendanceRewardInfo").FindAll(r => TableData.Long(r, "baseEventCode") == code);
+					if (days.Count == 0)
+						continue;
+					int order = (a.AttendDays - 1) % days.Count + 1;
+					JsonData day = days[order - 1];
+					foreach (JsonData reward in day["reward"])
+						ShopRoutes.Give(a, (int)TableData.Long(reward, "lValue"), (int)TableData.Long(reward, "nValue"), null, null);
+					attends.Add(new AttendanceInfo { c = (int)code, o = order, r = (int)TableData.Code(day) });
+				}
+			}
+			int newSeason = a.SeasonStarted ? 0 : NewSeasonGrade;
+			a.SeasonStarted = true;
 			return new Recv_MainLobby
 			{
 				rs = ResultCode.Success,
 				sys = req.Sys(),
-				newssgrade = 0,
-				adv = new AdsView { nt = (int)Reply.Now(), vc = 0 },
-				attends = new List<AttendanceInfo>(),
+				newssgrade = newSeason,
+				adv = a.Ads,
+				attends = attends,
 			};
 		}
 	}

@@ -69,6 +69,12 @@ namespace GameServer
 			return new Recv_Enter { rs = ResultCode.Success, sys = req.Sys() };
 		}
 
+		/// <summary>The one notice getall gives: an image on the CDN (UIPanel_Notice adds _en.png etc.; the CDN has none) and its text key.</summary>
+		static NoticeInfo Welcome
+		{
+			get { return new NoticeInfo { c = 1, o = 1, i = ServerSettings.Cdn + "/Notice/welcome", l = 9600001 }; }
+		}
+
 		/// <summary>The whole account (Recv_Packet_GetAll).</summary>
 		[Route("game/getall")]
 		static object GetAll(RouteRequest req)
@@ -99,7 +105,7 @@ namespace GameServer
 				items = a.Items,
 				alertmission = 0,
 				ht = new List<HotTimeInfo>(),
-				notice = new List<NoticeInfo>(),
+				notice = new List<NoticeInfo> { Welcome },
 			};
 		}
 
@@ -122,6 +128,7 @@ namespace GameServer
 				a.User.name = body.nickName;
 				if (!a.HasHero(body.heroCode))
 					a.Heroes.Add(new HeroInfo { c = body.heroCode });
+				a.AttendDay = -1;
 			}
 			a.TutorialStep = body.step;
 			return new Recv_TutorialStep { rs = ResultCode.Success, sys = req.Sys(), step = a.TutorialStep };
