@@ -289,11 +289,7 @@ public class GameWorldObjectManager : GameWorldManagerInterface
 		for (int i = 0; i < m_listPlayObject.Count; i++)
 		{
 			Entity ett = (Entity)m_listPlayObject[i];
-			if (ett == ettCriterion || !ett.IsAlive())
-				continue;
-			if ((ett.GetPlayerType() == ettCriterion.GetPlayerType()) != bAlly)
-				continue;
-			if ((ett.eEntityType & eEntityType) == 0)
+			if (!IsCandidate(ett, ettCriterion, bAlly, eEntityType))
 				continue;
 			if (!GameWorldUtil.CheckMaxRange(ettCriterion.Position, ett, nMaxRangeRadius))
 				continue;
@@ -315,17 +311,21 @@ public class GameWorldObjectManager : GameWorldManagerInterface
 		return result != null;
 	}
 
+	// A living entity other than the criterion, on the asked side, of the asked type.
+	static bool IsCandidate(Entity ett, Entity ettCriterion, bool bAlly, ENTITY_TYPE eType)
+	{
+		return ett != ettCriterion && ett.IsAlive()
+			&& (ett.GetPlayerType() == ettCriterion.GetPlayerType()) == bAlly
+			&& (ett.eEntityType & eType) != 0;
+	}
+
 	public int GetEntityCountInArea(Entity ettCriterion, bool bAlly, ENTITY_TYPE eTargetType, int nRadius)
 	{
 		int nCount = 0;
 		for (int i = 0; i < m_listPlayObject.Count; i++)
 		{
 			Entity ett = (Entity)m_listPlayObject[i];
-			if (ett == ettCriterion || !ett.IsAlive())
-				continue;
-			if ((ett.GetPlayerType() == ettCriterion.GetPlayerType()) != bAlly)
-				continue;
-			if ((ett.eEntityType & eTargetType) == 0)
+			if (!IsCandidate(ett, ettCriterion, bAlly, eTargetType))
 				continue;
 			if (GameWorldUtil.CheckMaxRange(ettCriterion.Position, ett, nRadius))
 				nCount++;

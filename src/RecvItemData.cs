@@ -36,9 +36,7 @@ public class RecvItemData
 				RemoveItem(items[i].c);
 				continue;
 			}
-			RecvItemInfo info = GetItemInfo(items[i].c);
-			if (info == null)
-				info = Add(items[i].c);
+			RecvItemInfo info = GetOrAdd(items[i].c);
 			info.m_nCount = items[i].t;
 			if (isNew)
 				info.m_IsNew = true;
@@ -54,9 +52,7 @@ public class RecvItemData
 			return;
 		for (int i = 0; i < items.Count; ++i)
 		{
-			RecvItemInfo info = GetItemInfo(items[i].c);
-			if (info == null)
-				info = Add(items[i].c);
+			RecvItemInfo info = GetOrAdd(items[i].c);
 			info.m_nCount += items[i].t;
 		}
 	}
@@ -70,9 +66,7 @@ public class RecvItemData
 			return;
 		for (int i = 0; i < items.Count; ++i)
 		{
-			RecvItemInfo info = GetItemInfo(items[i].c);
-			if (info == null)
-				info = Add(items[i].c);
+			RecvItemInfo info = GetOrAdd(items[i].c);
 			info.m_IsNew = true;
 		}
 	}
@@ -124,8 +118,12 @@ public class RecvItemData
 		m_List_HeroToken.RemoveAll(x => x.m_nCode == code);
 	}
 
-	private RecvItemInfo Add(long code)
+	// The account's item of that code, made with no count when it has none.
+	private RecvItemInfo GetOrAdd(long code)
 	{
+		RecvItemInfo found = GetItemInfo(code);
+		if (found != null)
+			return found;
 		ItemInfo item = new ItemInfo();
 		item.c = (int)code;
 		RecvItemInfo info = new RecvItemInfo(item);

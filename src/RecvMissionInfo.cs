@@ -30,17 +30,23 @@ public class RecvMissionInfo
 	}
 
 	/// <summary>
+	/// The mission's table row, whichever kind it is (the three rows have the same fields); null without a row.
+	/// </summary>
+	public dailyMissionInfo GetTableData()
+	{
+		if (m_TableData_Daily != null)
+			return m_TableData_Daily;
+		if (m_TableData_Season != null)
+			return m_TableData_Season;
+		return m_TableData_Achievement;
+	}
+
+	/// <summary>
 	/// The count that completes the mission (its table's conditionValue; 0 without a row).
 	/// </summary>
 	public int GetConditionValue()
 	{
-		if (m_TableData_Daily != null)
-			return m_TableData_Daily.conditionValue;
-		if (m_TableData_Season != null)
-			return m_TableData_Season.conditionValue;
-		if (m_TableData_Achievement != null)
-			return m_TableData_Achievement.conditionValue;
-		return 0;
+		return GetTableData() != null ? GetTableData().conditionValue : 0;
 	}
 
 	/// <summary>

@@ -112,33 +112,13 @@ public class UIPanel_Gacha_Result : UI_Panel
 	public void SetData(RecvMissionInfo info)
 	{
 		List<UnityAction<UIListItem_Item>> rewards = new List<UnityAction<UIListItem_Item>>();
-		if (info != null)
+		dailyMissionInfo row = info != null ? info.GetTableData() : null;
+		if (row != null)
 		{
-			long gold = 0;
-			long elixir = 0;
-			List<longint> items = null;
-			if (info.m_nType.Equals(CommonDefine.MissionType.Day))
-			{
-				gold = info.m_TableData_Daily.rewardGold;
-				elixir = info.m_TableData_Daily.rewardElixir;
-				items = info.m_TableData_Daily.rewardItem;
-			}
-			else if (info.m_nType.Equals(CommonDefine.MissionType.Season))
-			{
-				gold = info.m_TableData_Season.rewardGold;
-				elixir = info.m_TableData_Season.rewardElixir;
-				items = info.m_TableData_Season.rewardItem;
-			}
-			else if (info.m_nType.Equals(CommonDefine.MissionType.Achievement))
-			{
-				gold = info.m_TableData_Achievement.rewardGold;
-				elixir = info.m_TableData_Achievement.rewardElixir;
-				items = info.m_TableData_Achievement.rewardItem;
-			}
-			AddItem(rewards, CODE_GOLD, gold);
-			AddItem(rewards, CODE_ELIXIR, elixir);
-			if (items != null)
-				foreach (longint reward in items)
+			AddItem(rewards, CODE_GOLD, row.rewardGold);
+			AddItem(rewards, CODE_ELIXIR, row.rewardElixir);
+			if (row.rewardItem != null)
+				foreach (longint reward in row.rewardItem)
 					AddItem(rewards, (int)reward.lValue, reward.nValue);
 		}
 		Show(rewards, false);
