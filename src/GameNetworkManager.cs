@@ -642,7 +642,7 @@ public class GameNetworkManager : MonoBehaviour
 					gameOver.Deserialize(packet, 0);
 					bRecieveGameOver = true;
 					if (gameOver.dataSize > 0)
-						DataManager.Instance.m_RecvPvpInfo.SetData(gameOver.resultInfo, true);
+						DataManager.Instance.m_RecvPvpInfo.SetData(gameOver.resultInfo);
 					DataManager.Instance.m_GameResultData.m_PVP_Result = true;
 					Disconnect();
 				}

@@ -14,6 +14,9 @@ namespace GameServer
 		readonly Dictionary<string, Account> m_BySid = new Dictionary<string, Account>();
 		int m_NextUid = 1000;
 
+		/// <summary>Every account of this run (the PVP ranking lists them).</summary>
+		public IEnumerable<Account> All { get { return m_ByPid.Values; } }
+
 		public Account FindBySession(string sid)
 		{
 			Account account;

@@ -15,8 +15,9 @@ namespace GameServer
 	/// GameNetworkManager documents them: Register queues a player (by its session) and two queued
 	/// players make a room (Complete to both, each with the other's deck, a shared seed and its own
 	/// side); Data_Check, Enter and Ready are answered, Start goes out once both are ready; each
-	/// Relay_Ready is kept and sent to both; pings and turn requests are answered; Gameover writes the
-	/// result to the account and answers GameoverOK; a player who leaves is reported to the other.
+	/// Relay_Ready is kept and sent to both; pings and turn requests are answered; the first Gameover
+	/// writes the result to both accounts and each is answered with GameoverOK; a player who leaves is
+	/// reported to the other.
 	/// </summary>
 	public sealed class MatchServer
 	{
@@ -435,21 +436,38 @@ namespace GameServer
 
 
 		/// <summary>
-		/// Gameover: int result (1 win, 0 lose, 2 draw), heroes lost on each side, AI flag. The result
-		/// goes into the account's PVP record, which GameoverOK returns.
+		/// Gameover: int result (1 win, 0 lose, 2 draw), heroes lost on each side, AI flag. The first
+		/// Gameover of a room writes the result to both accounts' PVP records (the other's the opposite);
+		/// GameoverOK returns the player's record with the other's old and new points (oow, onw).
 		/// </summary>
 		void OnGameOver(Player player, int result)
 		{
 			if (player.Account == null)
 				return;
 			Player other = Other(player);
+			if (!player.GameOver)
+			{
+				lock (player.Account)
+					PvpRecord.Apply(player.Account, result, other != null ? other.Account.Pvp.grd : 0);
+				player.GameOver = true;
+				if (other != null && !other.GameOver)
+				{
+					lock (other.Account)
+						PvpRecord.Apply(other.Account, result == 2 ? 2 : 1 - result, player.Account.Pvp.ogr);
+					other.GameOver = true;
+				}
+			}
 			PvpInfo info;
 			lock (player.Account)
 			{
-				info = PvpRecord.Apply(player.Account, result, other != null ? other.Account.Pvp.grd : 0);
+				if (other != null)
+				{
+					player.Account.Pvp.oow = other.Account.Pvp.owp;
+					player.Account.Pvp.onw = other.Account.Pvp.wp;
+				}
+				info = player.Account.Pvp;
 			}
-			player.GameOver = true;
-			m_Log?.Invoke("pvp gameover " + player.Account.Pid + " result " + result + " at turn " + player.LastReadyTurn + ", points " + info.owp + " -> " + info.wp);
+			m_Log?.Invoke("pvp gameover " + player.Account.Pid + " result " + result + " at turn " + player.LastReadyTurn + ", points " + info.owp + " -> " + info.wp + ", other's " + info.oow + " -> " + info.onw);
 			byte[] json = Encoding.UTF8.GetBytes(Reply.ToJson(info));
 			Send(player, PacketID.Pack_GameoverOK, Concat(BitConverter.GetBytes(json.Length), json));
 		}
