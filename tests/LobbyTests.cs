@@ -55,7 +55,9 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
 			Session.Find<UIPanel_Notice>().OnButton_Click();
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Attendance>() != null));
-			Assert.Equal(11000, a.User.gold);
+			// The day's reward (1000 gold) waits in an attendance mail.
+			Assert.Equal(1000, a.Mails.Find(m => m.p != string.Empty).r[0].t);
+			Assert.Equal(10000, a.User.gold);
 
 			Session.Find<UIPanel_Attendance>().OnButton_Next();
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
@@ -63,7 +65,7 @@ public class LobbyTests
 
 			WebPacketManager.Instance.Send_Packet_MainLobby();
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvAttendanceData.m_AttendanceList.Count == 0));
-			Assert.Equal(11000, a.User.gold);
+			Assert.Single(a.Mails, m => m.p != string.Empty);
 		}
 	}
 
@@ -82,6 +84,22 @@ public class LobbyTests
 			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Elixir();
 			Assert.True(Frames.Until(() => Session.Toast(20050)));
 			Assert.Equal(5000, a.User.elx);
+		}
+	}
+
+	[Fact]
+	public void GrowElixirBuiltUpIsCollectedAndCollectingGoldKeepsIt()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("elixir-1");
+			a.Grow.gold = 300;
+			a.ElixirUp -= a.Grow.gdr;
+			s.LoginToMainMenu("elixir-1");
+			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Gold();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10300));
+			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Elixir();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nElixir == 5000 + a.Grow.egn));
 		}
 	}
 
@@ -247,6 +265,27 @@ public class LobbyTests
 			Assert.DoesNotContain(9700002, a.MissionsTaken);
 			Assert.Equal(10500, a.User.gold);
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10500));
+		}
+	}
+
+	[Fact]
+	public void CollectedGoldAdvancesItsMissionAndTheBadgeCountsItDone()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("badge-1");
+			// The goldCollecting mission lacks the 300 gold stored.
+			a.MissionCounts[9700003] = 4700;
+			a.Grow.gold = 300;
+			s.LoginToMainMenu("badge-1");
+			UIPanel_MainUI main = Session.Find<UIPanel_MainUI>();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
+			Assert.False(main.m_Notice_Mission.activeSelf);
+			main.OnButton_GetGrow_Gold();
+			Assert.True(Frames.Until(() => a.User.gold == 10300));
+			main.OnButton_Mission();
+			Assert.True(Frames.Until(() => main.m_Notice_Mission.activeSelf));
+			Assert.Equal("1", main.m_Label_Notice_Mission.text);
 		}
 	}
 

@@ -31,6 +31,7 @@ namespace GameServer
 		public List<int> ClearedStages = new List<int>();
 		public List<ItemInfo> Items = new List<ItemInfo>();
 		public List<Mail_Get> Mails = new List<Mail_Get>();
+		public int NextMailId = 1;
 		public List<SupplySlot> SupplySlots = new List<SupplySlot>();
 		/// <summary>Unit code to the time (Unix seconds) its upgrade ends; UnitUpgrades' r is the seconds left when sent.</summary>
 		public Dictionary<long, long> UnitUpgradeEnds = new Dictionary<long, long>();
@@ -47,6 +48,8 @@ namespace GameServer
 		/// <summary>Mission code to its progress count; missions whose reward was taken.</summary>
 		public Dictionary<int, int> MissionCounts = new Dictionary<int, int>();
 		public List<int> MissionsTaken = new List<int>();
+		/// <summary>PVP wins in a row (the winningStreak missions; a loss ends it).</summary>
+		public int WinStreak;
 		/// <summary>Rewarded-ad views (nt next view time, vc views); sign-in ids linked ("ptype:pid").</summary>
 		public AdsView Ads;
 		public List<string> SocialIds = new List<string>();
@@ -58,6 +61,8 @@ namespace GameServer
 		/// (no entry that day) until the tutorial ends (game/tutorial step 100 sets -1: its lobby is day 1); days attended.</summary>
 		public long AttendDay = Reply.Now() / 86400;
 		public int AttendDays;
+		/// <summary>Idle elixir: the Unix time its stock counts from (Grow.gup is the gold's; each is collected apart).</summary>
+		public long ElixirUp = Reply.Now();
 		/// <summary>The account's season was started (its first game/lobby gave newssgrade).</summary>
 		public bool SeasonStarted;
 

@@ -35,6 +35,8 @@ namespace GameServer
 						p.rwg = (int)TableData.Long(row, "gold");
 				}
 				a.User.gold += p.rwg;
+				MissionRoutes.Count(a, "pvpWin", 1);
+				MissionRoutes.Count(a, "winningStreak", ++a.WinStreak, true);
 			}
 			else if (result == 0)
 			{
@@ -42,6 +44,7 @@ namespace GameServer
 				p.wsl++;
 				p.wll++;
 				p.hd += grade != null ? (int)TableData.Long(grade, "honorLose") : 0;
+				a.WinStreak = 0;
 			}
 			p.hnr += p.hd - a.Pvp.hd;
 			if (p.wp > p.bsr)
@@ -51,6 +54,7 @@ namespace GameServer
 				if (p.wp >= TableData.Long(row, "minWp") && p.wp <= TableData.Long(row, "maxWp"))
 					p.grd = (int)TableData.Code(row);
 			}
+			MissionRoutes.Count(a, "rankingGrade", p.grd, true);
 			a.Pvp = p;
 			a.User.hnr = p.hnr;
 			a.User.grd = p.grd;

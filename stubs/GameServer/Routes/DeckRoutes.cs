@@ -83,7 +83,7 @@ namespace GameServer
 			if (!a.Decks.Exists(d => d.did == body.deck))
 				return req.Error(ServerError.UnknownCode, "unknown deck");
 			a.User.deck = body.deck;
-			return new Recv_UserInfo { rs = ResultCode.Success, sys = req.Sys(), user = a.User, grow = a.Grow };
+			return new Recv_UserInfo { rs = ResultCode.Success, sys = req.Sys(), user = a.User, grow = UserRoutes.Grow(a) };
 		}
 
 		static object Check(RouteRequest req, List<long> hs, List<long> us)

@@ -118,6 +118,7 @@ namespace GameServer
 			HeroInfo hero = a.Heroes[index];
 			hero.c = TableData.Code(next);
 			a.Heroes[index] = hero;
+			MissionRoutes.Count(a, "heroGrade", (int)TableData.Long(next, "enhanced"), true);
 			foreach (DeckInfo deck in a.Decks)
 			{
 				for (int i = 0; i < deck.hs.Count; i++)

@@ -8,12 +8,15 @@ namespace GameServer
 	{
 		/// <summary>The PVP grade a new account's first season starts it in (newssgrade).</summary>
 		public const int NewSeasonGrade = 1;
+		/// <summary>The mail title (langCode1) the mailbox reads as an attendance mail (UIListItem_Mail).</summary>
+		const long AttendanceTitle = 9920011;
 
 		/// <summary>
 		/// Main lobby (Recv_Packet_MainLobby): the account's ad state; the first lobby of a UTC day (from the end of
 		/// the tutorial on, as TutorialUi.LastTutoMsg opens UIPanel_Attendance; Account.AttendDay) gives one
 		/// attendance entry per attendanceInfo event (the account's day counter advances, that day's
-		/// attendanceRewardInfo reward reaches the account); the first lobby of a new account starts its season.
+		/// attendanceRewardInfo reward comes by mail: the mailTemplateInfo row of the attendance title,
+		/// the event's code as its parameter); the first lobby of a new account starts its season.
 		/// </summary>
 		[Route("game/lobby")]
 		static object Lobby(RouteRequest req)
@@ -33,8 +36,10 @@ namespace GameServer
 						continue;
 					int order = (a.AttendDays - 1) % days.Count + 1;
 					JsonData day = days[order - 1];
+					List<ItemInfo> rewards = new List<ItemInfo>();
 					foreach (JsonData reward in day["reward"])
-						ShopRoutes.Give(a, (int)TableData.Long(reward, "lValue"), (int)TableData.Long(reward, "nValue"), null, null);
+						rewards.Add(new ItemInfo { c = (int)TableData.Long(reward, "lValue"), t = (int)TableData.Long(reward, "nValue") });
+					MailRoutes.Send(a, (int)TableData.Code(TableData.Rows("mailTemplateInfo").Find(r => TableData.Long(r, "langCode1") == AttendanceTitle)), rewards, code.ToString());
 					attends.Add(new AttendanceInfo { c = (int)code, o = order, r = (int)TableData.Code(day) });
 				}
 			}

@@ -92,7 +92,7 @@ namespace GameServer
 				rs = ResultCode.Success,
 				sys = req.Sys(),
 				user = a.User,
-				grow = a.Grow,
+				grow = UserRoutes.Grow(a),
 				decks = a.Decks,
 				equips = a.Equips,
 				heroes = a.Heroes,
@@ -103,7 +103,7 @@ namespace GameServer
 				ss = a.OpenStages,
 				cls = a.ClearedStages,
 				items = a.Items,
-				alertmission = 0,
+				alertmission = MissionRoutes.Alert(a),
 				ht = new List<HotTimeInfo>(),
 				notice = new List<NoticeInfo> { Welcome },
 			};
