@@ -361,7 +361,9 @@ public class LocalizationManager : MonoBehaviour
         for( int i = 0; i < languageFileList.Count; ++i )
         {
             LanguageInfo languageInfo = languageFileList[i];
-            string path = "file://" + Application.streamingAssetsPath + "/" + languageInfo.fileName;
+            // A language file patched from the CDN (FileManager) replaces the shipped one.
+            string name = Path.GetFileNameWithoutExtension(languageInfo.fileName);
+            string path = "file://" + (FileManager.Get().CheckLanguageFile(name) ? FileManager.Get().GetLanguagePath(name) : Application.streamingAssetsPath + "/" + languageInfo.fileName);
             using (WWW www = new WWW(path))
             {
                 yield return www;

@@ -185,7 +185,8 @@ public class UIPanel_Gacha_Result : UI_Panel
 		HeroInfo hero = new HeroInfo();
 		if (heroInfo != null)
 			hero.c = heroInfo.m_nCode;
-		SetData_HeroMake(hero);
+		// The enchant panel stays under this one: closing returns to it, not to the hero screen.
+		SetData(new List<HeroInfo> { hero }, false);
 	}
 
 	/// <summary>

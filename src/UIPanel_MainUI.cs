@@ -1336,6 +1336,12 @@ public class UIPanel_MainUI : UI_Panel
         WebPacketManager.Instance.Send_Packet_GetGrow(0);
     }
 
+    // The button beside the idle-gold gauge (lobby layout) opens the collect / ad popup.
+    public void OnButton_Grow_Gold_IAA()
+    {
+        UI.SetVisiblePanel<UIPanel_Message_IAA>(true);
+    }
+
     public void OnButton_GetGrow_Elixir()
     {
         // The elixir checks mirror the gold ones but use the server amount alone, with no

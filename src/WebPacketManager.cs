@@ -98,6 +98,9 @@ public class WebPacketManager : MonoBehaviour
         {
             DataManager.Instance.m_RecvSystemData.SetData(data.sys);
             DataManager.Instance.m_RecvLoginData.SetData(data);
+            // The account may have changed since the last login: its tutorial starts from its own step.
+            if (TutorialManager.Get() != null)
+                TutorialManager.Get().init();
         }
         else
         {
@@ -2133,6 +2136,8 @@ public class WebPacketManager : MonoBehaviour
             DataManager.Instance.m_RecvSupplyData.SetRefreshData(data.slot);
             DataManager.Instance.m_RecvEquipData.SetData(data.equips, true);
             DataManager.Instance.m_RecvHeroData.SetData(data.hero);
+            // The reply carries whole stacks (the fee tickets left too); the result shows the gains.
+            List<ItemInfo> itemList = DataManager.Instance.m_RecvItemData.CheckData(data.items, false);
             DataManager.Instance.m_RecvItemData.SetData(data.items, false, false);
 
             UI.GetPanel<UIPanel_Supply>(delegate (UIPanel_Supply panel) {
@@ -2142,7 +2147,7 @@ public class WebPacketManager : MonoBehaviour
 
             UI.SetVisiblePanel<UIPanel_Gacha_Result>(true, delegate (UIPanel_Gacha_Result panel) {
                 if(panel != null)
-                    panel.SetData_SupplyComplete(data.hero, data.equips, data.items);
+                    panel.SetData_SupplyComplete(data.hero, data.equips, itemList);
             });
         }
         else

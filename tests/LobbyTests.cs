@@ -20,7 +20,7 @@ public class LobbyTests
 			s.LoginToMainMenu("lobby-1");
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMailData.m_Mail_List.Count == 1));
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
-			Assert.NotEmpty(DataManager.Instance.m_RecvSupplyData.m_ListSupplyItemInfo);
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvSupplyData.m_ListSupplyItemInfo.Count > 0));
 			// The notice comes first; the new season waits for it.
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
 			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
@@ -82,6 +82,22 @@ public class LobbyTests
 			Session.Find<UIPanel_MainUI>().OnButton_GetGrow_Elixir();
 			Assert.True(Frames.Until(() => Session.Toast(20050)));
 			Assert.Equal(5000, a.User.elx);
+		}
+	}
+
+	[Fact]
+	public void TheButtonBesideTheGoldGaugeOpensTheIdleGoldPopupAndCollectingClosesIt()
+	{
+		using (Session s = new Session())
+		{
+			s.Prepare("iaa-1").Grow.gold = 300;
+			s.LoginToMainMenu("iaa-1");
+			GameObject gauge = Session.Find<UIPanel_MainUI>().m_Group_Grow_Gold;
+			Assert.True(gauge.activeInHierarchy);
+			gauge.GetComponentInChildren<UIButton>().OnClick();
+			Assert.True(UI.IsVisiblePanel<UIPanel_Message_IAA>());
+			UI.GetPanel<UIPanel_Message_IAA>().OnButton_GetGrow_Gold();
+			Assert.True(Frames.Until(() => !UI.IsVisiblePanel<UIPanel_Message_IAA>() && DataManager.Instance.m_RecvUserData.m_nGold == 10300));
 		}
 	}
 

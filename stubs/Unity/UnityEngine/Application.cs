@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application: data folders, platform, language, log callback; OpenURL and Quit only log.
+// Stand-in for Unity's Application: data folders, platform, language, log callback; OpenURL only logs, Quit ends the player's run.
 namespace UnityEngine
 {
 	public static class Application
@@ -7,7 +7,8 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 
-		internal static bool s_QuitRequested;
+		// Set by Quit (cleared by EngineHost.Init): the player stops after the frame, as on a device.
+		public static bool s_QuitRequested { get; internal set; }
 
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
