@@ -112,13 +112,17 @@ public class HeroTests
 
 			enchant.OnButton_TokenExchange();
 			UIPanel_HeroOmnipotence_Change exchange = Open<UIPanel_HeroOmnipotence_Change>();
+			// The hero enchant message sends a single token of the last hero's row: it becomes essence.
+			Row<UIListItem_HeroToken>(3).OnButton_EssenceExchange();
+			Open<UIPanel_HeroEnchant_Message>().OnButton_EssenceExchange();
+			Assert.True(Frames.Until(() => a.User.ess > 0 && DataManager.Instance.m_RecvUserData.m_Essence == a.User.ess));
+			int one = a.User.ess;
 			// The enchanted hero's own tokens are in use; another hero's ten go into a slot.
-			Row<UIListItem_HeroToken>(0);
 			foreach (UIListItem_HeroToken row in Session.All<UIListItem_HeroToken>())
 				row.OnButton_Select();
 			exchange.OnButton_Exchange();
 			// Each slot is its own request, and their replies may come in any order.
-			Assert.True(Frames.Until(() => a.User.ess > 0 && DataManager.Instance.m_RecvUserData.m_Essence > 0));
+			Assert.True(Frames.Until(() => a.User.ess > one && DataManager.Instance.m_RecvUserData.m_Essence > one));
 		}
 	}
 

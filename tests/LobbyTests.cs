@@ -38,6 +38,10 @@ public class LobbyTests
 			Assert.Equal(LocalizationManager.Instance.GetTextValue(9600001), Session.Find<UIPanel_Notice>().m_Label_Message.text);
 			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
 
+			// The server's second notice comes next, then the new season.
+			Session.Find<UIPanel_Notice>().OnButton_Click();
+			Assert.Equal(LocalizationManager.Instance.GetTextValue(Cdn.Notices()[1].l), Session.Find<UIPanel_Notice>().m_Label_Message.text);
+			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
 			Session.Find<UIPanel_Notice>().OnButton_Click();
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
 			Assert.True(DataManager.Instance.m_RecvUserData.m_ViewNotice);
@@ -53,7 +57,8 @@ public class LobbyTests
 			a.AttendDay -= 1;
 			s.LoginToMainMenu("attend-1");
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
-			Session.Find<UIPanel_Notice>().OnButton_Click();
+			foreach (NoticeInfo notice in Cdn.Notices())
+				Session.Find<UIPanel_Notice>().OnButton_Click();
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Attendance>() != null));
 			Assert.Equal(11000, a.User.gold);
 
@@ -304,6 +309,18 @@ public class LobbyTests
 				Session.Find<UIPanel_Message>().OnButton_OK();
 				Assert.True(Frames.Until(() => a.SocialIds.Contains("20:g-42")));
 				Assert.True(Frames.Until(() => OptionManager.Account_Google == "g-42"));
+
+				// Another account on this device finds the id taken: the account panel offers the linked one with its gold.
+				Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null && Session.Find<UIPanel_Message>().m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20092)));
+				Session.Find<UIPanel_Message>().OnButton_OK();
+				s.LoginToMainMenu("social-2");
+				Session.Find<UIPanel_MainUI>().OnButton_Option();
+				Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
+				Session.Find<UIPanel_Setting>().OnButton_Tab_Account();
+				Session.Find<UIPanel_Setting>().OnButton_Google_ON();
+				Session.Find<UIPanel_Message>().OnButton_OK();
+				Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Account>()));
+				Assert.Contains(string.Format(LocalizationManager.Instance.GetTextValue(20102), a.User.gold), Session.Find<UIPanel_Account>().m_Label_Other.text);
 			}
 			finally
 			{
@@ -330,6 +347,18 @@ public class LobbyTests
 			panel.OnButton_AddGold();
 			Assert.True(Frames.Until(() => a.User.gold == 10777));
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10777));
+
+			// An item code no table holds is refused; a hero token sent after it is added.
+			foreach (long code in new long[] { 999, TableData.Long(TableData.Rows("heroInfo")[0], "tokenCode") })
+			{
+				UI.SetVisiblePanel<UIPanel_AddItem>(true);
+				panel.m_Input_ItemCode.value = code.ToString();
+				panel.m_Input_ItemCount.value = "1";
+				panel.m_Input_ItemTotalCount.value = "1";
+				panel.OnButton_CreateItem();
+			}
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Gacha_Result>()));
+			Assert.Equal(0, a.ItemCount(999));
 		}
 	}
 }

@@ -29,6 +29,17 @@ namespace GameServer
 			return account;
 		}
 
+		/// <summary>The account a sign-in id ("ptype:pid") was linked to by connectsocial; null when none.</summary>
+		public Account FindBySocial(string key)
+		{
+			foreach (Account account in m_ByPid.Values)
+			{
+				if (account.SocialIds.Contains(key))
+					return account;
+			}
+			return null;
+		}
+
 		/// <summary>Finds the account of a login id, or makes a new one; either way it gets a new session.</summary>
 		public Account Login(int ptype, string pid)
 		{

@@ -4,16 +4,19 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using LitJson;
 
 namespace GameServer
 {
 	/// <summary>
 	/// GET paths (Patcher.cs):
-	///   /Table/{ver}/adminTime.bytes       the tables' version text; /Table/{ver}/{name}.bytes a shipped table
+	///   /Table/{ver}/adminTime.bytes       the tables' version text ({ver} and their newest write time, so a new
+	///                                      resver downloads them again); /Table/{ver}/{name}.bytes a shipped table
 	///                                      (Assets/Resources/Table/{name}.json; a table not shipped is "[]");
 	///   /Language/adminLangTime.txt        the language files' version text; /Language/{name}.txt a file of
 	///                                      Assets/StreamingAssets (name matched ignoring case; a missing one is its header line);
 	///   /AssetBundles/{platform}/Patch.bin the asset-bundle list (a BinaryFormatter Patcher.PatchData, empty);
+	///   /Notice/{name}_{lang}.png          a blank image for each notice of notices.json (Notices);
 	///   /servers.json                      the server list Patcher.CheckServer reads.
 	/// </summary>
 	public static class Cdn
@@ -39,7 +42,7 @@ namespace GameServer
 			{
 				if (last == "adminTime.bytes")
 				{
-					body = Encoding.UTF8.GetBytes(VersionText(TableData.TableFolder, "*.json"));
+					body = Encoding.UTF8.GetBytes(segments[1] + "-" + VersionText(TableData.TableFolder, "*.json"));
 					return true;
 				}
 				if (last.EndsWith(".bytes", StringComparison.Ordinal))
@@ -71,7 +74,24 @@ namespace GameServer
 				body = PatchList();
 				return true;
 			}
+			int lang = last.LastIndexOf('_');
+			if (first == "Notice" && segments.Length == 2 && lang > 0 && last.EndsWith(".png", StringComparison.Ordinal)
+				&& Notices().Exists(n => n.i == "Notice/" + last.Substring(0, lang)))
+			{
+				body = BlankPng;
+				contentType = "image/png";
+				return true;
+			}
 			return false;
+		}
+
+		/// <summary>A 1x1 transparent PNG: the placeholder for every notice image.</summary>
+		static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mNkYAAAAAYAAjCB0C8AAAAASUVORK5CYII=");
+
+		/// <summary>The notices of notices.json beside the server; each image "i" is a path on the CDN.</summary>
+		public static List<NoticeInfo> Notices()
+		{
+			return JsonMapper.ToObject<List<NoticeInfo>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "notices.json")));
 		}
 
 		/// <summary>The newest write time of the files: a change of any file changes the version.</summary>

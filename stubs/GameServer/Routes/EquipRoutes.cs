@@ -70,7 +70,8 @@ namespace GameServer
 			return new Recv_EquipSell { rs = ResultCode.Success, sys = req.Sys(), removed = Remove(a, body.equips), user = HeroRoutes.Props(a) };
 		}
 
-		/// <summary>equip/disassemble (EquipDisassemble): the unworn pieces go; each gives elixir (102) of 100 a grade.</summary>
+		/// <summary>equip/disassemble (EquipDisassemble): the unworn pieces go; each gives elixir (102) of 100 a grade, sent as what
+		/// the result shows (newitems) and as the amount the client adds (items).</summary>
 		[Route("equip/disassemble")]
 		static object Disassemble(RouteRequest req)
 		{
@@ -84,7 +85,7 @@ namespace GameServer
 				elixir += 100 * (int)TableData.Long(TableData.Find("equipInfo", a.Equips.Find(e => e.q == id).c), "grade");
 			a.User.elx += elixir;
 			List<ItemInfo> got = new List<ItemInfo> { new ItemInfo { c = HeroRoutes.Elixir, t = elixir } };
-			return new Recv_EquipDisassemble { result = ResultCode.Success, system = req.Sys(), removed = Remove(a, body.ids), newitems = got, items = new List<ItemInfo>() };
+			return new Recv_EquipDisassemble { result = ResultCode.Success, system = req.Sys(), removed = Remove(a, body.ids), newitems = got, items = got };
 		}
 
 		/// <summary>Null when every id is a piece of the account, none is the target and none is worn; else the refusal.</summary>

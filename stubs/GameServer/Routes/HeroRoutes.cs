@@ -129,15 +129,15 @@ namespace GameServer
 			return new Recv_Hero_Upgrade { rs = ResultCode.Success, sys = req.Sys(), hero = hero, items = new List<ItemInfo> { item }, decks = a.Decks, user = Props(a) };
 		}
 
-		/// <summary>hero/exchange (Hero_Exchange): the tokens sent become essence, TokenToEssence tokens for one; fewer are refused.</summary>
+		/// <summary>hero/exchange (Hero_Exchange): each token sent becomes the essence that stands in for a token at enchant (EssenceToToken); none, or more than the account has, is refused.</summary>
 		[Route("hero/exchange")]
 		static object Exchange(RouteRequest req)
 		{
 			Hero_Exchange body = req.Read<Hero_Exchange>();
 			Account a = req.Account;
-			int essence = body.tokenCount / System.Math.Max(1, (int)CommonParam(111));
+			int essence = body.tokenCount * System.Math.Max(1, (int)CommonParam(112));
 			if (essence <= 0 || a.ItemCount((int)body.tokenCode) < body.tokenCount)
-				return req.Error(ServerError.NotEnoughItem, "not enough tokens for one essence");
+				return req.Error(ServerError.NotEnoughItem, "no tokens or not enough tokens");
 			ItemInfo item = a.AddItem((int)body.tokenCode, -body.tokenCount);
 			a.User.ess += essence;
 			return new Recv_Hero_Exchange { rs = ResultCode.Success, sys = req.Sys(), items = new List<ItemInfo> { item }, user = Props(a) };

@@ -69,10 +69,10 @@ namespace GameServer
 			return new Recv_Enter { rs = ResultCode.Success, sys = req.Sys() };
 		}
 
-		/// <summary>The one notice getall gives: an image on the CDN (UIPanel_Notice adds _en.png etc.; the CDN has none) and its text key.</summary>
-		static NoticeInfo Welcome
+		/// <summary>The notices getall gives (Cdn.Notices): each image on the CDN (UIPanel_Notice adds _en.png etc.) and its text key.</summary>
+		static List<NoticeInfo> Notices
 		{
-			get { return new NoticeInfo { c = 1, o = 1, i = ServerSettings.Cdn + "/Notice/welcome", l = 9600001 }; }
+			get { return Cdn.Notices().ConvertAll(n => { n.i = ServerSettings.Cdn + "/" + n.i; return n; }); }
 		}
 
 		/// <summary>The whole account (Recv_Packet_GetAll).</summary>
@@ -105,7 +105,7 @@ namespace GameServer
 				items = a.Items,
 				alertmission = 0,
 				ht = new List<HotTimeInfo>(),
-				notice = new List<NoticeInfo> { Welcome },
+				notice = Notices,
 			};
 		}
 
