@@ -52,6 +52,12 @@ public class RecvItemData
 			return;
 		for (int i = 0; i < items.Count; ++i)
 		{
+			// Elixir (102) is the account's resource that the top bar shows, not a stack.
+			if (items[i].c == 102)
+			{
+				DataManager.Instance.m_RecvUserData.SetElixir(DataManager.Instance.m_RecvUserData.m_nElixir + items[i].t);
+				continue;
+			}
 			RecvItemInfo info = GetOrAdd(items[i].c);
 			info.m_nCount += items[i].t;
 		}

@@ -28,8 +28,8 @@ public class UIPanel_HeroOmnipotence_Change : UI_Panel
 		int tokens = 0;
 		for (int i = 0; i < m_SlotItem.Length; ++i)
 			tokens += m_SlotItem[i].GetItemCount();
-		int rate = CommonDefine.Hero.TokenToEssence();
-		m_Label_Essence.text = string.Format("X{0}", rate > 0 ? tokens / rate : 0);
+		// The server gives for each token the essence that stands in for one token (EssenceToToken).
+		m_Label_Essence.text = string.Format("X{0}", tokens * CommonDefine.Hero.EssenceToToken());
 	}
 
 	public void SetExchangeToken_Plus(RecvItemInfo token)

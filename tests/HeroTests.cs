@@ -200,6 +200,23 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void DisassembledEquipPaysElixirIntoTheTopBarAtOnce()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("equip-3");
+			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-3");
+			heroes.OnButton_Weapon();
+			Row<UIListItem_Equip>(0).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Devision();
+			Open<UIPanel_HeroEquipDivision>().OnButton_Disassemble();
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_HeroEquipDivision_Result>()));
+			Assert.True(a.User.elx > 5000);
+			Assert.Equal(a.User.elx, DataManager.Instance.m_RecvUserData.m_nElixir);
+		}
+	}
+
+	[Fact]
 	public void UnitUpgradeStartsIsRefusedEarlyWithoutDiamondsAndEndsOnTime()
 	{
 		using (Session s = new Session())

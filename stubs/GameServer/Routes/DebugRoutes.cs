@@ -35,15 +35,15 @@ namespace GameServer
 			return reply;
 		}
 
-		/// <summary>Cheat items (ItemAdds: codes[i] counts[i] each): the stacks as they now are; no codes, or a code no table holds
-		/// (a hero token of heroInfo, a unit of unitInfo, a piece of equipInfo), is refused.</summary>
+		/// <summary>Cheat items (ItemAdds: codes[i] counts[i] each): the stacks as they now are; no codes, or a code that is no
+		/// resource or supply ticket and that no table holds (a hero token of heroInfo, a unit of unitInfo, a piece of equipInfo), is refused.</summary>
 		[Route("item/adds")]
 		static object ItemAdds(RouteRequest req)
 		{
 			ItemAdds body = req.Read<ItemAdds>();
 			if (body.codes == null || body.codes.Count == 0 || body.counts == null || body.counts.Count != body.codes.Count)
 				return req.Error(ServerError.BadRequest, "no items");
-			if (!body.codes.TrueForAll(c => TableData.Rows("heroInfo").Exists(r => TableData.Long(r, "tokenCode") == c) || TableData.Has("unitInfo", c) || TableData.Has("equipInfo", c)))
+			if (!body.codes.TrueForAll(c => c <= ShopRoutes.Essence && c >= ShopRoutes.Gold || c == ShopRoutes.GoldTicket || c == ShopRoutes.InstantTicket || TableData.Rows("heroInfo").Exists(r => TableData.Long(r, "tokenCode") == c) || TableData.Has("unitInfo", c) || TableData.Has("equipInfo", c)))
 				return req.Error(ServerError.UnknownCode, "unknown item");
 			List<ItemInfo> items = new List<ItemInfo>();
 			for (int i = 0; i < body.codes.Count; i++)
