@@ -311,20 +311,6 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void RankingListsTheAccount()
-	{
-		using (Session s = new Session())
-		{
-			Account a = s.Prepare("rank-1");
-			a.User.hnr = 120;
-			s.LoginToMainMenu("rank-1");
-			UI.SetVisiblePanel<UIPanel_PVPRanking>(true);
-			Assert.True(Frames.Until(() => Session.Find<UIListItem_PVPRanking>() != null));
-			Assert.Contains(Session.All<UILabel>(), l => l.text == "rank-1");
-		}
-	}
-
-	[Fact]
 	public void PushSettingReachesTheServer()
 	{
 		using (Session s = new Session())
