@@ -129,6 +129,20 @@ public class LoginTests
 		}
 	}
 
+	/// A tutorial resumed at a landing step (tuto19) leads to the final hero and name step.
+	[Fact]
+	public void ResumedTutorialStepLeadsToTheHeroAndNameStep()
+	{
+		using (Session s = new Session())
+		{
+			s.Prepare("tuto-19").TutorialStep = 19;
+			ToLoginScreen();
+			Session.Find<UILogin>().UIInputID.value = "tuto-19";
+			Session.Find<UILogin>().OnClidk_CompleteLogin();
+			Assert.True(Frames.Until(() => Session.Find<UIPanel_CharacterSelect>() != null, 30f));
+		}
+	}
+
 	[Fact]
 	public void RenameRefusesTheSameAndAShortName()
 	{

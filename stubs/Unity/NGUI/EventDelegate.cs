@@ -45,7 +45,7 @@ public class EventDelegate
 
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
-	[NonSerialized] Parameter[] mParameters;
+	[SerializeField] Parameter[] mParameters;
 
 	[NonSerialized] Callback mCachedCallback;
 
@@ -62,7 +62,7 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	// One slot per argument of the named method (filled by the caller before Execute).
+	// One slot per argument of the named method (filled by the caller or the layout before Execute).
 	public Parameter[] parameters
 	{
 		get
