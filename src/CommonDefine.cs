@@ -281,7 +281,7 @@ public static class CommonDefine
 			Enchant_State,
 		}
 
-		static readonly string[] PVP_GRADE_NAME = { "Bronze", "Silver", "Gold", "Platinum", "Diamond" };
+		static readonly string[] PVP_GRADE_NAME = { "Bronze", "Silver", "Gold", "Platinum", "Diamond", "Master" };
 
 		/// <summary>Grade name of a 1-based PVP grade.</summary>
 		public static string GetPVPRankingGrade(int grade)

@@ -261,6 +261,10 @@ public class LobbyTests
 			UI.SetVisiblePanel<UIPanel_PVPRanking>(true);
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_PVPRanking>() != null));
 			Assert.Contains(Session.All<UILabel>(), l => l.text == "rank-1");
+			// each pvpInfo grade has its name (none falls back to "Grade N")
+			UI.SetVisiblePanel<UIPanel_Ranking_Grade>(true);
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Ranking_Grade>() != null));
+			Assert.DoesNotContain(Session.All<UIListItem_Ranking_Grade>(), r => r.m_Label_Grade.text.StartsWith("Grade "));
 		}
 	}
 

@@ -48,10 +48,12 @@ public class PveTests
 
 			OpenStage(0);
 			Frames.Until(() => false, 1f);
+			// the title is the act of the stage's code (its first two digits: act 11)
+			Assert.Equal(LocalizationManager.Instance.GetTextValue(11L, LanguageDefine.Type.Stage), Session.Find<UIPanel_PVEStage>().m_Label_TitleName.text);
 			Session.Find<UIPanel_PVEStage>().OnButton_BattleStart();
 			Assert.True(Frames.Until(() => PVEGame.Get() != null, 20f));
-			Assert.Equal(101, s.Server.Accounts.FindByPid("pve-1").StageCode);
-			Assert.Equal(101, DataManager.Instance.m_RecvStageData.m_Stage_Info.m_nCode);
+			Assert.Equal(111, s.Server.Accounts.FindByPid("pve-1").StageCode);
+			Assert.Equal(111, DataManager.Instance.m_RecvStageData.m_Stage_Info.m_nCode);
 		}
 	}
 
@@ -85,8 +87,8 @@ public class PveTests
 			Session.Find<PVEInGameUI>().ClickResultNext();
 
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_PVEAct>(), 20f));
-			Assert.Contains(101, account.ClearedStages);
-			Assert.True(DataManager.Instance.m_RecvStageData.GetStateOpenStage(102));
+			Assert.Contains(111, account.ClearedStages);
+			Assert.True(DataManager.Instance.m_RecvStageData.GetStateOpenStage(112));
 			Assert.Equal(gold + 100, DataManager.Instance.m_RecvUserData.m_nGold);
 		}
 	}
