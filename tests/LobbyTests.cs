@@ -21,7 +21,7 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMailData.m_Mail_List.Count == 1));
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvSupplyData.m_ListSupplyItemInfo.Count > 0));
-			// The notice comes first; the new season waits for it.
+			// The notice comes first.
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
 			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
 			Assert.Contains(Session.All<UILabel>(), l => l.text == "10,000");
@@ -29,7 +29,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void NoticeFromGetAllComesBeforeTheNewSeason()
+	public void NoticesFromGetAllShowInTurnAndNoSeasonPopupFollows()
 	{
 		using (Session s = new Session())
 		{
@@ -38,18 +38,18 @@ public class LobbyTests
 			Assert.Equal(LocalizationManager.Instance.GetTextValue(9600001), Session.Find<UIPanel_Notice>().m_Label_Message.text);
 			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
 
-			// The server's second notice comes next, then the new season.
+			// The server's second notice comes next; a new account's season has not ended, so no season pop-up.
 			Session.Find<UIPanel_Notice>().OnButton_Click();
 			Assert.Equal(LocalizationManager.Instance.GetTextValue(Cdn.Notices()[1].l), Session.Find<UIPanel_Notice>().m_Label_Message.text);
 			Assert.False(UI.IsVisiblePanel<UIPanel_Season_Start>());
 			Session.Find<UIPanel_Notice>().OnButton_Click();
-			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
+			Assert.False(UI.IsVisiblePanel<UIPanel_Notice>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
 			Assert.True(DataManager.Instance.m_RecvUserData.m_ViewNotice);
 		}
 	}
 
 	[Fact]
-	public void AttendanceRewardIsKeptNextLeadsToTheNewSeasonAndASecondLobbyGivesNoEntry()
+	public void AttendanceRewardIsKeptNextClosesItWithNoSeasonPopupAndASecondLobbyGivesNoEntry()
 	{
 		using (Session s = new Session())
 		{
@@ -65,8 +65,7 @@ public class LobbyTests
 			Assert.Equal(10000, a.User.gold);
 
 			Session.Find<UIPanel_Attendance>().OnButton_Next();
-			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
-			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>());
+			Assert.False(UI.IsVisiblePanel<UIPanel_Attendance>() || UI.IsVisiblePanel<UIPanel_Season_Start>());
 
 			WebPacketManager.Instance.Send_Packet_MainLobby();
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvAttendanceData.m_AttendanceList.Count == 0));

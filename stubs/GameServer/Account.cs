@@ -63,8 +63,6 @@ namespace GameServer
 		public int AttendDays;
 		/// <summary>Idle elixir: the Unix time its stock counts from (Grow.gup is the gold's; each is collected apart).</summary>
 		public long ElixirUp = Reply.Now();
-		/// <summary>The account's season was started (its first game/lobby gave newssgrade).</summary>
-		public bool SeasonStarted;
 
 		public bool HasHero(long code)
 		{

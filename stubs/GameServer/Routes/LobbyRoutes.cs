@@ -6,8 +6,6 @@ namespace GameServer
 {
 	public static class LobbyRoutes
 	{
-		/// <summary>The PVP grade a new account's first season starts it in (newssgrade).</summary>
-		public const int NewSeasonGrade = 1;
 		/// <summary>The mail title (langCode1) the mailbox reads as an attendance mail (UIListItem_Mail).</summary>
 		const long AttendanceTitle = 9920011;
 
@@ -16,7 +14,7 @@ namespace GameServer
 		/// the tutorial on, as TutorialUi.LastTutoMsg opens UIPanel_Attendance; Account.AttendDay) gives one
 		/// attendance entry per attendanceInfo event (the account's day counter advances, that day's
 		/// attendanceRewardInfo reward comes by mail: the mailTemplateInfo row of the attendance title,
-		/// the event's code as its parameter); the first lobby of a new account starts its season.
+		/// the event's code as its parameter); no season ends here, so newssgrade stays 0.
 		/// </summary>
 		[Route("game/lobby")]
 		static object Lobby(RouteRequest req)
@@ -43,13 +41,10 @@ namespace GameServer
 					attends.Add(new AttendanceInfo { c = (int)code, o = order, r = (int)TableData.Code(day) });
 				}
 			}
-			int newSeason = a.SeasonStarted ? 0 : NewSeasonGrade;
-			a.SeasonStarted = true;
 			return new Recv_MainLobby
 			{
 				rs = ResultCode.Success,
 				sys = req.Sys(),
-				newssgrade = newSeason,
 				adv = a.Ads,
 				attends = attends,
 			};
