@@ -301,9 +301,12 @@ public class RecvHeroInfo
 	}
 
 	public int GetEquipTotal_HP() { return EquipTotal(x => x.GetData_HP()); }
-	public int GetEquipTotal_HPPercent() { return EquipTotal(x => x.GetData_HPPercent()); }
+	/// <summary>
+	/// HP / attack points the equipment's percentages (1000 = 1%) add to the hero's own value.
+	/// </summary>
+	public int GetEquipTotal_HPPercent() { return GameWorldUtil.GetMultipleRatio(GetData_HP(), EquipTotal(x => x.GetData_HPPercent())); }
 	public int GetEquipTotal_Attack() { return EquipTotal(x => x.GetData_Attack()); }
-	public int GetEquipTotal_AttackPercent() { return EquipTotal(x => x.GetData_AttackPercent()); }
+	public int GetEquipTotal_AttackPercent() { return GameWorldUtil.GetMultipleRatio(GetData_Attack(), EquipTotal(x => x.GetData_AttackPercent())); }
 	public int GetEquipTotal_Defence() { return EquipTotal(x => x.GetData_Defense()); }
 	public int GetEquipTotal_AtkSpeed() { return EquipTotal(x => x.GetData_AttackSpeed()); }
 	public int GetEquipTotal_MoveSpeed() { return EquipTotal(x => x.GetData_MoveSpeed()); }

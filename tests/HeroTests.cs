@@ -74,6 +74,27 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void PercentEquipmentAddsItsShareOfTheHerosAttack()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("hero-6");
+			a.Heroes.Add(new HeroInfo { c = 1007100 });
+			long staff = a.AddEquip(5100003).q;
+			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-6");
+			heroes.SetHeroInfo(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(1007100), false);
+			heroes.OnButton_Weapon();
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Equip>().Exists(r => r.GetEquipID() == staff)));
+			Session.All<UIListItem_Equip>().Find(r => r.GetEquipID() == staff).OnButton_Click();
+			Open<UIPanel_Tooltip_Item>().OnButton_Equip();
+			Assert.True(Frames.Until(() => heroes.GetHeroInfo().GetItemEquipCode(1) == staff));
+			// The hero picked again shows Mira's attack 160 and the Oak Staff's 25 and 2.0% of 160 (3).
+			heroes.SetHeroInfo(heroes.GetHeroInfo(), false);
+			Assert.Equal("160 [519d24]+28", heroes.m_Label_Attack.text);
+		}
+	}
+
+	[Fact]
 	public void TokensMakeAHeroAndTooFewShowTheMessage()
 	{
 		using (Session s = new Session())

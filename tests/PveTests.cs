@@ -28,6 +28,19 @@ public class PveTests
 		Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_PVEStage>()));
 	}
 
+	/// Starts the open stage, plays both steps to the victory and goes on to the act panel.
+	static void WinStage()
+	{
+		Session.Find<UIPanel_PVEStage>().OnButton_BattleStart();
+		Assert.True(Frames.Until(() => PVEGame.Get() != null && PVEGame.Get().STEPACTION == StepAction.NEXTSTEP, 120f));
+		Session.Find<PVEHeroSkill>().OnClickSkill();
+		Session.Find<PVEStageNext>().OnClickNextStep();
+		Assert.True(Frames.Until(() => PVEGame.Get().STEPACTION == StepAction.PVE_BATTLEEND, 120f));
+		Assert.Equal(PVEEND.VICTORY, PVEGame.Get().pveResultValue);
+		Session.Find<PVEInGameUI>().ClickResultNext();
+		Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_PVEAct>(), 20f));
+	}
+
 	static bool Message(int key)
 	{
 		UIPanel_Message box = Session.Find<UIPanel_Message>();
@@ -78,15 +91,7 @@ public class PveTests
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_PVEAct>()));
 			OpenStage(0);
 			Frames.Until(() => false, 1f);
-			Session.Find<UIPanel_PVEStage>().OnButton_BattleStart();
-			Assert.True(Frames.Until(() => PVEGame.Get() != null && PVEGame.Get().STEPACTION == StepAction.NEXTSTEP, 120f));
-			Session.Find<PVEHeroSkill>().OnClickSkill();
-			Session.Find<PVEStageNext>().OnClickNextStep();
-			Assert.True(Frames.Until(() => PVEGame.Get().STEPACTION == StepAction.PVE_BATTLEEND, 120f));
-			Assert.Equal(PVEEND.VICTORY, PVEGame.Get().pveResultValue);
-			Session.Find<PVEInGameUI>().ClickResultNext();
-
-			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_PVEAct>(), 20f));
+			WinStage();
 			Assert.Contains(111, account.ClearedStages);
 			Assert.True(DataManager.Instance.m_RecvStageData.GetStateOpenStage(112));
 			Assert.Equal(gold + 100, DataManager.Instance.m_RecvUserData.m_nGold);
@@ -126,6 +131,26 @@ public class PveTests
 			}, 300f));
 			Assert.Equal(LocalizationManager.Instance.GetTextValue(10001), Session.Find<UIPanel_Message>().m_Label_Title.text);
 			Assert.Equal(StepAction.PVERESULT, PVEGame.Get().STEPACTION);
+		}
+	}
+
+	[Fact]
+	public void StageExpLevelsUpAndTheRestCarriesOver()
+	{
+		using (Session s = new Session())
+		{
+			// 295 of 100 at level 1 (the exp the server kept before it levelled): the stage's 10 gives
+			// level 2 (100) and level 3 (200), and 5 of level 3's 400 is left.
+			s.Prepare("pve-4").User.exp = 295;
+			s.LoginToMainMenu("pve-4");
+			OpenAct(s);
+			OpenStage(0);
+			Frames.Until(() => false, 1f);
+			WinStage();
+			Session.Find<UIPanel_PVEAct>().OnButtonClose();
+			Session.Find<UIPanel_PVEWorldMap>().OnButtonClose();
+			UIMainUI_Topbar bar = Session.Find<UIPanel_MainUI>().m_TopBar;
+			Assert.True(Frames.Until(() => bar.m_Label_Level.text == "Lv.3" && bar.m_Label_Exp.text == "5 / 400"), bar.m_Label_Level.text + " " + bar.m_Label_Exp.text);
 		}
 	}
 }

@@ -101,5 +101,13 @@ namespace GameServer
 			Equips.Add(equip);
 			return equip;
 		}
+
+		/// <summary>Adds player exp: while it reaches playerExpInfo's exp for the level, the level goes up and the rest carries over.</summary>
+		public void AddExp(int exp)
+		{
+			User.exp += exp;
+			for (long need; (need = TableData.Long(TableData.Find("playerExpInfo", User.lv), "exp")) > 0 && User.exp >= need; User.lv++)
+				User.exp -= (int)need;
+		}
 	}
 }

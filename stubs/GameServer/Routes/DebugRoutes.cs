@@ -15,8 +15,8 @@ namespace GameServer
 		static object UserMod(RouteRequest req)
 		{
 			JsonData body = JsonMapper.ToObject(req.Body);
+			req.Account.AddExp(Number(body, "exp"));
 			UserInfo u = req.Account.User;
-			u.exp += Number(body, "exp");
 			u.gold += Number(body, "gold");
 			u.dia += Number(body, "dia");
 			u.elx += Number(body, "elx");
