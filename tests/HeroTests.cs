@@ -40,6 +40,14 @@ public class HeroTests
 		return Open<UIPanel_HeroManage>();
 	}
 
+	/// The weapon list's first item, picked: its tooltip.
+	static UIPanel_Tooltip_Item FirstWeapon(UIPanel_HeroManage heroes)
+	{
+		heroes.OnButton_Weapon();
+		Row<UIListItem_Equip>(0).OnButton_Click();
+		return Open<UIPanel_Tooltip_Item>();
+	}
+
 	[Fact]
 	public void RosterListsHeroesNotOwnedAndARowShowsItsDetail()
 	{
@@ -61,9 +69,7 @@ public class HeroTests
 			Account a = s.Prepare("hero-2");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "hero-2");
 			long hero = heroes.GetHeroInfo().m_nCode;
-			heroes.OnButton_Weapon();
-			Row<UIListItem_Equip>(0).OnButton_Click();
-			Open<UIPanel_Tooltip_Item>().OnButton_Equip();
+			FirstWeapon(heroes).OnButton_Equip();
 			Assert.True(Frames.Until(() => a.Heroes.Find(h => h.c == hero).e1 != 0));
 			Assert.True(Frames.Until(() => heroes.GetHeroInfo().GetItemEquipCode(1) != 0));
 
@@ -180,9 +186,7 @@ public class HeroTests
 		{
 			Account a = s.Prepare("equip-1");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-1");
-			heroes.OnButton_Weapon();
-			Row<UIListItem_Equip>(0).OnButton_Click();
-			Open<UIPanel_Tooltip_Item>().OnButton_Upgrade();
+			FirstWeapon(heroes).OnButton_Upgrade();
 			UIPanel_HeroEquipLevelUP levelUp = Open<UIPanel_HeroEquipLevelUP>();
 			levelUp.OnButton_Upgrade();
 			Assert.True(Frames.Until(() => Box(Text(20032))));
@@ -204,9 +208,7 @@ public class HeroTests
 		{
 			Account a = s.Prepare("equip-2");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-2");
-			heroes.OnButton_Weapon();
-			Row<UIListItem_Equip>(0).OnButton_Click();
-			Open<UIPanel_Tooltip_Item>().OnButton_Devision();
+			FirstWeapon(heroes).OnButton_Devision();
 			UIPanel_HeroEquipDivision division = Open<UIPanel_HeroEquipDivision>();
 			division.OnButton_Sell();
 			Assert.True(Frames.Until(() => Box(Text(372))));
@@ -227,9 +229,7 @@ public class HeroTests
 		{
 			Account a = s.Prepare("equip-3");
 			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-3");
-			heroes.OnButton_Weapon();
-			Row<UIListItem_Equip>(0).OnButton_Click();
-			Open<UIPanel_Tooltip_Item>().OnButton_Devision();
+			FirstWeapon(heroes).OnButton_Devision();
 			Open<UIPanel_HeroEquipDivision>().OnButton_Disassemble();
 			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_HeroEquipDivision_Result>()));
 			Assert.True(a.User.elx > 5000);

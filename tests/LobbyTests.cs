@@ -331,12 +331,17 @@ public class LobbyTests
 		using (Session s = new Session())
 		{
 			Account a = s.Prepare("social-1");
+			// Settings, Account tab, Google on and its confirmation.
+			Action googleOn = () =>
+			{
+				Session.Find<UIPanel_MainUI>().OnButton_Option();
+				Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
+				Session.Find<UIPanel_Setting>().OnButton_Tab_Account();
+				Session.Find<UIPanel_Setting>().OnButton_Google_ON();
+				Session.Find<UIPanel_Message>().OnButton_OK();
+			};
 			s.LoginToMainMenu("social-1");
-			Session.Find<UIPanel_MainUI>().OnButton_Option();
-			Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
-			Session.Find<UIPanel_Setting>().OnButton_Tab_Account();
-			Session.Find<UIPanel_Setting>().OnButton_Google_ON();
-			Session.Find<UIPanel_Message>().OnButton_OK();
+			googleOn();
 			// Not signed in: the code's own message (20091), nothing linked.
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null && Session.Find<UIPanel_Message>().m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20091)));
 			Session.Find<UIPanel_Message>().OnButton_OK();
@@ -354,11 +359,7 @@ public class LobbyTests
 				Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null && Session.Find<UIPanel_Message>().m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20092)));
 				Session.Find<UIPanel_Message>().OnButton_OK();
 				s.LoginToMainMenu("social-2");
-				Session.Find<UIPanel_MainUI>().OnButton_Option();
-				Assert.True(Frames.Until(() => Session.Find<UIPanel_Setting>() != null));
-				Session.Find<UIPanel_Setting>().OnButton_Tab_Account();
-				Session.Find<UIPanel_Setting>().OnButton_Google_ON();
-				Session.Find<UIPanel_Message>().OnButton_OK();
+				googleOn();
 				Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Account>()));
 				Assert.Contains(string.Format(LocalizationManager.Instance.GetTextValue(20102), a.User.gold), Session.Find<UIPanel_Account>().m_Label_Other.text);
 			}
