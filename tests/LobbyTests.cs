@@ -171,6 +171,36 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void HonourRowLockedByGradeIsRefusedUntilTheGradeIsReached()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("vest-1");
+			a.User.hnr = 400;
+			s.LoginToMainMenu("vest-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Shop();
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
+			// The honour tab's second row: hShopInfo 630002, Leather Vest for 300 honour from grade Silver (680001).
+			Session.Find<UIPanel_Shop>().OnButton_Honor();
+			Action buy = () =>
+			{
+				Session.All<UIListItem_Shop>()[1].OnButton_Buy();
+				Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
+				Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			};
+			buy();
+			Wait(0.5f);
+			Assert.Equal(400, a.User.hnr);
+			Assert.DoesNotContain(a.Equips, e => e.c == 5200002);
+
+			a.User.grd = 1;
+			buy();
+			Assert.True(Frames.Until(() => a.User.hnr == 100));
+			Assert.Single(a.Equips, e => e.c == 5200002);
+		}
+	}
+
+	[Fact]
 	public void RealMoneyPurchaseFailsUnpaidAndGrantsNothing()
 	{
 		// The game keeps its store controller in static fields (one per app run); this world's
@@ -285,6 +315,57 @@ public class LobbyTests
 			Assert.DoesNotContain(9700002, a.MissionsTaken);
 			Assert.Equal(10500, a.User.gold);
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10500));
+		}
+	}
+
+	[Fact]
+	public void DailyMissionsStartOverOnANewMissionDayAndSeasonMissionsStay()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("daily-1");
+			// "Clear 2 stages" (9700002) and a season mission were claimed the day before.
+			a.MissionCounts[9700002] = 2;
+			a.MissionsTaken.AddRange(new[] { 9700002, 9710002 });
+			a.MissionDay -= 1;
+			s.LoginToMainMenu("daily-1");
+			Session.Find<UIPanel_MainUI>().OnButton_Mission();
+			Assert.True(Frames.Until(() => Session.Find<UIListItem_Mission>() != null));
+			RecvMissionInfo clear = DataManager.Instance.m_RecvMissionData.m_List_Daily.Find(m => m.m_nCode == 9700002);
+			Assert.False(clear.m_bReward || clear.m_bCompelete);
+			Assert.Equal(0, clear.m_nCount);
+			Assert.Equal(new List<int> { 9710002 }, a.MissionsTaken);
+		}
+	}
+
+	[Fact]
+	public void LaterSeasonGivesASilverAccountTheNewSeasonPopupOnceAndStartsItsRecordOver()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("season-1");
+			a.Season -= 1;
+			a.User.grd = a.Pvp.grd = 1;
+			a.Pvp.wsw = 10;
+			a.MissionsTaken.Add(9710002);
+			s.LoginToMainMenu("season-1");
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Notice>()));
+			foreach (NoticeInfo notice in Cdn.Notices())
+				Session.Find<UIPanel_Notice>().OnButton_Click();
+			Assert.True(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>()));
+			Assert.Equal(string.Format(LocalizationManager.Instance.GetTextValue(21303), "Silver"), Session.Find<UIPanel_Season_Start>().m_labelContent.text);
+			Assert.Equal(0, a.Pvp.wsw);
+			Assert.Empty(a.MissionsTaken);
+
+			// A second lobby in the same season gives none, nor does a Bronze account's first in a later season.
+			UI.SetVisiblePanel<UIPanel_Season_Start>(false);
+			WebPacketManager.Instance.Send_Packet_MainLobby();
+			Assert.False(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>(), 1f));
+			a.Pvp.grd = 0;
+			a.Season -= 1;
+			WebPacketManager.Instance.Send_Packet_MainLobby();
+			Assert.False(Frames.Until(() => UI.IsVisiblePanel<UIPanel_Season_Start>(), 1f));
+			Assert.Equal(s.Server.Accounts.Season(), a.Season);
 		}
 	}
 

@@ -13,6 +13,9 @@ namespace GameServer
 		readonly Dictionary<string, Account> m_ByPid = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> m_BySid = new Dictionary<string, Account>();
 		int m_NextUid = 1000;
+		/// <summary>When this run started: seasons of 7 days count from it.</summary>
+		readonly long m_Started = Reply.Now();
+		const long SeasonSeconds = 7 * 86400;
 
 		/// <summary>Every account of this run (the PVP ranking lists them).</summary>
 		public IEnumerable<Account> All { get { return m_ByPid.Values; } }
@@ -43,6 +46,17 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The current season's number (1 from the start of this run) and the Unix time it ends.</summary>
+		public int Season()
+		{
+			return (int)((Reply.Now() - m_Started) / SeasonSeconds) + 1;
+		}
+
+		public long SeasonEnd()
+		{
+			return m_Started + Season() * SeasonSeconds;
+		}
+
 		/// <summary>Finds the account of a login id, or makes a new one; either way it gets a new session.</summary>
 		public Account Login(int ptype, string pid)
 		{
@@ -62,7 +76,7 @@ namespace GameServer
 		Account NewAccount(int ptype, string pid)
 		{
 			long now = Reply.Now();
-			Account a = new Account { Pid = pid, PlatformType = ptype, TutorialStep = 0 };
+			Account a = new Account { Pid = pid, PlatformType = ptype, TutorialStep = 0, Season = Season() };
 
 			// A few heroes: the first three of the first enhance level.
 			foreach (JsonData row in TableData.Rows("heroInfo"))

@@ -14,7 +14,8 @@ namespace GameServer
 		/// the tutorial on, as TutorialUi.LastTutoMsg opens UIPanel_Attendance; Account.AttendDay) gives one
 		/// attendance entry per attendanceInfo event (the account's day counter advances, that day's
 		/// attendanceRewardInfo reward comes by mail: the mailTemplateInfo row of the attendance title,
-		/// the event's code as its parameter); no season ends here, so newssgrade stays 0.
+		/// the event's code as its parameter). The first lobby in a later season (AccountStore.Season) answers
+		/// newssgrade = the PVP grade, and the season record (wsw, wsl) and season missions start over.
 		/// </summary>
 		[Route("game/lobby")]
 		static object Lobby(RouteRequest req)
@@ -41,12 +42,24 @@ namespace GameServer
 					attends.Add(new AttendanceInfo { c = (int)code, o = order, r = (int)TableData.Code(day) });
 				}
 			}
+			int season = req.Accounts.Season(), grade = 0;
+			if (a.Season != season)
+			{
+				a.Season = season;
+				lock (a)
+				{
+					grade = a.Pvp.grd;
+					a.Pvp.wsw = a.Pvp.wsl = 0;
+				}
+				MissionRoutes.Reset(a, "seasonMissionInfo");
+			}
 			return new Recv_MainLobby
 			{
 				rs = ResultCode.Success,
 				sys = req.Sys(),
 				adv = a.Ads,
 				attends = attends,
+				newssgrade = grade,
 			};
 		}
 	}
