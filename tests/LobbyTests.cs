@@ -12,6 +12,14 @@ public class LobbyTests
 		Frames.Until(() => false, seconds);
 	}
 
+	/// A shop row's buy button, answered yes in its message.
+	static void Buy(UIListItem_Shop row)
+	{
+		row.OnButton_Buy();
+		Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
+		Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+	}
+
 	[Fact]
 	public void LobbyEntryLoadsMailMissionsAndSupplyIntoTheTopBar()
 	{
@@ -156,22 +164,18 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
 			// The resource tab: dShopInfo 620001, 5000 gold for 50 diamonds.
 			Session.Find<UIPanel_Shop>().OnButton_Resource();
-			Session.Find<UIListItem_Shop>().OnButton_Buy();
-			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
-			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Buy(Session.Find<UIListItem_Shop>());
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nCash == 10));
 			Assert.Equal(15000, a.User.gold);
 
-			Session.Find<UIListItem_Shop>().OnButton_Buy();
-			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
-			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Buy(Session.Find<UIListItem_Shop>());
 			Assert.True(Frames.Until(() => Session.Toast(740)));
 			Assert.Equal(10, a.User.dia);
 		}
 	}
 
 	[Fact]
-	public void HonourRowLockedByGradeIsRefusedUntilTheGradeIsReached()
+	public void HonourRowLockedByGradeIsRefusedUntilTheGradeIsReachedAndThePvpLobbyShowsTheHonourLeft()
 	{
 		using (Session s = new Session())
 		{
@@ -182,21 +186,18 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
 			// The honour tab's second row: hShopInfo 630002, Leather Vest for 300 honour from grade Silver (680001).
 			Session.Find<UIPanel_Shop>().OnButton_Honor();
-			Action buy = () =>
-			{
-				Session.All<UIListItem_Shop>()[1].OnButton_Buy();
-				Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
-				Session.Find<UIPanel_Message_Shop>().OnButton_OK();
-			};
-			buy();
+			Buy(Session.All<UIListItem_Shop>()[1]);
 			Wait(0.5f);
 			Assert.Equal(400, a.User.hnr);
 			Assert.DoesNotContain(a.Equips, e => e.c == 5200002);
 
 			a.User.grd = 1;
-			buy();
+			Buy(Session.All<UIListItem_Shop>()[1]);
 			Assert.True(Frames.Until(() => a.User.hnr == 100));
 			Assert.Single(a.Equips, e => e.c == 5200002);
+			// The PVP lobby shows the same honour.
+			WebPacketManager.Instance.Send_Packet_PVP_Lobby();
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvPvpInfo.m_nHonor == 100));
 		}
 	}
 
@@ -214,9 +215,7 @@ public class LobbyTests
 			Session.Find<UIPanel_MainUI>().OnButton_Shop();
 			// The diamond tab: cShopInfo, paid with real money through the billing stand-in.
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
-			Session.Find<UIListItem_Shop>().OnButton_Buy();
-			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message_Shop>() != null));
-			Session.Find<UIPanel_Message_Shop>().OnButton_OK();
+			Buy(Session.Find<UIListItem_Shop>());
 			Assert.True(Frames.Until(() => Session.Find<UIPanel_Message>() != null));
 			Wait(0.5f);
 			Assert.Equal(500, a.User.dia);

@@ -16,7 +16,7 @@ namespace GameServer
 		public static PvpInfo Apply(Account a, int result, int enemyGrade)
 		{
 			PvpInfo p = a.Pvp;
-			p.ohr = p.hnr;
+			p.ohr = p.hnr = a.User.hnr;
 			p.ogr = p.grd;
 			p.owp = p.wp;
 			p.ogd = enemyGrade;
