@@ -193,7 +193,8 @@ public class LobbyTests
 
 			a.User.grd = 1;
 			Buy(Session.All<UIListItem_Shop>()[1]);
-			Assert.True(Frames.Until(() => a.User.hnr == 100));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nHonor == 100));
+			Assert.Equal(100, a.User.hnr);
 			Assert.Single(a.Equips, e => e.c == 5200002);
 			// The PVP lobby shows the same honour.
 			WebPacketManager.Instance.Send_Packet_PVP_Lobby();
@@ -310,10 +311,10 @@ public class LobbyTests
 			Assert.True(done.m_bCompelete);
 			panel.RequestMissionComplete(open);
 			panel.RequestMissionComplete(done);
-			Assert.True(Frames.Until(() => a.MissionsTaken.Contains(9700001)));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10500));
+			Assert.Contains(9700001, a.MissionsTaken);
 			Assert.DoesNotContain(9700002, a.MissionsTaken);
 			Assert.Equal(10500, a.User.gold);
-			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10500));
 		}
 	}
 
@@ -382,7 +383,7 @@ public class LobbyTests
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvMissionData.m_List_Daily.Count > 0));
 			Assert.False(main.m_Notice_Mission.activeSelf);
 			main.OnButton_GetGrow_Gold();
-			Assert.True(Frames.Until(() => a.User.gold == 10300));
+			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUserData.m_nGold == 10300));
 			main.OnButton_Mission();
 			Assert.True(Frames.Until(() => main.m_Notice_Mission.activeSelf));
 			Assert.Equal("1", main.m_Label_Notice_Mission.text);
