@@ -63,9 +63,9 @@ namespace GameServer
 		public int AttendDays;
 		/// <summary>Idle elixir: the Unix time its stock counts from (Grow.gup is the gold's; each is collected apart).</summary>
 		public long ElixirUp = Reply.Now();
-		/// <summary>The season (AccountStore.Season) of the account's last game/lobby; the mission day (MissionRoutes.Day) its daily missions and its PVP daily counts count in.</summary>
+		/// <summary>The season (AccountStore.Season) of the account's last game/lobby; the mission day (MissionRoutes.Day) its daily missions and PVP wins and honour of the day count in.</summary>
 		public int Season;
-		public long MissionDay = MissionRoutes.Day(), PvpDay = MissionRoutes.Day();
+		public long MissionDay = MissionRoutes.Day();
 
 		public bool HasHero(long code)
 		{

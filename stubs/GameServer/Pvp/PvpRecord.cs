@@ -7,7 +7,7 @@ namespace GameServer
 	/// The plainest rule the result screen needs: a win adds 10 rank points and a loss takes 10 (not
 	/// below 0), a draw changes nothing; honour grows by the grade's honorWin/honorLose (pvpInfo
 	/// table), the grade follows the points (minWp..maxWp), wins of the day reaching a rewardInfo
-	/// winCount give its gold; both daily counts start over each day. The old values go in ohr/ogr/owp, the opponent's grade in ogd.
+	/// winCount give its gold. The old values go in ohr/ogr/owp, the opponent's grade in ogd.
 	/// </summary>
 	public static class PvpRecord
 	{
@@ -15,7 +15,7 @@ namespace GameServer
 
 		public static PvpInfo Apply(Account a, int result, int enemyGrade)
 		{
-			Daily(a);
+			MissionRoutes.Daily(a);
 			PvpInfo p = a.Pvp;
 			p.ohr = p.hnr = a.User.hnr;
 			p.ogr = p.grd;
@@ -61,16 +61,6 @@ namespace GameServer
 			a.User.grd = p.grd;
 			a.User.wp = p.wp;
 			return p;
-		}
-
-		/// <summary>Wins (daw) and honour (hd) of the day start over at the mission day's change (MissionRoutes.Day).</summary>
-		public static void Daily(Account a)
-		{
-			if (a.PvpDay != MissionRoutes.Day())
-			{
-				a.PvpDay = MissionRoutes.Day();
-				a.Pvp.daw = a.Pvp.hd = 0;
-			}
 		}
 
 		static JsonData Grade(int grade)
