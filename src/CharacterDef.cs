@@ -50,9 +50,10 @@ public class UIListItem_Hero : UIReuseScrollViewCell
         else
         {
             // The tribe icon is hidden first so that a reused cell never keeps a stale icon. It is
-            // shown again only for sort type 2. The null check on m_Sprite_Tribe comes after that
-            // sprite has already been dereferenced.
-            m_Sprite_Tribe.gameObject.SetActive(false);
+            // shown again only for sort type 2. Both uses of m_Sprite_Tribe are guarded by a null
+            // check.
+            if (m_Sprite_Tribe != null)
+                m_Sprite_Tribe.gameObject.SetActive(false);
             if (data.m_SortType.Equals(2) && (m_Sprite_Tribe != null))
             {
                 m_Sprite_Tribe.spriteName = CommonDefine.UI.Hero.GetRacial_Icon(m_HeroInfo.GetData_Race());
@@ -557,6 +558,10 @@ public class UIListItem_HeroToken : UIReuseScrollViewCell
         if ( UI.IsVisiblePanel<UIPanel_HeroOmnipotence_Change>() )
         {
             ExchangeToken();
+        }
+        else if ( UI.IsVisiblePanel<UIPanel_HeroEnchant>() )
+        {
+            UseToken();
         }
     }
 
