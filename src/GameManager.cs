@@ -169,14 +169,15 @@ public abstract class GameManager
     }
 
     /// <summary>
-    /// The early return compares against m_ePreGameState, not the current state.
+    /// The early return compares against the current state, and the previous state is kept.
     /// m_nStateProcessTime restarts at 0 on every accepted change, and subclasses react in
     /// ChangeStateCallBack before the world event is posted.
     /// </summary>
     public void ChangeGameState(GameState eState)
     {
-        if (m_ePreGameState == eState) return;
+        if (m_eGameState == eState) return;
 
+        m_ePreGameState = m_eGameState;
         m_eGameState = eState;
         m_nStateProcessTime = 0;
 
@@ -536,6 +537,8 @@ public abstract class GameManager
     public void SkillUseBtnHandler(int nIdx)
     {
         Entity ettMyHero = GetUserCurrentHero();
+        if (ettMyHero == null)
+            return;
 
         bool OnMez = false;
         ActiveSkillSlot curSkill = null;

@@ -21,8 +21,6 @@ public class GameManagerPVE : GameManager
     {
         base.Start(data);
 
-        // Setting this after base.Start guarantees that the change to UNIT_INIT_DEPLOY is not
-        // blocked by the equal-state check.
         m_ePreGameState = GameState.NONE;
 
         ChangeGameState(GameState.UNIT_INIT_DEPLOY);
