@@ -28,6 +28,14 @@ public class GameManagerPVE : GameManager
 
     public override void DestroyManager()
     {
+        GameWorldEventManager.Get().RemoveListener(WORLD_EVENT_TYPE.HERO_DIE, WorldEventListener);
+
+        GameWorldEventManager.Get().RemoveListener(WORLD_EVENT_TYPE.HERO_CREATE_COMMAND, WorldEventListener);
+
+        GameWorldEventManager.Get().RemoveListener(WORLD_EVENT_TYPE.HERO_CREATE, WorldEventListener);
+
+        GameWorldEventManager.Get().RemoveListener(WORLD_EVENT_TYPE.GAME_STATE_SWITCH, WorldEventListener);
+
         base.DestroyManager();
     }
 
