@@ -436,7 +436,7 @@ public class LockStepManager
             {
                 // In replay test mode the recorded values are offset by two turns from the
                 // lockstep turn.
-                if( data.nLockStepTurn-2 < CheckData.Length)
+                if( data.nLockStepTurn-2 >= 0 && data.nLockStepTurn-2 < CheckData.Length)
                 {
                     long check = CheckData[data.nLockStepTurn-2];
                     long real = data.lValue;
