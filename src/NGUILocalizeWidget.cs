@@ -62,7 +62,7 @@ public class NGUILocalizeWidget : MonoBehaviour
         int keyValue = 0;
         if (int.TryParse(key, out keyValue))
         {
-            label.text = LocalizationManager.Instance.GetTextValue(keyValue, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+            label.text = LocalizationManager.Instance.GetTextValue(keyValue, languageType, LanguageDefine.StringType.name);
         }
     }
 
