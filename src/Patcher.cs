@@ -393,7 +393,7 @@ public class Patcher : MonoBehaviour
 				}
 			});
 		}
-		else if (request.responseCode.Equals(403L))
+		else if (request.responseCode.Equals(403L) || request.isHttpError || request.isNetworkError)
 		{
 			string title4 = LocalizationManager.Instance.GetTextValue(20082L);
 			string url = request.url;
@@ -494,9 +494,10 @@ public class Patcher : MonoBehaviour
 				for (j = 0; j < latestPatchData.list.Count; j++)
 				{
 					PatchInfo m = latestPatchData.list[j];
-					if (j < localPatchData.list.Count)
+					PatchInfo localInfo = localPatchData.list.Find((PatchInfo p) => p.fileName == m.fileName);
+					if (localInfo != null)
 					{
-						if (!m.lastWriteTime.Equals(localPatchData.list[j].lastWriteTime) || !CheckLoacalPatchData(localPatchData.list[j].fileName))
+						if (!m.lastWriteTime.Equals(localInfo.lastWriteTime) || !CheckLoacalPatchData(localInfo.fileName))
 						{
 							totalDownloadFileSize += m.length;
 							downloadRemoteList.Add(m.fileName);
@@ -887,6 +888,8 @@ public class Patcher : MonoBehaviour
 	private IEnumerator RetryDownload(List<string> retryList)
 	{
 		retryRemoteList.Clear();
+		downloadRemoteList.Clear();
+		downloadRemoteList.AddRange(retryList);
 		yield return new WaitForSeconds(1f);
 		downloadFailed = false;
 		currentDownloadFileSize = 0L;
