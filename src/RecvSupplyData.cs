@@ -74,9 +74,9 @@ public class RecvSupplyData
             m_ListSupplyHeroInfo = new List<RecvSupplyInfo>();
         }
 
-        bool newUnit = false;
         for (int i = 0; i < slots.Count; ++i)
         {
+            bool newUnit = false;
             SupplySlot slot = slots[i];
             if (slot.t.Equals(0)) //item
             {
@@ -104,13 +104,9 @@ public class RecvSupplyData
                     }
                 }
             }
-        }
 
-        if (!newUnit)
-        {
-            for (int i = 0; i < slots.Count; ++i)
+            if (!newUnit)
             {
-                SupplySlot slot = slots[i];
                 if (slot.t.Equals(0)) //item
                 {
                     m_ListSupplyItemInfo.Add(new RecvSupplyInfo(slots[i]));
