@@ -85,9 +85,9 @@ public class RecvSystemData
     {
         DateTime standardTime = new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 
-        // DateTime.Now has Local kind, so the subtraction ignores the time zone, and the result is
-        // off by the local UTC offset compared with UTC epoch seconds.
-        TimeSpan epochTimeSpan = DateTime.Now.Subtract(standardTime);
+        // DateTime.UtcNow has Utc kind, matching the epoch, so the result is
+        // UTC epoch seconds regardless of the local time zone.
+        TimeSpan epochTimeSpan = DateTime.UtcNow.Subtract(standardTime);
 
         return Convert.ToInt64(epochTimeSpan.TotalSeconds);
     }
