@@ -183,9 +183,8 @@ public class RecvUnitInfo
 
     public void IncreaseUnitCount()
     {
-        // The check is <=, so a count equal to the deck maximum can still be raised one more time,
-        // reaching maximum plus one.
-        if (m_nCount <= CommonDefine.CommonInfo.GetDeckUnitMaxCount())
+        // The count is only raised while it is below the deck maximum.
+        if (m_nCount < CommonDefine.CommonInfo.GetDeckUnitMaxCount())
         {
             ++m_nCount;
         }
