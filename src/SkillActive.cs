@@ -425,11 +425,11 @@ public class SkillActive : SkillExecutable
 					target = objEntityTarget;
 				}
 				
-				// An attack mod of 0 means all slots. The count comes from the caster while the
-				// slots are read from the target, so both must hold at least that many slots.
+				// An attack mod of 0 means all slots. The count and the slots both come from the
+				// target.
 				if (m_lAttackMod == 0)
 				{
-					int skillCount = objEntityCaster.GetActiveSkillCnt();
+					int skillCount = target.GetActiveSkillCnt();
 					for (int i = 0; i < skillCount; i++)
 					{
 						ActiveSkillSlot slot = target.GetActiveSkillSlot(i);
@@ -741,10 +741,10 @@ public class SkillActive : SkillExecutable
                     if (objCaster != null)
 				    {
 					    Entity entityCasterDamage = objCaster as Entity;
-					    // Here atkModFin is the lookup key of the stored damage, so passive
-					    // changes to the attack mod change which entry is read. The stored amount,
+					    // Here the raw attack mod is the lookup key of the stored damage, so
+					    // passives and stacks do not change which entry is read. The stored amount,
 					    // shown amount and critical flag replace the new ones.
-					    GameHealDamageManager.GameHealDamageData saveDamage = entityCasterDamage.GetSaveDamage(atkModFin);
+					    GameHealDamageManager.GameHealDamageData saveDamage = entityCasterDamage.GetSaveDamage(this.m_lAttackMod);
 					    damage.SetResultAmount(saveDamage.GetResultAmount());
 					    damage.SetResultAmountView(saveDamage.GetResultViewAmount());
 					    damage.SetCriticalDamage(saveDamage.GetCriticalDamage());
