@@ -45,7 +45,7 @@ public class SkillFeature
 
             for (int i = 0; i < skillFeatureInfo.activeConditionCode.Count; i++)
             {
-                if (!SkillCondition.CheckCondition((long)skillFeatureInfo.activeConditionCode[i], objCaster, objTarget, null, listParam))
+                if (!SkillCondition.CheckCondition((long)skillFeatureInfo.activeConditionCode[i], objCaster, objTarget, objCriterion, listParam))
                 {
                     bResult = false;
                     break;
