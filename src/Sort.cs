@@ -620,8 +620,8 @@ public class Sort
                     }
                     else if (is_sort_type.Equals(Sort.Type.Level))
                     {
-                        // Level and Code both order by m_nEquipID.
-                        compare = is_sort_down == false ? Compare_EquipCode(a, b) : Compare_EquipCode(b, a);
+                        // Level orders by m_nLevel.
+                        compare = is_sort_down == false ? Compare_Enchant(a, b) : Compare_Enchant(b, a);
                     }
                     else if (is_sort_type.Equals(Sort.Type.Code))
                     {
