@@ -202,8 +202,8 @@ public class TutorialUi : MonoBehaviour
                 int		temp_index = TutorialManager.Get().GetNowTutoIndex();
 
                 // The ranges are checked in order: below 8, below 18, below 34, then up to 37. At
-                // index 38 or above no prompt opens, but the freeze and camera hiding below still
-                // run.
+                // index 38 or above no prompt opens, and neither the freeze nor the camera hiding
+                // below runs.
                 if (temp_index < 8)	// 첫아레나
                 {
                     UI.OpenMessageBox(9990201
@@ -307,6 +307,10 @@ public class TutorialUi : MonoBehaviour
                             }
                         }
                     });
+                }
+                else
+                {
+                    return;
                 }
 
                 // This is armed after the prompt is requested, so the game keeps running for one
