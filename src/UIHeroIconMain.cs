@@ -43,20 +43,21 @@ public class UIHeroIconMain : MonoBehaviour
   {
 	if(m_heroManageInfo != null && m_spriteHeroCharacter != null)
 	{
-	  // DIE reapplies the dim colors each frame, but no branch here calls SetIconStateAble, so
-	  // leaving DIE does not restore the colors.
+	  // DIE reapplies the dim colors each frame; the other states reapply the normal colors.
 	  if(HeroManageSystem.HERO_STATE.DIE == m_heroManageInfo.eState)
 	  {
 	    SetIconStateDeath();
 	  }
 	  else if(HeroManageSystem.HERO_STATE.COOLTIME == m_heroManageInfo.eState)
 	  {
+		SetIconStateAble();
 		// Fill rises as the cooldown runs out; 3000 of 10000 remaining gives 0.7. A cooldown of
 		// zero would divide by zero.
 		m_spriteHeroCharacter.fillAmount = 1f - (float)m_heroManageInfo.nRemainCoolTime / (float)(m_heroManageInfo.nCoolTime);
 	  }
 	  else
 	  {
+		SetIconStateAble();
 		m_spriteHeroCharacter.fillAmount = 1f;
 	  }
 	}
