@@ -114,8 +114,11 @@ public class UIInGameManaGaugeBar : MonoBehaviour
                 }
             break;
             case WORLD_EVENT_TYPE.GAME_MANA_SYSTEM_DATA_CHANGE:
-                // Runs even before INIT has set m_UserManaSystem, which then throws on the null.
-                InitManaGaugeBar();
+                // Ignored until INIT has set m_UserManaSystem.
+                if (m_UserManaSystem != null)
+                {
+                    InitManaGaugeBar();
+                }
             break;
             case WORLD_EVENT_TYPE.GAME_MANA_SYSTEM_USED:
             break;
