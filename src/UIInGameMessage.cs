@@ -83,14 +83,16 @@ public class UIInGameMessage : MonoBehaviour
     //====================================================================================
     public void OnButton_OK()
     {
-        if (m_Callback != null)
-        {
-            m_Callback.Invoke(true);
-            // Cleared after use so a later close cannot call an old callback again.
-            m_Callback = null;
-        }
+        UnityAction<bool> callback = m_Callback;
+        // Cleared after use so a later close cannot call an old callback again.
+        m_Callback = null;
 
         base.gameObject.SetActive(false);
+
+        if (callback != null)
+        {
+            callback.Invoke(true);
+        }
     }
 
     //====================================================================================
