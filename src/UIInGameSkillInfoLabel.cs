@@ -34,7 +34,7 @@ public class UIInGameSkillInfoLabel : MonoBehaviour {
 	 //-------------------------------------------------------------------
 	 public void Update () {
 	 		 	
-		if( m_msgQueue.Count > 0 )
+		if( m_msgQueue.Count > 0 && m_playMsg.time <= 0 )
 		{
 			m_playMsg.Init(m_msgQueue.Dequeue());
 		}
