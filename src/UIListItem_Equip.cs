@@ -190,12 +190,13 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                     return;
                 this.m_Group_Black.SetActive(false);
             }));
-            // The early return leaves the material mark untouched for an item equipped elsewhere,
-            // because the panel checks at the end of the method are skipped.
-            if (this.m_Object_Equip.activeSelf)
-                return;
-            this.m_Group_Use_Other.gameObject.SetActive(true);
-            this.m_Group_Use_Other.spriteName = "Hero_Use";
+            // An item equipped elsewhere keeps its hero portrait instead of the bind badge, and
+            // still goes through the panel checks at the end of the method.
+            if (!this.m_Object_Equip.activeSelf)
+            {
+                this.m_Group_Use_Other.gameObject.SetActive(true);
+                this.m_Group_Use_Other.spriteName = "Hero_Use";
+            }
         }
         else
         {
