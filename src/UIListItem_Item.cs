@@ -256,6 +256,8 @@ public class UIListItem_Item : UIReuseScrollViewCell
                 m_Sprite_UnitType.spriteName = CommonDefine.UI.Hero.GetJobClass_SpriteName(m_ItemInfo.GetUnit_Type());
                 m_Label_Cost.text = m_ItemInfo.GetUnit_Cost().ToString();
                 m_Label_ItemName.text = m_ItemInfo.GetData_UnitName();
+                m_Label_ItemCount.text = string.Format("x{0}", m_ItemInfo.m_nCount);
+                m_ItemCount = m_ItemInfo.m_nCount;
             }
             else
             {
@@ -301,6 +303,7 @@ public class UIListItem_Item : UIReuseScrollViewCell
         m_EquipInfo = null;
 
         m_HeroInfo = new RecvHeroInfo(info);
+        m_EffectResultType = -1;
 
         m_Sprite_HeroIcon.spriteName = string.Format("Square_{0}", m_HeroInfo.GetData_ModelCodeName());
         m_Label_ItemName.text = m_HeroInfo.GetData_FullName();
@@ -324,6 +327,7 @@ public class UIListItem_Item : UIReuseScrollViewCell
         // Builds the unit with a fixed second argument of 5. It is displayed through the hero
         // group with a Square_ icon.
         m_UnitInfo = new RecvUnitInfo(code, 5);
+        m_EffectResultType = -1;
 
         m_Sprite_HeroIcon.spriteName = string.Format("Square_{0}", m_UnitInfo.GetData_ModelCodeName());
         m_Label_ItemName.text = m_UnitInfo.GetData_Name();
@@ -345,6 +349,7 @@ public class UIListItem_Item : UIReuseScrollViewCell
         m_ItemInfo = null;
 
         m_EquipInfo = new RecvEquipInfo(info);
+        m_EffectResultType = -1;
 
         // The frame and background sprite names are built from the grade, so a sprite must exist
         // for every grade value.
