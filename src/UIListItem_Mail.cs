@@ -135,13 +135,19 @@ public class UIListItem_Mail : UIReuseScrollViewCell
                 m_Label_Message.text = Temp;
 
                 // 보상 아이콘
-                string iconName = CommonDefine.UI.GetMailItemIconName(m_MailInfo.m_Reward[0].c);
+                string iconName = m_MailInfo.m_Reward.Count > 0 ? CommonDefine.UI.GetMailItemIconName(m_MailInfo.m_Reward[0].c) : null;
 
                 // With no mail icon name, equipment shows the equipment tooltip and hero tokens
                 // show the hero tooltip. Both are checked, and a hero match takes over last. If
                 // neither matches, the icon visibility the reused cell had before is left as it
                 // was.
-                if (iconName.Equals(string.Empty))
+                if (iconName == null)
+                {
+                    m_Sprite_Icon.gameObject.SetActive(false);
+                    m_Item_Info.gameObject.SetActive(false);
+                    m_Hero_Info.gameObject.SetActive(false);
+                }
+                else if (iconName.Equals(string.Empty))
                 {
                     long itemCode = m_MailInfo.m_Reward[0].c;
                     int count = m_MailInfo.m_Reward[0].t;
