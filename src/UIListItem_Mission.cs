@@ -58,6 +58,8 @@ public class UIListItem_Mission : UIReuseScrollViewCell
 			if (m_IsAds == true) {
 				m_Sprite_Icon.spriteName = "Mission_Day";
 				m_Label_Content.text = LocalizationManager.Instance.GetTextValue (21008, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+				m_Group_Compelte.SetActive (false);
+				m_Group_Step.SetActive (false);
 	
 				// Reward widgets are shown by moving them under m_Transform_Reward and hidden by
 				// moving them under m_Transform_Waiting, so that the grid lays out only the
@@ -137,9 +139,8 @@ public class UIListItem_Mission : UIReuseScrollViewCell
                         {
                             // Filled markers are counted from the end. For example, totalStep 5
                             // and presentStep 2 light indices 3 and 4. Markers below the threshold
-                            // are hidden, and those at or above it are only switched on, never
-                            // off.
-                            if (i >= m_Info.m_TableData_Daily.totalStep - m_Info.m_TableData_Daily.presentStep)
+                            // or past totalStep are hidden.
+                            if (i >= m_Info.m_TableData_Daily.totalStep - m_Info.m_TableData_Daily.presentStep && i < m_Info.m_TableData_Daily.totalStep)
                             {
                                 if (i < m_Sprite_Step.Length)
                                 {
@@ -243,7 +244,7 @@ public class UIListItem_Mission : UIReuseScrollViewCell
 
 						for (int i = 0; i < m_Sprite_Step.Length; i++)
 						{
-							if (i >= m_Info.m_TableData_Season.totalStep - m_Info.m_TableData_Season.presentStep)
+							if (i >= m_Info.m_TableData_Season.totalStep - m_Info.m_TableData_Season.presentStep && i < m_Info.m_TableData_Season.totalStep)
 							{
 								if (i < m_Sprite_Step.Length)
 								{
@@ -335,7 +336,7 @@ public class UIListItem_Mission : UIReuseScrollViewCell
 
 						for (int i = 0; i < m_Sprite_Step.Length; i++)
 						{
-							if (i >= m_Info.m_TableData_Achievement.totalStep - m_Info.m_TableData_Achievement.presentStep)
+							if (i >= m_Info.m_TableData_Achievement.totalStep - m_Info.m_TableData_Achievement.presentStep && i < m_Info.m_TableData_Achievement.totalStep)
 							{
 								if (i < m_Sprite_Step.Length)
 								{
