@@ -21,8 +21,8 @@ public class UIMainUI_Topbar : MonoBehaviour
 	// 데이터 설정
 	public void SetData()
 	{
-		// Stays 0 when no user data has arrived, so the level label shows "Lv.0" and the exp row
-		// is looked up for level 0.
+		// Stays 0 when no user data has arrived, so the level label shows "Lv.0" and the other
+		// fields keep their previous values.
 		int level = 0;
 		if(DataManager.Instance.m_RecvUserData != null)
 		{
@@ -33,6 +33,11 @@ public class UIMainUI_Topbar : MonoBehaviour
 		if(m_Label_Level != null)
 		{
 			m_Label_Level.text = string.Format("Lv.{0}", level);
+		}
+
+		if(DataManager.Instance.m_RecvUserData == null)
+		{
+			return;
 		}
 
 		// 이름
