@@ -63,6 +63,7 @@ public class UIPanel_AddItem : UI_Panel
 		m_Group_Dia.SetActive(false);
 		m_Group_Stamina.SetActive(false);
 		m_Group_Honor.SetActive(false);
+		m_Group_Token.SetActive(false);
 		m_Group_AddEvent.SetActive(false);
     }
 
