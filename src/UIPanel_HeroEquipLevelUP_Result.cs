@@ -108,12 +108,9 @@ public class UIPanel_HeroEquipLevelUP_Result : UI_Panel
             if (nAfterLevel <= 0)
                 nAfterLevel = 1;
 
-            // When the level did not change, the previous level is used as the lower bound so the
-            // bar still spans one whole level instead of a zero-width range.
-            if (nBeforeLevel == nAfterLevel)
-            {
-                nBeforeLevel--;
-            }
+            // The level just below the current one is used as the lower bound so the bar
+            // always spans one whole level instead of a zero-width or multi-level range.
+            nBeforeLevel = nAfterLevel - 1;
 
             long maxExp = beforeInfo.GetData_MaxExp(nBeforeLevel);
             long nextMaxExp = afterInfo.GetData_MaxExp(nAfterLevel);
