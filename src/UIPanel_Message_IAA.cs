@@ -182,9 +182,9 @@ public class UIPanel_Message_IAA : UI_Panel
                     else if(code.Equals("No ads"))
                     {
                         // When no ad is available, the player sees a message and a view-ads packet
-                        // is still sent, with the daily mission id plus one.
+                        // is still sent, with the gold ad id plus one.
                         UI.OpenMessageBox(10000, 21000, true, false, null);
-                        WebPacketManager.Instance.Send_Packet_ViewADS(GameAdsManager.DAILYMISSION + 1);
+                        WebPacketManager.Instance.Send_Packet_ViewADS(GameAdsManager.MAIN_GOLD + 1);
                     }
                 });
             }
