@@ -148,9 +148,9 @@ public class UIPanel_Message_Mission: UI_Panel
 
         long gold = 0;
         long elixir = 0;
-        // Stays null for a mission type other than the three below, and the items.Count check
-        // further down needs a list.
-        List<longint> items = null;
+        // Stays empty for a mission type other than the three below, so the items.Count check
+        // further down shows no item.
+        List<longint> items = new List<longint>();
 
         if (info.m_nType.Equals(CommonDefine.MissionType.Day))
         {
