@@ -134,8 +134,8 @@ public class UIPanel_Message_UseGold: UI_Panel
         int haveGold = DataManager.Instance.m_RecvUserData.m_nGold;
         int haveElixir = DataManager.Instance.m_RecvUserData.m_nElixir;
 
-        // The elixir check below overrides these button groups, so with only gold short the
-        // confirm button still appears.
+        // The elixir check below keeps the single button when gold is short, so the confirm
+        // button only appears when both are affordable.
         if (useGold > haveGold)
         {
             m_Label_Gold.text = string.Format("{0:#,###} / [e50000FF]{1:#,###}", useGold, haveGold);
@@ -158,8 +158,8 @@ public class UIPanel_Message_UseGold: UI_Panel
         else
         {
             m_Label_Elixir.text = string.Format("{0:#,###} / [FFFFFFFF]{1:#,###}", useElixir, haveElixir);
-            m_Group_SingleButton.SetActive(false);
-            m_Group_CoupleButton.SetActive(true);
+            m_Group_SingleButton.SetActive(useGold > haveGold);
+            m_Group_CoupleButton.SetActive(useGold <= haveGold);
         }
 
         m_Group_Gold.SetActive(true);
