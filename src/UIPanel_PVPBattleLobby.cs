@@ -102,7 +102,7 @@ public class UIPanel_PVPBattleLobby : UI_Panel
 
 		// During the tutorial, local data is used instead of a server request, and the display is
 		// filled synchronously.
-		if( TutorialManager.Get().isPlay() == true )
+		if( TutorialManager.Get() != null && TutorialManager.Get().isPlay() == true )
 		{
 			PvpInfo pvpTutorialInfo = PvpInfo.SetTutorial();
 			DataManager.Instance.m_RecvPvpInfo.SetData( pvpTutorialInfo );
