@@ -59,9 +59,10 @@ public class UIPanel_SelectServer : UI_Panel
 
     public void OnSelect(bool change)
     {
-        // The callback has no null check here, unlike the button handlers, so a caller of
-        // SetSelectServer must pass one before this runs.
-        m_SelectServer_Callback.Invoke("내부서버");
+        // The callback is checked for null here, as in the button handlers, since
+        // SetSelectServer may leave it unset.
+        if (m_SelectServer_Callback != null)
+            m_SelectServer_Callback.Invoke("내부서버");
         SetVisible(false);
         if (change)
         {
