@@ -70,6 +70,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 		m_Equip_Info = info;
 		
 		m_Group_Label.SetActive(true);
+		m_Label_Exp.gameObject.SetActive(true);
 		
 		if (infoOnly == true)
 		{
@@ -220,7 +221,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 						m_Button_Equip_Disable.SetActive(true);
 					}
 				}
-				else if (m_Equip_Info.m_nBindHeroCode == heroInfo.m_nCode)
+				else if (m_Equip_Info.m_nBindHeroCode == heroInfo.GetData_PrtCode())
 				{
 					m_Button_Equip_Disable.SetActive(false);
 				}
@@ -394,6 +395,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 
 		m_Label_Name.text = info.GetData_Name();
 		
+		m_Label_Info.gameObject.SetActive(true);
 		m_Label_Info.text = info.GetData_Desc();
 	}
 
