@@ -161,11 +161,10 @@ public class UISlotItem_HeroEquip : MonoBehaviour
         {
             m_nEquipSlot                    = itemSlot;
             m_nEquipID                      = equipID;
-            // The looked-up entry is added to the list even when it is null. GetMaterialEquipID
-            // then reads m_nEquipID from every entry, so a null entry in the list will throw
-            // there.
+            // The looked-up entry is added to the list only when it is found. GetMaterialEquipID
+            // reads m_nEquipID from every entry.
             m_ItemInfo                      = DataManager.Instance.m_RecvEquipData.GetRecvEquipInfo_EquipID( itemSlot, equipID );
-            m_Material_Equip.Add(m_ItemInfo);
+            if (m_ItemInfo != null) m_Material_Equip.Add(m_ItemInfo);
 
             if (m_ItemInfo == null)
             {
