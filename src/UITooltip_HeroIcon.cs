@@ -23,6 +23,11 @@ public class UITooltip_HeroIcon : MonoBehaviour
 			// 클릭박스: 마지막 인자를 true로
 			m_Sprite_Class.spriteName = CommonDefine.UI.Hero.GetJobClass_SpriteName(heroInfo.GetData_Type(), false);
 		}
+
+		if(m_Object_Use != null)
+		{
+			m_Object_Use.SetActive(use);
+		}
 	}
 
 	public void SetData(heroInfo info, int count = 1)
