@@ -82,9 +82,9 @@ public class UIPanel_HeroEnchant : UI_Panel
 
 	public void RefreshData(RecvHeroInfo info)
 	{
+		m_Select_HeroInfo = info;
 		RefreshSetting();
 		
-		m_Select_HeroInfo = info;
 		m_Select_ListItem = null;
 		
 		if(m_Enchant_HeroInfo != null)
@@ -207,11 +207,11 @@ public class UIPanel_HeroEnchant : UI_Panel
 					value = (float)m_UseTokenCount / m_Select_HeroInfo.GetData_TokenAmount();
 				m_Sprite_TokenGauge.fillAmount = value;
 				
-				// Here essence is added straight onto the token fraction with no conversion rate
-				// applied.
-				value += (float)DataManager.Instance.m_RecvUserData.m_Essence / m_Select_HeroInfo.GetData_TokenAmount();
+				// Here essence is converted to tokens at the essence rate and added onto the token
+				// fraction.
+				value += (float)DataManager.Instance.m_RecvUserData.m_Essence / CommonDefine.Hero.EssenceToToken() / m_Select_HeroInfo.GetData_TokenAmount();
 				m_Sprite_EssenceGauge.fillAmount = value;
-				m_Label_SelectToken.text = string.Format("{0} / {1}", m_UseTokenCount + DataManager.Instance.m_RecvUserData.m_Essence, m_Select_HeroInfo.GetData_TokenAmount());
+				m_Label_SelectToken.text = string.Format("{0} / {1}", m_UseTokenCount + DataManager.Instance.m_RecvUserData.m_Essence / CommonDefine.Hero.EssenceToToken(), m_Select_HeroInfo.GetData_TokenAmount());
 
 				m_Label_SelectToken_Info.text = LocalizationManager.Instance.GetTextValue(475, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
 			}
