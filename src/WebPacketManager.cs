@@ -85,8 +85,8 @@ public class WebPacketManager : MonoBehaviour
         Send_Packet_Enter();
     }
     /// <summary>
-    /// This is the new-login chain: NewLogin → NewEnter → either GetAll or tutorial start. Unlike
-    /// Recv_Packet_Login, a failure here does not close the indicator.
+    /// This is the new-login chain: NewLogin → NewEnter → either GetAll or tutorial start. As in
+    /// Recv_Packet_Login, a failure here closes the indicator.
     /// </summary>
     public void Recv_Packet_NewLogin(string packet)
     {
@@ -104,6 +104,7 @@ public class WebPacketManager : MonoBehaviour
         }
         else
         {
+            UI.CloseIndicator();
             return;
         }
 
@@ -1695,9 +1696,10 @@ public class WebPacketManager : MonoBehaviour
                 if(panel != null)
                     StartCoroutine(RefreshDataDelay(panel, refreshHero));
             });
-            // Unlike the other panel callbacks here, this one does not check for null.
+            // Like the other panel callbacks here, this one checks for null.
             UI.GetPanel<UIPanel_HeroManage>(delegate (UIPanel_HeroManage panel) {
-                panel.SetHeroInfo(refreshHero, false);
+                if(panel != null)
+                    panel.SetHeroInfo(refreshHero, false);
             });
             UI.SetVisiblePanel<UIPanel_Gacha_Result>(true, delegate (UIPanel_Gacha_Result panel) {
                 if(panel != null)
