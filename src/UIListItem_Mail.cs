@@ -228,7 +228,7 @@ public class UIListItem_Mail : UIReuseScrollViewCell
             if (GameAdsManager.Get() != null)
             {
                 // A finished ad reports the MAILBOX slot + 1. When no ads are available, the
-                // player is told so and DAILYMISSION + 1 is sent instead.
+                // player is told so and the same code is sent.
                 GameAdsManager.Get().Play(GameAdsManager.MAILBOX, (bool how, string code) =>
                 {
                     if (how)
@@ -238,7 +238,7 @@ public class UIListItem_Mail : UIReuseScrollViewCell
                     else if (code.Equals("No ads"))
                     {
                         UI.OpenMessageBox(10000, 21000, true);
-                        WebPacketManager.Instance.Send_Packet_ViewADS(GameAdsManager.DAILYMISSION + 1);
+                        WebPacketManager.Instance.Send_Packet_ViewADS(GameAdsManager.MAILBOX + 1);
                     }
                 });
             }
