@@ -189,7 +189,7 @@ public class RecvEquipData
 
 	public void SetSort_Enchant(int group, bool up, RecvHeroInfo hero)
 	{
-		Sort(group, global::Sort.Type.Enchant, up, hero);
+		Sort(group, global::Sort.Type.Level, up, hero);
 	}
 
 	public void SetSort_Class(int group, bool up, RecvHeroInfo hero)
