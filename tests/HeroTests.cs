@@ -137,6 +137,11 @@ public class HeroTests
 			Assert.True(Session.Toast(20045));
 			Assert.True(a.Heroes.TrueForAll(h => TableData.Long(TableData.Find("heroInfo", h.c), "enhanced") == 1));
 
+			// Row 0 is the essence; row 2 holds another hero's tokens, which cannot go into the slots.
+			Row<UIListItem_HeroToken>(2).OnButton_Select();
+			Assert.True(Frames.Until(() => Box(Text(20081))));
+			Session.Find<UIPanel_Message>().OnButton_OK();
+
 			enchant.OnButton_TokenExchange();
 			UIPanel_HeroOmnipotence_Change exchange = Open<UIPanel_HeroOmnipotence_Change>();
 			// The hero enchant message sends a single token of the last hero's row: it becomes essence.
@@ -198,6 +203,25 @@ public class HeroTests
 			Open<UIPanel_HeroEquipLevelUP_Result>();
 			Assert.Single(a.Equips);
 			Assert.Equal(2, a.Equips[0].l);
+		}
+	}
+
+	[Fact]
+	public void LevelSortOrdersTheEquipmentByLevel()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("equip-sort");
+			EquipInfo high = a.AddEquip(a.Equips[0].c);
+			high.l = 3;
+			a.Equips[a.Equips.Count - 1] = high;
+			EquipInfo low = a.AddEquip(a.Equips[0].c);
+			UIPanel_HeroManage heroes = OpenHeroes(s, "equip-sort");
+			heroes.OnButton_Sort();
+			heroes.OnButton_Sort_3();
+			Row<UIListItem_Equip>(4);
+			// The sort starts upwards: the piece at level 3 follows the later one of its kind at level 1.
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Equip>().FindIndex(r => r.GetEquipID() == high.q) > Session.All<UIListItem_Equip>().FindIndex(r => r.GetEquipID() == low.q)));
 		}
 	}
 

@@ -280,6 +280,21 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void MailWithNoRewardIsListedWithItsButton()
+	{
+		using (Session s = new Session())
+		{
+			Account a = s.Prepare("mail-2");
+			MailRoutes.Send(a, (int)TableData.Codes("mailTemplateInfo")[0], new List<ItemInfo>(), string.Empty);
+			s.LoginToMainMenu("mail-2");
+			Session.Find<UIPanel_MainUI>().OnButton_Post();
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Mail>().Count == 3));
+			// The welcome mail and the one with no reward, beside the ad row.
+			Assert.True(Frames.Until(() => Session.All<UIListItem_Mail>().FindAll(m => m.m_Label_Button.text == LocalizationManager.Instance.GetTextValue(951)).Count == 2));
+		}
+	}
+
+	[Fact]
 	public void NoAdAvailableShowsItsMessageAndStillReportsTheView()
 	{
 		using (Session s = new Session())
