@@ -4,7 +4,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// Heroes, equipment, units and decks (Step 8) through the game's own panels against the server stand-in.
+/// Heroes, equipment, units and decks through the game's own panels against the server stand-in.
 public class HeroTests
 {
 	/// The index-th active row of type T, once the list has built it.

@@ -4,7 +4,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-/// The lobby's jobs (Step 9) through the game's own panels against the server stand-in.
+/// The lobby's jobs through the game's own panels against the server stand-in.
 public class LobbyTests
 {
 	static void Wait(float seconds)

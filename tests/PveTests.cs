@@ -2,7 +2,7 @@ using UnityEngine;
 using GameServer;
 using Xunit;
 
-/// The PVE campaign and the special stage (issue 11), played through the game's panels against the stand-in.
+/// The PVE campaign and the special stage, played through the game's panels against the stand-in.
 public class PveTests
 {
 	/// Main menu → world map → chapter 1's act panel with its stage rows.
