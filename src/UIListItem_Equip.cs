@@ -84,9 +84,9 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                 if (this.m_RecvEquipInfo.GetData_Slot() > 2)
                     this.m_Group_Black.SetActive(false);
                 else
-                    UI.GetPanel<UIPanel_HeroManage>((UnityAction<UIPanel_HeroManage>)(manager =>
+                    UI.GetPanel<UIPanel_HeroManage>(manager =>
                     {
-                        if (!((Object)manager != (Object)null))
+                        if (manager == null)
                             return;
                         bool flag = false;
                         RecvHeroInfo heroInfo = manager.GetHeroInfo();
@@ -113,13 +113,13 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                         {
                             this.m_Group_Black.SetActive(true);
                         }
-                    }));
+                    });
             }
             else
             {
-                UI.GetPanel<UIPanel_HeroManage>((UnityAction<UIPanel_HeroManage>)(manager =>
+                UI.GetPanel<UIPanel_HeroManage>(manager =>
                 {
-                    if (!((Object)manager != (Object)null))
+                    if (manager == null)
                         return;
                     RecvHeroInfo heroInfo = manager.GetHeroInfo();
                     if (heroInfo != null)
@@ -173,7 +173,7 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                             }
                         }
                     }
-                }));
+                });
             }
         }
         // A hero-bound item is greyed straight away, and only the callback clears the grey, and
@@ -181,15 +181,15 @@ public class UIListItem_Equip : UIReuseScrollViewCell
         if (this.m_RecvEquipInfo.GetData_BindHero_Code() != 0L)
         {
             this.m_Group_Black.SetActive(true);
-            UI.GetPanel<UIPanel_HeroManage>((UnityAction<UIPanel_HeroManage>)(manager =>
+            UI.GetPanel<UIPanel_HeroManage>(manager =>
             {
-                if (!((Object)manager != (Object)null))
+                if (manager == null)
                     return;
                 RecvHeroInfo heroInfo = manager.GetHeroInfo();
                 if (heroInfo == null || !heroInfo.GetData_PrtCode().Equals(this.m_RecvEquipInfo.GetData_BindHero_Code()))
                     return;
                 this.m_Group_Black.SetActive(false);
-            }));
+            });
             // An item equipped elsewhere keeps its hero portrait instead of the bind badge, and
             // still goes through the panel checks at the end of the method.
             if (!this.m_Object_Equip.activeSelf)
@@ -219,16 +219,16 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                     this.m_Group_Use_Other.spriteName = "Hero_Use_Possible";
                 }
             }
-            UI.GetPanel<UIPanel_HeroManage>((UnityAction<UIPanel_HeroManage>)(manager =>
+            UI.GetPanel<UIPanel_HeroManage>(manager =>
             {
-                if (!((Object)manager != (Object)null))
+                if (manager == null)
                     return;
                 RecvHeroInfo heroInfo = manager.GetHeroInfo();
                 if (heroInfo == null)
                     return;
                 // The chosen hero's bind code is compared first, so a bound item is never greyed
                 // for its own hero, even if it is equipped elsewhere.
-                if (heroInfo.GetData_PrtCode().Equals((long)this.m_RecvEquipInfo.m_nBindHeroCode))
+                if (heroInfo.GetData_PrtCode().Equals(this.m_RecvEquipInfo.m_nBindHeroCode))
                     this.m_Group_Black.SetActive(false);
                 else if (this.m_RecvEquipInfo.m_nEquipHeroCode != 0L)
                 {
@@ -272,14 +272,14 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                         this.m_Group_Black.SetActive(true);
                     }
                 }
-            }));
+            });
         }
         // When a level-up, dismantle or enchant screen is open, grey is always cleared, because
         // any item can be picked there. The item chosen as the target is never marked as material.
         if (UI.IsVisiblePanel<UIPanel_HeroEquipLevelUP>())
-            UI.GetPanel<UIPanel_HeroEquipLevelUP>((UnityAction<UIPanel_HeroEquipLevelUP>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipLevelUP>(panel =>
             {
-                if (!((Object)panel != (Object)null))
+                if (panel == null)
                     return;
                 this.m_Group_Black.SetActive(false);
                 if (panel.CheckSelectEquip(this.m_RecvEquipInfo))
@@ -288,24 +288,24 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                     this.m_Object_Material.SetActive(true);
                 else
                     this.m_Object_Material.SetActive(false);
-            }));
+            });
         else if (UI.IsVisiblePanel<UIPanel_HeroEquipDivision>())
         {
             this.m_Group_Black.SetActive(false);
-            UI.GetPanel<UIPanel_HeroEquipDivision>((UnityAction<UIPanel_HeroEquipDivision>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipDivision>(panel =>
             {
-                if (!((Object)panel != (Object)null))
+                if (panel == null)
                     return;
                 if (panel.CheckDivision(this.m_RecvEquipInfo))
                     this.m_Object_Material.SetActive(true);
                 else
                     this.m_Object_Material.SetActive(false);
-            }));
+            });
         }
         else if (UI.IsVisiblePanel<UIPanel_HeroEquipEnchant>())
-            UI.GetPanel<UIPanel_HeroEquipEnchant>((UnityAction<UIPanel_HeroEquipEnchant>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipEnchant>(panel =>
             {
-                if (!((Object)panel != (Object)null))
+                if (panel == null)
                     return;
                 if (panel.CheckSelectEquip(this.m_RecvEquipInfo))
                     this.m_Object_Material.SetActive(false);
@@ -313,7 +313,7 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                     this.m_Object_Material.SetActive(true);
                 else
                     this.m_Object_Material.SetActive(false);
-            }));
+            });
         else
             this.m_Object_Material.SetActive(false);
     }
@@ -332,9 +332,9 @@ public class UIListItem_Equip : UIReuseScrollViewCell
         if (this.m_RecvEquipInfo == null)
             return;
         if (UI.IsVisiblePanel<UIPanel_HeroEquipLevelUP>())
-            UI.GetPanel<UIPanel_HeroEquipLevelUP>((UnityAction<UIPanel_HeroEquipLevelUP>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipLevelUP>(panel =>
             {
-                if (!((Object)panel != (Object)null))
+                if (panel == null)
                     return;
                 // The first pick becomes the item to level up, and later picks are added as
                 // material. The list is rebuilt after the first pick so the other cells recheck
@@ -343,12 +343,12 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                 {
                     if (panel.SetEquip(this.m_RecvEquipInfo))
                         this.m_Object_Material.SetActive(true);
-                    UI.GetPanel<UIPanel_HeroEquipLevelUP>((UnityAction<UIPanel_HeroEquipLevelUP>)(levelPanel =>
+                    UI.GetPanel<UIPanel_HeroEquipLevelUP>(levelPanel =>
                    {
-                       if (!((Object)levelPanel != (Object)null))
+                       if (levelPanel == null)
                            return;
                        levelPanel.SetData_List();
-                   }));
+                   });
                 }
                 else
                 {
@@ -356,20 +356,20 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                         return;
                     this.m_Object_Material.SetActive(true);
                 }
-            }));
+            });
         else if (UI.IsVisiblePanel<UIPanel_HeroEquipDivision>())
         {
-            UI.GetPanel<UIPanel_HeroEquipDivision>((UnityAction<UIPanel_HeroEquipDivision>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipDivision>(panel =>
             {
-                if (!((Object)panel != (Object)null) || !panel.SetItemDevision(this.m_RecvEquipInfo))
+                if (panel == null || !panel.SetItemDevision(this.m_RecvEquipInfo))
                     return;
-            }));
+            });
         }
         else if (UI.IsVisiblePanel<UIPanel_HeroEquipEnchant>())
         {
-            UI.GetPanel<UIPanel_HeroEquipEnchant>((UnityAction<UIPanel_HeroEquipEnchant>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipEnchant>(panel =>
             {
-                if (!((Object)panel != (Object)null))
+                if (panel == null)
                     return;
                 // The result 2 means the item became the enchant target and 1 opens a message box.
                 // Any other result tries to add the item as material.
@@ -380,28 +380,28 @@ public class UIListItem_Equip : UIReuseScrollViewCell
                     UI.OpenMessageBox(10000, 20012, true);
                 else if (panel.SetEquipMaterial(this.m_RecvEquipInfo))
                     this.m_Object_Material.SetActive(true);
-            }));
-            UI.GetPanel<UIPanel_HeroEquipEnchant>((UnityAction<UIPanel_HeroEquipEnchant>)(enchantPanel =>
+            });
+            UI.GetPanel<UIPanel_HeroEquipEnchant>(enchantPanel =>
            {
-               if (!((Object)enchantPanel != (Object)null))
+               if (enchantPanel == null)
                    return;
                enchantPanel.SetData_List();
-           }));
+           });
         }
         else if (this.m_RecvEquipInfo.m_nEquipHeroCode.Equals(0L))
-            UI.SetVisiblePanel<UIPanel_Tooltip_Item>(true, (UnityAction<UIPanel_Tooltip_Item>)(uiPanel =>
+            UI.SetVisiblePanel<UIPanel_Tooltip_Item>(true, uiPanel =>
             {
-                if (!((Object)uiPanel != (Object)null))
+                if (uiPanel == null)
                     return;
                 uiPanel.SetData(this.m_RecvEquipInfo);
-            }));
+            });
         else
-            UI.SetVisiblePanel<UIPanel_Tooltip_Item>(true, (UnityAction<UIPanel_Tooltip_Item>)(uiPanel =>
+            UI.SetVisiblePanel<UIPanel_Tooltip_Item>(true, uiPanel =>
             {
-                if (!((Object)uiPanel != (Object)null))
+                if (uiPanel == null)
                     return;
                 uiPanel.SetData(this.m_RecvEquipInfo, false, true);
-            }));
+            });
     }
 
     public void OnButton_Equip() => this.OnButton_Click();
@@ -417,33 +417,33 @@ public class UIListItem_Equip : UIReuseScrollViewCell
             return;
         if (UI.IsVisiblePanel<UIPanel_HeroEquipLevelUP>())
         {
-            UI.GetPanel<UIPanel_HeroEquipLevelUP>((UnityAction<UIPanel_HeroEquipLevelUP>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipLevelUP>(panel =>
             {
-                if (!((Object)panel != (Object)null) || !panel.DeleteMaterial(this.m_RecvEquipInfo))
+                if (panel == null || !panel.DeleteMaterial(this.m_RecvEquipInfo))
                     return;
                 this.m_Object_Material.SetActive(false);
-            }));
+            });
         }
         else
         {
             if (UI.IsVisiblePanel<UIPanel_HeroEquipDivision>())
             {
-                UI.GetPanel<UIPanel_HeroEquipDivision>((UnityAction<UIPanel_HeroEquipDivision>)(panel =>
+                UI.GetPanel<UIPanel_HeroEquipDivision>(panel =>
                 {
-                    if (!((Object)panel != (Object)null) || !panel.DeleteDivision(this.m_RecvEquipInfo))
+                    if (panel == null || !panel.DeleteDivision(this.m_RecvEquipInfo))
                         return;
                     this.m_Object_Material.SetActive(false);
-                }));
+                });
                 return;
             }
             if (!UI.IsVisiblePanel<UIPanel_HeroEquipEnchant>())
                 return;
-            UI.GetPanel<UIPanel_HeroEquipEnchant>((UnityAction<UIPanel_HeroEquipEnchant>)(panel =>
+            UI.GetPanel<UIPanel_HeroEquipEnchant>(panel =>
            {
-               if (!((Object)panel != (Object)null))
+               if (panel == null)
                    return;
                panel.OnButton_Delete_MaterialEquip();
-           }));
+           });
             this.m_Object_Material.SetActive(false);
         }
     }

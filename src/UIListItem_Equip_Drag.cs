@@ -17,9 +17,9 @@ public class UIListItem_Equip_Drag : UIDragDropItem
 
     protected override void OnDragDropRelease(GameObject surface)
     {
-        if ((Object)surface != (Object)null && ((Object)surface).name.Equals("Sprite_Center"))
+        if (surface != null && surface.name.Equals("Sprite_Center"))
         {
-            if ((Object)this.m_EquipItem == (Object)null)
+            if (this.m_EquipItem == null)
                 return;
             long equipId = this.m_EquipItem.GetEquipID();
             int slot = this.m_EquipItem.GetSlot();
@@ -32,23 +32,23 @@ public class UIListItem_Equip_Drag : UIDragDropItem
                 if (info != null)
                 {
                     if (UI.IsVisiblePanel<UIPanel_HeroEquipLevelUP>())
-                        UI.GetPanel<UIPanel_HeroEquipLevelUP>((UnityAction<UIPanel_HeroEquipLevelUP>)(panel =>
+                        UI.GetPanel<UIPanel_HeroEquipLevelUP>(panel =>
                        {
-                           if (!((Object)panel != (Object)null))
+                           if (panel == null)
                                return;
                            panel.SetDragEquip(info);
-                       }));
+                       });
                     else if (UI.IsVisiblePanel<UIPanel_HeroEquipDivision>())
-                        UI.GetPanel<UIPanel_HeroEquipDivision>((UnityAction<UIPanel_HeroEquipDivision>)(panel =>
+                        UI.GetPanel<UIPanel_HeroEquipDivision>(panel =>
                        {
-                           if (!((Object)panel != (Object)null))
+                           if (panel == null)
                                return;
                            panel.SetItemDevision(info);
-                       }));
+                       });
                     else if (UI.IsVisiblePanel<UIPanel_HeroManage>())
-                        UI.GetPanel<UIPanel_HeroManage>((UnityAction<UIPanel_HeroManage>)(panel =>
+                        UI.GetPanel<UIPanel_HeroManage>(panel =>
                         {
-                            if (!((Object)panel != (Object)null))
+                            if (panel == null)
                                 return;
                             RecvHeroInfo heroInfo = panel.GetHeroInfo();
                             if (heroInfo == null)
@@ -92,7 +92,7 @@ public class UIListItem_Equip_Drag : UIDragDropItem
                                         WebPacketManager.Instance.Send_Packet_Hero_SetEquip(nCode, 3, info.m_nEquipID);
                                 }
                             }
-                        }));
+                        });
                 }
             }
         }
@@ -107,7 +107,7 @@ public class UIListItem_Equip_Drag : UIDragDropItem
             return;
         // The scroll view is stopped so the drag does not also scroll the list. OnRelease lets it
         // scroll again.
-        if ((Object)this.m_uiReuseDragScrollView != (Object)null)
+        if (this.m_uiReuseDragScrollView != null)
             this.m_uiReuseDragScrollView.ScrollStop = true;
         base.StartDragging();
     }
@@ -120,7 +120,7 @@ public class UIListItem_Equip_Drag : UIDragDropItem
 
     public void OnRelease()
     {
-        if ((Object)this.m_uiReuseDragScrollView != (Object)null)
+        if (this.m_uiReuseDragScrollView != null)
             this.m_uiReuseDragScrollView.ScrollStop = false;
         UIListItem_Equip_Drag.isScroll = false;
     }

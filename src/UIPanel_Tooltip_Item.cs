@@ -202,7 +202,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 			{
 				RecvHeroInfo heroInfo = UI.GetPanel<UIPanel_HeroManage>().GetHeroInfo();
 
-				if (heroInfo.GetData_PrtCode().Equals((long)info.m_nBindHeroCode) == true)
+				if (heroInfo.GetData_PrtCode().Equals(info.m_nBindHeroCode) == true)
 				{
 					m_Button_Equip.SetActive(true);
 					m_Button_Equip_Disable.SetActive(false);
