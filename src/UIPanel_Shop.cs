@@ -326,7 +326,7 @@ public class UIPanel_Shop : UI_Panel
 
 		if (m_IsOpen == true)
 		{
-			Set_Diamond();
+			Set_Resource();
 		}
 	}
 
@@ -343,7 +343,7 @@ public class UIPanel_Shop : UI_Panel
 
 		if (m_IsOpen == true)
 		{
-			Set_Resource();
+			Set_Diamond();
 		}
 	}
 

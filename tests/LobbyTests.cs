@@ -162,6 +162,12 @@ public class LobbyTests
 			s.LoginToMainMenu("shop-1");
 			Session.Find<UIPanel_MainUI>().OnButton_Shop();
 			Assert.True(Frames.Until(() => Session.Find<UIListItem_Shop>() != null));
+			// With the shop loaded, the top bar's gold button draws the resource tab and its diamond button the diamond tab.
+			UIPanel_Shop shop = Session.Find<UIPanel_Shop>();
+			shop.m_TopBar.OnButton_ShopGold();
+			Assert.True(Frames.Until(() => shop.m_Group_SelectButton[1].activeSelf && !shop.m_Group_SelectButton[0].activeSelf));
+			shop.m_TopBar.OnButton_ShopCash();
+			Assert.True(Frames.Until(() => shop.m_Group_SelectButton[0].activeSelf && !shop.m_Group_SelectButton[1].activeSelf));
 			// The resource tab: dShopInfo 620001, 5000 gold for 50 diamonds.
 			Session.Find<UIPanel_Shop>().OnButton_Resource();
 			Buy(Session.Find<UIListItem_Shop>());
