@@ -664,14 +664,19 @@ public class RecvUnitData
 
     public void SetRemoveUpgradeUnit(long unitCode)
     {
-        // Only the list entry is removed; stored reminder keys are left as they were, and entries
-        // after it shift down one position.
+        // Entries after the removed one shift down one position, and so do their reminder keys:
+        // each key keeps matching its list position, and the key after the last is emptied.
         for ( int i = 0; i < m_ListRecvUpgradeUnitInfo.Count; ++i )
         {
             if ( m_ListRecvUpgradeUnitInfo[i].m_nCode.Equals(unitCode) )
             {
                 // 업그레이드 유닛 리스트 삭제
                 m_ListRecvUpgradeUnitInfo.RemoveAt(i);
+                for (int j = i; j <= m_ListRecvUpgradeUnitInfo.Count; ++j)
+                {
+                    OptionManager.SetString(string.Format("Push_Unit_{0}", j), OptionManager.GetString(string.Format("Push_Unit_{0}", j + 1)));
+                    OptionManager.SetString(string.Format("Push_Message_Unit_{0}", j), OptionManager.GetString(string.Format("Push_Message_Unit_{0}", j + 1)));
+                }
                 break;
             }
         }

@@ -287,6 +287,8 @@ public class HeroTests
 			Assert.True(Frames.Until(() => DataManager.Instance.m_RecvUnitData.GetRecvUnitInfo(upgrade.n) != null));
 			Assert.Contains((int)upgrade.n, a.Units);
 			Assert.Empty(a.UnitUpgrades);
+			// The finished upgrade's reminder goes with it.
+			Assert.Empty(OptionManager.GetString("Push_Message_Unit_0"));
 		}
 	}
 
