@@ -231,9 +231,6 @@ public class RecvCrestData
         return m_ListRecvCrestInfo.Count;
     }
 
-    /// <summary>
-    /// All four sort methods use the same comparer and arguments, so they produce identical orders.
-    /// </summary>
     public void SetSort_Attack()
     {
         m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Attack, false));
@@ -241,17 +238,17 @@ public class RecvCrestData
 
     public void SetSort_Type()
     {
-        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Attack, false));
+        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.AttackType, false));
     }
 
     public void SetSort_Class()
     {
-        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Attack, false));
+        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Class, false));
 
     }
 
     public void SetSort_Enchant()
     {
-        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Attack, false));
+        m_ListRecvCrestInfo.Sort(new Sort.Sort_Crest(Sort.Type.Enchant, false));
     }
 }
